@@ -1,0 +1,55 @@
+using System;
+
+namespace Module.Classes.Utils {
+    public class AudiogramConverterHF {
+        public const string HEARFORM_THRESHOLD_NO_VALUE = "";
+        public const string HEARFORM_THRESHOLD_NO_RESPONSE = "NR";
+        public const string HEARFORM_THRESHOLD_MASKING = "Masking";
+
+        public static string retrieveNumberHF(string pValue) {
+            String value = "NULL";
+
+            if (!String.IsNullOrEmpty(pValue)) {
+                value = pValue;
+            }
+            return value;
+        }
+
+        public static string retrieveDataPointHF(string pValue) {
+            return pValue;
+        }
+
+        public static string retrieveDataPointHF(decimal pIntensity) {
+            return retrieveDataPointHF(pIntensity, false);
+        }
+
+        public static string retrieveDataPointHF(decimal pIntensity, bool pIsNR) {
+            String lValue = "";
+
+            if (pIsNR) {
+                lValue = HEARFORM_THRESHOLD_NO_RESPONSE;
+            }
+            else if (pIntensity != -100000m) {
+                lValue = pIntensity.ToString().Replace(".0", string.Empty);
+            }
+            return FileMakerDataServices.FileMakerDataService.escapeValue(lValue);
+        }
+
+        public static string retrieveMaskingHF(decimal pMask) {
+            String lValue = string.Empty;
+            if (pMask != -100000m) {
+                lValue = HEARFORM_THRESHOLD_MASKING;
+            }
+            return FileMakerDataServices.FileMakerDataService.escapeValue(lValue);
+        }
+
+        public static string retrieveNoResponseHF(bool pIsNR) {
+            String lValue = string.Empty;
+
+            if (pIsNR) {
+                lValue = HEARFORM_THRESHOLD_NO_RESPONSE;
+            }
+            return FileMakerDataServices.FileMakerDataService.escapeValue(lValue);
+        }
+    }
+}

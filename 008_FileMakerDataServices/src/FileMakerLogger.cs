@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+namespace FileMakerDataServices
+{
+    public class FileMakerLogger
+    {
+        private const string LOG_FILENAME = "gateway.log";
+
+        private static string LogFilePath;
+
+        public static string logFilePath
+        {
+            get
+            {
+                return LogFilePath;
+            }
+            set
+            {
+                LogFilePath = value;
+            }
+        }
+
+        static FileMakerLogger()
+        {
+            logFilePath = getApplicationPath() + "\\" + LOG_FILENAME;
+        }
+
+        private static string getApplicationPath()
+        {
+            string strPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+            return strPath;
+        }
+
+        public static void logEntry(string pLine)
+        {
+            File.AppendAllText(logFilePath, DateTime.Now.ToString() + "\t" + pLine + Environment.NewLine);
+        }
+    }
+}
