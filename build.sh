@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Builds every part of Back end (BackEnd.slnx) and runs the xunit tests under Mono inside Xvfb.
+# Its last line is "N passed, N failed".
+set -uo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build BackEnd.slnx -nologo -v q -clp:ErrorsOnly || exit 1
+packages=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
+mkdir -p TestResults
+xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+    tests/bin/Debug/net48/Tests.dll -noshadow -xml TestResults/results.xml "$@"
+rc=$?
+python3 - <<'PY' || exit 1
+import xml.etree.ElementTree as ET
+a = ET.parse("TestResults/results.xml").getroot().find("assembly")
+print(f"{a.get('passed')} passed, {int(a.get('failed')) + int(a.get('errors', 0))} failed")
+PY
+exit $rc
