@@ -1,0 +1,174 @@
+// Stand-in for Noah 4's patient database: the ONE store file that both Noah API stand-ins
+// (Himsa.Noah.Modules and Himsa.Noah.BusinessAPI) read and write. Linked into each of them.
+// An XML file (XmlSerializer); its path is the environment variable NOAH_STORE, or NoahStore.xml
+// next to the exe. Classes are public (XmlSerializer needs it); code that references both
+// stand-ins and names these types must pick one with an extern alias.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace NoahStore
+{
+    [XmlRoot("NoahStore")]
+    public class Store
+    {
+        public int CurrentUserId;
+        public int CurrentPatientId;
+        public List<StoreUser> Users = new List<StoreUser>();
+        public List<StorePatient> Patients = new List<StorePatient>();
+        public List<StoreModule> Modules = new List<StoreModule>();
+        public List<StoreAlert> Alerts = new List<StoreAlert>();
+        public List<StoreFastView> FastViews = new List<StoreFastView>();
+
+        public static string FilePath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("NOAH_STORE");
+                return string.IsNullOrEmpty(path)
+                    ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NoahStore.xml") : path;
+            }
+        }
+
+        /// <summary>Reads the store file; an absent file is an empty store.</summary>
+        public static Store Load()
+        {
+            if (!File.Exists(FilePath))
+                return new Store();
+            using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                return (Store)new XmlSerializer(typeof(Store)).Deserialize(fs);
+        }
+
+        public void Save()
+        {
+            using (FileStream fs = new FileStream(FilePath, FileMode.Create, FileAccess.Write, FileShare.Read))
+                new XmlSerializer(typeof(Store)).Serialize(fs, this);
+        }
+
+        public StoreUser FindUser(int id) { return Users.Find(u => u.Id == id); }
+
+        public StorePatient FindPatient(int id) { return Patients.Find(p => p.Id == id); }
+
+        /// <summary>Next free id for a new session or action (ids are unique over the store).</summary>
+        public int NextId()
+        {
+            int max = 0;
+            foreach (StorePatient p in Patients)
+                foreach (StoreSession s in p.Sessions)
+                {
+                    max = Math.Max(max, s.Id);
+                    foreach (StoreAction a in s.Actions)
+                        max = Math.Max(max, a.Id);
+                }
+            return max + 1;
+        }
+    }
+
+    public class StoreUser
+    {
+        public int Id;
+        public string Name;
+        public string Initials;
+        public string Password;
+        public List<StoreSetupData> SetupData = new List<StoreSetupData>();
+    }
+
+    /// <summary>A module's setup data for one user.</summary>
+    public class StoreSetupData
+    {
+        public int ModuleId;
+        public byte[] Data;
+    }
+
+    public class StorePatient
+    {
+        public int Id;
+        public Guid PatientGUID;
+        public string PatientNo;
+        public string FirstName;
+        public string MiddleName;
+        public string LastName;
+        public DateTime BirthDate;
+        public short Gender;
+        public string Title;
+        public string Salutation;
+        public string SSNumber;
+        public string Email;
+        public string Address1;
+        public string Address2;
+        public string Address3;
+        public string Province;
+        public string ZipCode;
+        public string City;
+        public string Country;
+        public DateTime CreateDate;
+        public string CreatedBy;
+        public bool ActivePatient = true;
+        public List<StoreSession> Sessions = new List<StoreSession>();
+    }
+
+    public class StoreSession
+    {
+        public int Id;
+        public DateTime CreateDate;
+        public List<StoreAction> Actions = new List<StoreAction>();
+    }
+
+    public class StoreAction
+    {
+        public int Id;
+        public Guid ActionGUID;
+        public int DataTypeCode;
+        public int DataFormat;
+        public int DataFormatExt;
+        public byte[] PublicData;
+        public byte[] PrivateData;
+        public DateTime CreateDate;
+        public DateTime LastModifiedDate;
+        public string Description;
+        public int ModuleId;
+        public string UserInitials;
+        public DateTime ActionGroup;
+        public short DeviceType;
+        public bool Hidden;
+        public bool Removed;
+    }
+
+    public class StoreModule
+    {
+        public int Id;
+        public string Name;
+        public int ManufacturerModuleId;
+        public string Version;
+        public bool Show = true;
+    }
+
+    public class StoreAlert
+    {
+        public Guid AlertGUID;
+        public int UserId;
+        public int PatientId;
+        public Guid PatientGUID;
+        public string Title;
+        public string Message;
+        public string Url;
+        public int? ActionId;
+        public int? ModuleId;
+        public string ModuleParameter;
+        public bool IsRead;
+        public bool Archived;
+        public DateTime CreateDate;
+    }
+
+    public class StoreFastView
+    {
+        public int PatientId;
+        public int ActionId;
+        public byte[] Data;
+        public int Format;
+        public int Version;
+        public DateTime CreateDate;
+        public DateTime LastModifiedDate;
+    }
+}
