@@ -19,7 +19,7 @@ using Client.Classes.Utils;
 using Client.Classes.GUI;
 using SelveRen.Noah.Classes.ValueHolders;
 using SelveRen.Noah.Classes.Services;
-using SelveRen.Noah.Database.GPDP;
+using static SelveRen.Noah.Database.GPDP;
 using BusinessSystemExternalControlsLibrary.ViewModel;
 using SelveRen.Noah.GPDP.Classes.Utils;
 using SelveRen.Noah.NoahWebServices;

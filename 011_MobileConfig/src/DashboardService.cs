@@ -7,7 +7,7 @@ using BusinessSystemExternalControlsLibrary.Controls;
 using BusinessSystemExternalControlsLibrary.Controls.SubControls;
 using BusinessSystemExternalControlsLibrary.ViewModel;
 using SelveRen.Noah.Database;
-using SelveRen.Noah.Database.GPDP;
+using static SelveRen.Noah.Database.GPDP;
 using Himsa.Noah.BusinessAPI;
 using Himsa.Noah.BusinessLogic;
 using Noah;

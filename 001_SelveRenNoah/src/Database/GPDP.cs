@@ -36,7 +36,13 @@ namespace SelveRen.Noah.Database
             DeleteSession,
             DeleteAction,
             InitContext,
-            PutSessions
+            PutSessions,
+            GET_SYNC_PATIENT_IDS,
+            INSERT_VISIT,
+            UPDATE_DEVICE_INFO,
+            Noah4WebGetAdminInformation,
+            DELETE_SESSION = DeleteSession,
+            DELETE_ACTION = DeleteAction
         }
         /// <summary>
         /// Data is typed object, so nothing here checks that the payload matches Command; the

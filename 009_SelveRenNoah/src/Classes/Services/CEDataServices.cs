@@ -1,6 +1,7 @@
 using SelveRen.Noah.NoahWebServices;
 using SelveRen.Noah.Classes.Utils;
 using SelveRen.Noah.Classes.ValueHolders;
+using Module.Classes.Utils;
 
 using System.Collections.Generic;
 using System;
@@ -72,7 +73,7 @@ namespace SelveRen.Noah.Classes.Services
 		public static CEContextVO decryptContextToken(string pToken)
 		{
 			CEContextVO result = null;
-			decodeToken(pToken);
+			pToken = decodeToken(pToken);
 			// An empty or null decrypted string means nothing usable was encrypted. In that case
 			// the method returns null rather than throwing.
 			string ddata = EncryptionHelper.decrypt(pToken);

@@ -134,7 +134,7 @@ namespace SelveRen.Noah.GPDP.Classes.Utils
         /// reads s as a password-protected zip archive. With None the result is null rather than
         /// the input.
         /// </summary>
-        public static byte[] Decompress(byte[] s, string password)
+        public static byte[] Decompress(byte[] s, string password = null)
         {
             DetectCompressionMethod();
             switch (m_ZipType)
