@@ -67,8 +67,8 @@ namespace FileMakerDataServices
         private static string getConnectionString(FileMakerOdbcParams pParams)
         {
             StringBuilder strConn = null;
-            if ( pParams.version == FileMakerOdbcParams.FilemakerVersions.FileMakerPro11
-              || pParams.version == FileMakerOdbcParams.FilemakerVersions.FileMakerAdv11)
+            if ( pParams.version == FileMakerOdbcParams.FilemakerVersions.FILEMAKER_11
+              || pParams.version == FileMakerOdbcParams.FilemakerVersions.FILEMAKER_SERVER_11)
             {
                 strConn = new StringBuilder(CONNECTSTRING11);
             }
