@@ -1,7 +1,4 @@
 namespace NordeVia.PatientServices {
-    using System.Web.Services;
-    using System.Web.Services.Protocols;
-    using System.Xml.Serialization;
     
     
     /// <summary>
