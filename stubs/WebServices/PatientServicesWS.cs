@@ -75,7 +75,7 @@ namespace WebServiceStandIn
         /// Saves the visit of the visit's patient on the given date (yyyyMMdd): a visit with a known
         /// id is replaced, any other is added. Returns the visit's page.
         /// </summary>
-        public string addPatientVisitWithDate(int applicationID, VisitVO visit, string date, string userID, string password)
+        public string addPatientVisitWithDate(int noahApplicationID, VisitVO visit, string visitDate, string userID, string password)
         {
             authenticate(userID, password);
             PatientVO patient = findPatient(visit.patient == null ? visit.patientID : visit.patient.id);
@@ -83,8 +83,8 @@ namespace WebServiceStandIn
             visit.patientID = patient.id;
             visit.clinic = findClinic(visit.clinic == null ? visit.ClinicID : visit.clinic.id);
             visit.ClinicID = visit.clinic.id;
-            visit.visitDtm = DateTime.ParseExact(date, "yyyyMMdd", CultureInfo.InvariantCulture).Add(visit.visitDtm.TimeOfDay);
-            visit.noahActionID = applicationID.ToString();
+            visit.visitDtm = DateTime.ParseExact(visitDate, "yyyyMMdd", CultureInfo.InvariantCulture).Add(visit.visitDtm.TimeOfDay);
+            visit.noahActionID = noahApplicationID.ToString();
             visit.modifyID = userID;
             visit.modifyDtm = DateTime.Now;
 
@@ -115,7 +115,8 @@ namespace WebServiceStandIn
         public AudiometerVO retrieveAudiometerByName(string name, string userID, string password)
         {
             authenticate(userID, password);
-            return Array.Find(this.store.audiometers, audiometer => isSame(audiometer.name, name) && !String.IsNullOrEmpty(name));
+            SeedData.Audiometer audiometer = Array.Find(this.store.audiometers, candidate => isSame(candidate.name, name) && !String.IsNullOrEmpty(name));
+            return audiometer == null ? null : audiometer.levels;
         }
 
         public UserVO retrieveUser(string userID, string password)

@@ -14,8 +14,18 @@ namespace WebServiceStandIn
     {
         public UserVO[] users;
         public ClinicVO[] clinics;
-        public AudiometerVO[] audiometers;
+        public Audiometer[] audiometers;
         public PatientVO[] patients;
+
+        /// <summary>
+        /// An audiometer under the name visits give it.
+        /// </summary>
+        public class Audiometer
+        {
+            [XmlAttribute]
+            public string name;
+            public AudiometerVO levels;
+        }
 
         public static SeedData load(string pPath)
         {
