@@ -134,7 +134,8 @@ namespace WebServiceStandIn
 
         /// <summary>
         /// The request and response serializers of an operation: the parameters as members of the
-        /// operation element, the result as operationResult in operationResponse.
+        /// operation element, the result as operationResult in operationResponse, each with the XML
+        /// attributes the service method gives it (as the proxy's method does).
         /// </summary>
         private XmlSerializer[] getSerializers(Type pServiceType, MethodInfo pMethod)
         {
@@ -149,6 +150,7 @@ namespace WebServiceStandIn
                     XmlReflectionMember member = new XmlReflectionMember();
                     member.MemberName = parameter.Name;
                     member.MemberType = parameter.ParameterType;
+                    member.XmlAttributes = new XmlAttributes(parameter);
                     inMembers.Add(member);
                 }
                 List<XmlReflectionMember> outMembers = new List<XmlReflectionMember>();
@@ -157,6 +159,7 @@ namespace WebServiceStandIn
                     XmlReflectionMember member = new XmlReflectionMember();
                     member.MemberName = pMethod.Name + "Result";
                     member.MemberType = pMethod.ReturnType;
+                    member.XmlAttributes = new XmlAttributes(pMethod.ReturnTypeCustomAttributes);
                     outMembers.Add(member);
                 }
                 XmlReflectionImporter importer = new XmlReflectionImporter();
