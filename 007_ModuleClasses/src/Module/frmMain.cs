@@ -18,7 +18,7 @@ namespace Module
     using System.Windows.Forms;
     using XCoolForm;
 
-    public class frmMain : XCoolForm.XCoolForm, ICallbackHandler
+    public class frmMain : global::XCoolForm.XCoolForm, ICallbackHandler
     {
         private XmlThemeLoader xtl = new XmlThemeLoader();
         public const int MANUFACTUER_ID = 0xa6;

@@ -1,5 +1,6 @@
 using System;
 using Module.Classes.Utils;
+using Client.Classes.Utils;
 
 namespace Module.Classes.Services
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms.Design;
 using NordeVia;
-using NordeVia.CodeLookupServices;
 using NordeVia.PatientServices;
 using Module.Classes.Utils;
 using Module.Classes.ValueHolders;

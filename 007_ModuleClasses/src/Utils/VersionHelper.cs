@@ -1,4 +1,5 @@
 using System;
+using Client.Classes.Utils;
 
 namespace Module.Classes.Utils {
     public class VersionHelper {
