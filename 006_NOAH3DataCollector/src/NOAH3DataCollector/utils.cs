@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace NOAH3DataCollector
 {
@@ -8,14 +9,36 @@ namespace NOAH3DataCollector
 	/// </summary>
 	internal class utils
 	{
+		// Fewer bytes than the type's size give null.
 		internal static object RawDeserialize(byte[] rawdatas, Type anytype)
 		{
-			return null;
+			int rawsize = Marshal.SizeOf(anytype);
+			if (rawdatas == null || rawsize > rawdatas.Length)
+				return null;
+			GCHandle handle = GCHandle.Alloc(rawdatas, GCHandleType.Pinned);
+			try
+			{
+				return Marshal.PtrToStructure(handle.AddrOfPinnedObject(), anytype);
+			}
+			finally
+			{
+				handle.Free();
+			}
 		}
 
 		internal static byte[] RawSerialize(object anything)
 		{
-			return null;
+			byte[] rawdatas = new byte[Marshal.SizeOf(anything)];
+			GCHandle handle = GCHandle.Alloc(rawdatas, GCHandleType.Pinned);
+			try
+			{
+				Marshal.StructureToPtr(anything, handle.AddrOfPinnedObject(), false);
+			}
+			finally
+			{
+				handle.Free();
+			}
+			return rawdatas;
 		}
 
 		public utils()

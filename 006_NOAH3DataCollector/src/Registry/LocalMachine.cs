@@ -5,9 +5,13 @@ namespace Registry
 {
     public class LocalMachine
     {
+        private const UInt32 HKEY_LOCAL_MACHINE = 0x80000002;
+        private const int KEY_READ = 0x20019;
+        private const int KEY_ALL_ACCESS = 0xF003F;
+
         public static RegistryKey OpenSubKey(String key)
         {
-            return null;
+            return OpenSubKey(key, false);
         }
 
         /// <summary>
@@ -15,7 +19,12 @@ namespace Registry
         /// </summary>
         public static RegistryKey OpenSubKey(String key, bool bWriteable)
         {
-            return null;
+            uint handle = 0;
+            if (Imports.RegOpenKeyEx(HKEY_LOCAL_MACHINE, key, 0, bWriteable ? KEY_ALL_ACCESS : KEY_READ, ref handle) != 0)
+                return null;
+            RegistryKey result = new RegistryKey();
+            result.m_KeyHandle = handle;
+            return result;
         }
     }
 }
