@@ -49,11 +49,6 @@ namespace NOAH3DataCollector
 		public MSSQL2000DataManager()
 		{}	
 
-		~MSSQL2000DataManager()
-		{
-			deinitialize();
-		}
-
 		private void deinitialize()
 		{
 			CloseConnection();
@@ -64,7 +59,7 @@ namespace NOAH3DataCollector
 		#region Public Methods
 		/// <summary>
 		/// Reads the connection details from the registry and connects. 0 means the server is up;
-		/// 1: no NOAH 3 settings, 2: no SQL Server provider, 3: the database is not online,
+		/// 1: no NOAH 3 settings, 2: no provider named, 3: the database is not online,
 		/// -1: an error, written to the log.
 		/// </summary>
 		public int Initialize()
@@ -159,12 +154,10 @@ namespace NOAH3DataCollector
 								GetPublicActionData(ref data, ref row);
 							else if (col.ColumnName == "PrivateData")
 								GetPrivateActionData(ref data, ref row);
+							if (data != null || row[col] == DBNull.Value)
+								Utility.AddColumnValue(sb, data);
 							else
-							{
 								Utility.AddColumnValue(sb, row[col]);
-								continue;
-							}
-							Utility.AddColumnValue(sb, data);
 						}
 						wr.WriteLine(sb.ToString());
 						okRecords++;
