@@ -106,6 +106,10 @@ namespace NoahStore
         public string CreatedBy;
         public bool ActivePatient = true;
         public List<StoreSession> Sessions = new List<StoreSession>();
+        /// <summary>Device serial numbers the business system keeps for the patient.</summary>
+        public string DeviceSerialNbrs;
+        /// <summary>Visits the business system made from the patient's visit actions.</summary>
+        public List<StoreVisit> Visits = new List<StoreVisit>();
     }
 
     public class StoreSession
@@ -113,6 +117,14 @@ namespace NoahStore
         public int Id;
         public DateTime CreateDate;
         public List<StoreAction> Actions = new List<StoreAction>();
+    }
+
+    /// <summary>A visit: the date, description and visit XML of a visit action.</summary>
+    public class StoreVisit
+    {
+        public DateTime CreateDate;
+        public string Description;
+        public string Xml;
     }
 
     public class StoreAction
@@ -133,6 +145,8 @@ namespace NoahStore
         public short DeviceType;
         public bool Hidden;
         public bool Removed;
+        /// <summary>Ids of the actions this action references.</summary>
+        public List<int> References = new List<int>();
     }
 
     public class StoreModule

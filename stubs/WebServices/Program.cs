@@ -23,12 +23,14 @@ namespace WebServiceStandIn
         }
 
         /// <summary>
-        /// Starts the server with every service on the given store.
+        /// Starts the server with every service: PatientServicesWS on the given store,
+        /// NoahBusinessSystemWS on the Noah store file (NOAH_STORE).
         /// </summary>
         public static SoapServer start(int pPort, SeedData pStore)
         {
             SoapServer server = new SoapServer(pPort);
             server.addService("/WebServices/PatientServicesWS.asmx", new PatientServicesWS(pStore));
+            server.addService("/WebServices/NoahBusinessSystemWS.asmx", new NoahBusinessSystemWS());
             server.start();
             return server;
         }
