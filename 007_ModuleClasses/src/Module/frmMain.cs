@@ -938,6 +938,8 @@ namespace Module
                 this.tbPatients.TabPages.Remove(this.tabHF);
                 this.tbPatients.TabPages.Remove(this.tabSH);
             }
+            // Mono leaves the page that moves up to the selected index hidden; show it.
+            this.tbPatients.SelectedTab.Show();
             this.TABS_ORGANIZING = false;
         }
 
