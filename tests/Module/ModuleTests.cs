@@ -19,8 +19,10 @@ namespace Tests.NoahModule
 {
     /// <summary>
     /// The Module window started as Noah starts it, on a Noah store file the test writes and the
-    /// web service stand-in on a free loopback port.
+    /// web service stand-in on a free loopback port. Tests that set NOAH_STORE share the
+    /// "NoahStore" collection so they run one at a time.
     /// </summary>
+    [Collection("NoahStore")]
     public class ModuleStartTests : IDisposable
     {
         private const string USER = "anna.berg@clinic.test";
@@ -156,7 +158,8 @@ namespace Tests.NoahModule
                 ListBox impedances = control<ListBox>(form, "lstImpedance");
                 TreeView cloudPatients = control<TreeView>(form, "tvCEPatients");
                 Label patientName = control<Label>(form, "lblPatientName");
-                waitFor(form, () => cloudPatients.Nodes.Count > 0);
+                // The transfer panel comes back when the start's work is done.
+                waitFor(form, () => cloudPatients.Nodes.Count > 0 && form.pnlTransfer.Visible);
 
                 Assert.Empty(this.dialogs);
                 Assert.Equal("Patient: Margaret Hill", onWindow(form, () => patientName.Text));
@@ -174,7 +177,7 @@ namespace Tests.NoahModule
                 Assert.StartsWith("P-1001 - Margaret Hill", onWindow(form, () => cloudPatients.Nodes[0].Text));
 
                 onWindow(form, () => { control<Button>(form, "btnChangePatient").PerformClick(); return true; });
-                waitFor(form, () => patientName.Text != "Patient: Margaret Hill");
+                waitFor(form, () => patientName.Text != "Patient: Margaret Hill" && form.pnlTransfer.Visible);
 
                 Assert.Empty(this.dialogs);
                 Assert.Equal("Patient: Robert Miles", onWindow(form, () => patientName.Text));
