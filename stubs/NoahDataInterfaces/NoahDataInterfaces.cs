@@ -1,0 +1,31 @@
+// Stand-in for Noah 4's NoahDataInterfaces: the contract between Noah and the database provider it
+// is set up with, the provider's error and the patient record Noah hands out.
+using System;
+
+namespace Noah.Interfaces
+{
+    /// <summary>A database provider: takes the login string and the business system's commands.</summary>
+    public interface INoahDataProvider
+    {
+        void DataAccessNoLogin(string loginString);
+        void HandleNoahData(ref object data);
+    }
+}
+
+namespace NoahDataInterfaces
+{
+    public class NoahDatabaseException : Exception
+    {
+        public NoahDatabaseException(string message) : base(message) { }
+    }
+}
+
+namespace NoahDataInterfaces.Domain
+{
+    public class PatientData
+    {
+        public int ID;
+        public Guid PatientGUID;
+        public string FirstName, MiddleName, LastName;
+    }
+}
