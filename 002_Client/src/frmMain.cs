@@ -100,7 +100,7 @@ namespace Client
     private GroupBox gbSessionOptions;
     private CheckBox chkLatestAudio;
     private CheckBox chkFastView;
-    private XmlThemeLoader xtl = new XmlThemeLoader();
+    private XCoolForm.XmlThemeLoader xtl = new XCoolForm.XmlThemeLoader();
     private System.Collections.ArrayList lHearingInstrumentSelections = new System.Collections.ArrayList();
     private System.Collections.ArrayList lJournalNotes = new System.Collections.ArrayList();
     private System.Windows.Application lApplication = null;
@@ -1691,7 +1691,7 @@ namespace Client
       initApplication();
       frmDashboard dashboardWindow = new frmDashboard(businessAPI, null, null, NoahDashboardWindow_PatientChanged, NoahDashboardWindow_AlertUpdated);
       ElementHost.EnableModelessKeyboardInterop(dashboardWindow);
-      dashboardWindow.WindowState = WindowState.Maximized;
+      dashboardWindow.WindowState = System.Windows.WindowState.Maximized;
       dashboardWindow.ShowDialog();
     }
 
@@ -1811,7 +1811,7 @@ namespace Client
       initApplication();
       MobileConfig.frmMobileConfig f = new MobileConfig.frmMobileConfig(businessAPI);
       ElementHost.EnableModelessKeyboardInterop(f);
-      f.WindowState = WindowState.Maximized;
+      f.WindowState = System.Windows.WindowState.Maximized;
       f.ShowDialog();
     }
 

@@ -20,6 +20,7 @@ namespace NoahStore
         public List<StoreModule> Modules = new List<StoreModule>();
         public List<StoreAlert> Alerts = new List<StoreAlert>();
         public List<StoreFastView> FastViews = new List<StoreFastView>();
+        public List<StoreApp> Apps = new List<StoreApp>();
 
         public static string FilePath
         {
@@ -105,6 +106,7 @@ namespace NoahStore
         public DateTime CreateDate;
         public string CreatedBy;
         public bool ActivePatient = true;
+        public string HomeTelephone, WorkTelephone, MobileTelephone, Insurance1, Insurance2, Referral, Physician, Other1, Other2;
         public List<StoreSession> Sessions = new List<StoreSession>();
     }
 
@@ -170,5 +172,17 @@ namespace NoahStore
         public int Version;
         public DateTime CreateDate;
         public DateTime LastModifiedDate;
+    }
+
+    /// <summary>A business system registered with Noah (RegisterNoahApp).</summary>
+    public class StoreApp
+    {
+        public string Company;
+        public string Name;
+        public string AppType;
+        public string ExePath;
+        public string StartIn;
+        public string CmdLineArgs;
+        public bool Preferred;
     }
 }

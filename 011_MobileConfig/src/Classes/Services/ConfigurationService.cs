@@ -232,7 +232,7 @@ namespace MobileConfig.Classes.Services
         /// Runs both lookups on background threads, so they cannot keep the process alive. It waits
         /// up to timeOut milliseconds for the first one to signal.
         /// </summary>
-        private void ExecuteWithTimeout(int timeOut, Action a1, Action a2)
+        private void ExecuteWithTimeout(int timeOut, System.Action a1, System.Action a2)
         {
             try
             {
