@@ -55,6 +55,8 @@ namespace Himsa.Noah.BusinessAPI
             store.CurrentPatientId = store.FindPatient(patientID) != null ? patientID : 0;
             store.Save();
             currentID = store.CurrentPatientId;
+            if (provider != null)
+                provider.SetCurrentPatientID(currentID);
         }
 
         public Patient CurrentPatient

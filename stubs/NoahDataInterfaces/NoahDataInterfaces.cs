@@ -4,10 +4,11 @@ using System;
 
 namespace Noah.Interfaces
 {
-    /// <summary>A database provider: takes the login string and the business system's commands.</summary>
+    /// <summary>A database provider: takes the login string, Noah's current patient and the business system's commands.</summary>
     public interface INoahDataProvider
     {
         void DataAccessNoLogin(string loginString);
+        void SetCurrentPatientID(int patientID);
         void HandleNoahData(ref object data);
     }
 }
