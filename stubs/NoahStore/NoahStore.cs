@@ -108,6 +108,10 @@ namespace NoahStore
         public bool ActivePatient = true;
         public string HomeTelephone, WorkTelephone, MobileTelephone, Insurance1, Insurance2, Referral, Physician, Other1, Other2;
         public List<StoreSession> Sessions = new List<StoreSession>();
+        /// <summary>Device serial numbers the business system keeps for the patient.</summary>
+        public string DeviceSerialNbrs;
+        /// <summary>Visits the business system made from the patient's visit actions.</summary>
+        public List<StoreVisit> Visits = new List<StoreVisit>();
     }
 
     public class StoreSession
@@ -115,6 +119,14 @@ namespace NoahStore
         public int Id;
         public DateTime CreateDate;
         public List<StoreAction> Actions = new List<StoreAction>();
+    }
+
+    /// <summary>A visit: the date, description and visit XML of a visit action.</summary>
+    public class StoreVisit
+    {
+        public DateTime CreateDate;
+        public string Description;
+        public string Xml;
     }
 
     public class StoreAction
@@ -135,6 +147,8 @@ namespace NoahStore
         public short DeviceType;
         public bool Hidden;
         public bool Removed;
+        /// <summary>Ids of the actions this action references.</summary>
+        public List<int> References = new List<int>();
     }
 
     public class StoreModule
