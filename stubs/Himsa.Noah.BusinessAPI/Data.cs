@@ -67,7 +67,8 @@ namespace Himsa.Noah.BusinessAPI
         public short DeviceType;
         public bool Hidden, Removed;
         public Module Module;
-        public Actions ReferencedActions = new Actions();
+        private Store store;
+        private List<int> references;
 
         private Action() { }
 
@@ -78,9 +79,23 @@ namespace Himsa.Noah.BusinessAPI
             UserInitials = a.UserInitials; DataType.Code = a.DataTypeCode; DataType.Format = a.DataFormat;
             DataType.FormatExt = a.DataFormatExt; PublicData = a.PublicData; PrivateData = a.PrivateData;
             DeviceType = a.DeviceType; Hidden = a.Hidden; Removed = a.Removed;
+            this.store = store; references = a.References;
             StoreModule m = store.Modules.Find(x => x.Id == a.ModuleId);
             if (m != null)
                 Module = new Module(m);
+        }
+
+        /// <summary>The actions of the store this action references.</summary>
+        public Actions ReferencedActions
+        {
+            get
+            {
+                Actions result = new Actions();
+                foreach (StorePatient p in store.Patients)
+                    foreach (StoreSession s in p.Sessions)
+                        result.AddRange(s.Actions.FindAll(a => references.Contains(a.Id)).ConvertAll(a => new Action(a, store)));
+                return result;
+            }
         }
 
         /// <summary>

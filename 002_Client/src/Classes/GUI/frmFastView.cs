@@ -16,7 +16,6 @@ namespace Client.Classes.GUI
     public frmFastView(NoahFastViewVO pFastView)
     {
       pbFastView = new PictureBox();
-      pbFastView.Dock = DockStyle.Fill;
       pbFastView.SizeMode = PictureBoxSizeMode.AutoSize;
       pbFastView.Image = getImage(CompressionUtils.Decompress(pFastView.data));
 
