@@ -209,7 +209,7 @@ namespace Client
           Register.startNoahServices();
           Register.InstallAsPrefered();
         }
-        else if (cmds.Length == 1 && (cmds[0] == "?" || cmds[0] == @"/?" || cmds[0] == "-?"))
+        else if (cmds.Length == 2 && (cmds[1] == "?" || cmds[1] == @"/?" || cmds[1] == "-?"))
         { 
           Register.Usage();
           return;
@@ -1032,7 +1032,7 @@ namespace Client
 
       if (businessAPI.HIPAALogEnabled)
       {
-        businessAPI.HIPAALogPatientActivity(HIPAPatientActivityInf.DeleteSession,
+        businessAPI.HIPAALogPatientActivity(HIPAPatientActivityInf.DeleteAction,
         businessAPI.CurrentPatient.FirstName,
         businessAPI.CurrentPatient.LastName,
         businessAPI.CurrentPatient.Id,

@@ -164,5 +164,5 @@ namespace Himsa.Noah.BusinessAPI
 
     public delegate void BusinessAPIEventDelegate(IBusinessAPIEventArg arg);
 
-    public enum HIPAPatientActivityInf { DeleteSession }
+    public enum HIPAPatientActivityInf { DeleteSession, DeleteAction }
 }

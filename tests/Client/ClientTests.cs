@@ -144,6 +144,8 @@ namespace Tests.Client
             CEDataServices.putFastView(context5, 13, new DateTime(2026, 11, 2), new DateTime(2026, 11, 3), (int)Himsa.Noah.Common.DATAFORMATENUM.IMAGEV1, 1, CompressionUtils.Compress(new byte[] { 7, 8, 9 }));
             int[] fastViewActions = CEDataServices.getFastViewActions(context5, 5);
             byte[] nhax = NhaxExportUtilsTMP.buildPatientNhaxBytes(context5, new[] { new BusinessAPI().CurrentPatient }, fastViewActions, true);
+            // The root's last offset points at the misc section (type 0x204), after the users.
+            Assert.Equal(0x204u, BitConverter.ToUInt32(nhax, (int)BitConverter.ToInt64(nhax, 32) + 4));
             string file = Path.GetTempFileName();
             File.WriteAllBytes(file, nhax);
             try

@@ -48,7 +48,7 @@ namespace Client.Classes.Utils {
       long    userOffset             = patientDirectoryOffset + pPatientDirectoryBytes.Length;
       byte[]  userOffsetData         = BitConverter.GetBytes(userOffset);
       sectionData                    = combineByteArrays(sectionData, userOffsetData);
-      byte[]  miscOffsetData         = BitConverter.GetBytes(userOffset);
+      byte[]  miscOffsetData         = BitConverter.GetBytes(userOffset + pUserSectionBytes.Length);
       sectionData                    = combineByteArrays(sectionData, miscOffsetData);
 
       //Get array of root section data
