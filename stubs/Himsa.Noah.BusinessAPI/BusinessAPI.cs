@@ -29,6 +29,7 @@ namespace Himsa.Noah.BusinessAPI
         public void Initialize(string host, object hostInfo, IBSCallBack callBack, NoahAppType appType)
         {
             provider = DatabaseProvider.Create();
+            watchStore();
         }
 
         public void ModulesCanSetPatient(bool canSet) { }
