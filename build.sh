@@ -8,7 +8,7 @@ dotnet build BackEnd.slnx -nologo -v q -clp:ErrorsOnly || exit 1
 packages=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
 mkdir -p TestResults
 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-    tests/bin/Debug/net48/Tests.dll -noshadow -xml TestResults/results.xml "$@"
+    tests/bin/Debug/net48/Tests.dll -noshadow -parallel none -xml TestResults/results.xml "$@"
 rc=$?
 python3 - <<'PY' || exit 1
 import xml.etree.ElementTree as ET
