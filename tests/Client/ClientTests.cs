@@ -216,7 +216,7 @@ namespace Tests.Client
             Assert.Equal(new DateTime(2026, 11, 2), stored.CreateDate);
             Assert.Equal("Visit", stored.Description);
             Assert.Equal("<Visit/>", stored.Xml);
-            Assert.Equal("SN1`SN2", patient.DeviceSerialNbrs);
+            Assert.Equal("SN1,SN2", patient.DeviceSerialNbrs);
         }
 
         [Fact]

@@ -59,8 +59,9 @@ namespace SelveRen.Noah.Database
                     CEDataServices.addActionVisit(context, context.patientID, DateTime.Parse(visit[0]), visit[1], visit[2]);
                     break;
                 case Noah4SystemCommandEnum.UPDATE_DEVICE_INFO:
-                    // The serial numbers of the patient's hearing instruments, separated by "`".
-                    CEDataServices.putPatient(context, context.patientID, (string)cmd.Data);
+                    // The serial numbers of the patient's hearing instruments come separated by "`";
+                    // the cloud takes them comma separated.
+                    CEDataServices.putPatient(context, context.patientID, ((string)cmd.Data).Replace('`', ','));
                     break;
                 case Noah4SystemCommandEnum.DELETE_SESSION:
                     CEDataServices.deleteSession(context, (int)cmd.Data, context.patientID);
