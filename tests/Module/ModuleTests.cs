@@ -12,7 +12,13 @@ using System.Windows.Forms;
 using Module;
 using Module.Classes.Utils;
 using Module.Classes.ValueHolders;
-using NoahStore;
+// The store is written through the web service stand-in's copy of the Noah store classes.
+using Store = standin::NoahStore.Store;
+using StoreAction = standin::NoahStore.StoreAction;
+using StorePatient = standin::NoahStore.StorePatient;
+using StoreSession = standin::NoahStore.StoreSession;
+using StoreSetupData = standin::NoahStore.StoreSetupData;
+using StoreUser = standin::NoahStore.StoreUser;
 using Xunit;
 
 namespace Tests.NoahModule
