@@ -1,7 +1,11 @@
 // Stand-in for Noah 4's module API (Himsa.Noah.Modules): a module connects, reads the current
 // user and patient and adds actions. Everything is read from and written to the one Noah store
-// file (stubs/NoahStore). No Noah host is running, so nothing raises EventPublisher.Notify.
+// file (stubs/NoahStore). Noah's shutdown is the store's ShuttingDown flag: a connected module
+// is told through EventPublisher.Notify (notification 25) on the thread that connected (a
+// WinForms timer of that thread's message loop reads the store every second).
 using System;
+using System.IO;
+using System.Windows.Forms;
 using NoahStore;
 
 namespace Himsa.Noah.Modules
@@ -21,12 +25,21 @@ namespace Himsa.Noah.Modules
     public class EventPublisher
     {
         public event EventHandler Notify;
+
+        internal void raise(NotifyEventArgs pArgs)
+        {
+            EventHandler handler = Notify;
+            if (handler != null)
+                handler(this, pArgs);
+        }
     }
 
     public class ModuleAPI
     {
+        private const int NOAH_SHUTDOWN = 25;
         private ICallbackHandler callbackHandler;
         private bool connected;
+        private Timer storeWatch;
 
         public ModuleAPI() { EventPublisher = new EventPublisher(); }
 
@@ -44,12 +57,37 @@ namespace Himsa.Noah.Modules
             ModuleId = pModuleId;
             callbackHandler = pCallbackHandler;
             connected = true;
+            storeWatch = new Timer();
+            storeWatch.Interval = 1000;
+            storeWatch.Tick += watchStore;
+            storeWatch.Start();
         }
 
         public void Disconnect()
         {
             connected = false;
             callbackHandler = null;
+            if (storeWatch != null)
+                storeWatch.Dispose();
+            storeWatch = null;
+        }
+
+        /// <summary>
+        /// Reads the store every second; once Noah is shutting down the module is told.
+        /// </summary>
+        private void watchStore(object sender, EventArgs e)
+        {
+            try
+            {
+                if (!connected || !Store.Load().ShuttingDown)
+                    return;
+                storeWatch.Stop();
+                EventPublisher.raise(new NotifyEventArgs(NOAH_SHUTDOWN));
+            }
+            catch (Exception exception) when (exception is IOException || exception is InvalidOperationException)
+            {
+                // The store is being written: it is read again on the next tick.
+            }
         }
 
         public User CurrentUser

@@ -85,10 +85,13 @@ namespace Himsa.Noah.Modules
         {
             Store store = api.LoadConnected();
             StorePatient patient = store.FindPatient(Id);
-            StoreSession session = patient.Sessions.Find(s => s.CreateDate.Date == DateTime.Today);
+            // Noah keeps times to the second, so the actions a module saves together share theirs.
+            DateTime now = DateTime.Now;
+            now = now.AddTicks(-(now.Ticks % TimeSpan.TicksPerSecond));
+            StoreSession session = patient.Sessions.Find(s => s.CreateDate.Date == now.Date);
             if (session == null)
             {
-                session = new StoreSession { Id = store.NextId(), CreateDate = DateTime.Now };
+                session = new StoreSession { Id = store.NextId(), CreateDate = now };
                 patient.Sessions.Add(session);
             }
             StoreUser user = store.FindUser(store.CurrentUserId);
@@ -99,8 +102,8 @@ namespace Himsa.Noah.Modules
                 DataTypeCode = pAction.DataType.Code,
                 DataFormat = pAction.DataType.Format,
                 PublicData = pAction.GetPublicData(),
-                CreateDate = DateTime.Now,
-                LastModifiedDate = DateTime.Now,
+                CreateDate = now,
+                LastModifiedDate = now,
                 Description = pAction.Description,
                 ModuleId = api.ModuleId,
                 UserInitials = user == null ? null : user.Initials,

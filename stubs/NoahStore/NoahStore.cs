@@ -15,6 +15,8 @@ namespace NoahStore
     {
         public int CurrentUserId;
         public int CurrentPatientId;
+        /// <summary>Set when Noah shuts down: connected modules are told (notification 25).</summary>
+        public bool ShuttingDown;
         public List<StoreUser> Users = new List<StoreUser>();
         public List<StorePatient> Patients = new List<StorePatient>();
         public List<StoreModule> Modules = new List<StoreModule>();
