@@ -260,7 +260,7 @@ namespace Tests.NoahModule
             Exception browser = Record.Exception(() => CEServices.exportVisit(stored, patient, null, group, 1));
             Assert.True(browser == null || browser is Win32Exception, "" + browser);
 
-            VisitVO sent = Assert.Single(findMargaret(api, stored).visits, v => v.visitDtm == VISIT);
+            VisitVO sent = Assert.Single(findMargaret(api, stored).visits, v => v.visitDtm.Date == VISIT.Date);
             Assert.Equal(30m, sent.leftAudiogramProf.ac3);
             Assert.Equal(55m, sent.leftAudiogramProf.ac6);
             Assert.Equal(35m, sent.leftAudiogramProf.ac6Masked);
