@@ -50,7 +50,7 @@ namespace Himsa.Noah.Modules
         public void Connect(int pModuleId, ICallbackHandler pCallbackHandler)
         {
             if (connected)
-                throw new InvalidOperationException("ModuleAlreadyRunning");
+                throw new InvalidOperationException("The module is already connected to Noah.");
             Store store = Store.Load();
             if (store.FindUser(store.CurrentUserId) == null)
                 throw new InvalidOperationException("No Noah user is logged in (" + Store.FilePath + ").");
