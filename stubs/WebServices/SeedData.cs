@@ -1,5 +1,7 @@
 // Stand-in for the SelveRen cloud web services: the in-memory store, seeded from seed.xml.
 using System.IO;
+using System.Reflection;
+using System.Xml;
 using System.Xml.Serialization;
 using NordeVia.PatientServices;
 
@@ -27,12 +29,25 @@ namespace WebServiceStandIn
             public AudiometerVO levels;
         }
 
+        /// <summary>
+        /// A level that a seeded visit leaves out holds the service's no-value mark (-100000), as in
+        /// the visits the Module sends.
+        /// </summary>
         public static SeedData load(string pPath)
         {
-            using (Stream stream = File.OpenRead(pPath))
+            XmlDocument document = new XmlDocument();
+            document.Load(pPath);
+            foreach (XmlElement prof in document.SelectNodes("//*[local-name()='leftAudiogramProf' or local-name()='rightAudiogramProf']"))
             {
-                return (SeedData) new XmlSerializer(typeof(SeedData)).Deserialize(stream);
+                foreach (PropertyInfo level in typeof(AudiogramProfVO).GetProperties())
+                {
+                    if (level.PropertyType == typeof(decimal) && prof[level.Name, prof.NamespaceURI] == null)
+                    {
+                        prof.AppendChild(document.CreateElement(level.Name, prof.NamespaceURI)).InnerText = "-100000";
+                    }
+                }
             }
+            return (SeedData) new XmlSerializer(typeof(SeedData)).Deserialize(new XmlNodeReader(document));
         }
     }
 }

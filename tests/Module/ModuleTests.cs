@@ -285,6 +285,7 @@ namespace Tests.NoahModule
             Assert.Equal(visit.visitDtm.Date, back.visitDtm.Date);
             Assert.Equal(45m, back.leftAudiogramProf.ac4);
             Assert.Equal(70m, back.leftAudiogramProf.ac8);
+            Assert.Equal(AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE, back.leftAudiogramProf.ac7);
             Assert.Equal(20m, back.leftAudiogramProf.bc2);
             Assert.Equal(40m, back.rightAudiogramProf.ac6Masked);
             Assert.Equal(75m, back.rightAudiogramProf.ac8);
