@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -50,16 +48,12 @@ namespace Tests.NoahModule
 
         public ModuleTests()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-            probe.Stop();
-            string seed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.xml");
-            this.server = standin::WebServiceStandIn.Program.start(port, standin::WebServiceStandIn.SeedData.load(seed));
+            string siteURL;
+            this.server = Tests.WebService.StandIn.start(out siteURL);
             Environment.SetEnvironmentVariable("NOAH_STORE", this.storeFile);
             // The module reads its theme file from the working folder under Mono.
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            this.setup.siteURL = "http://127.0.0.1:" + port;
+            this.setup.siteURL = siteURL;
             this.setup.userID = USER;
             this.setup.password = PASSWORD;
             this.setup.clinicID = "1";

@@ -1,8 +1,6 @@
 extern alias standin;
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Web.Services.Protocols;
 using SelveRen.Noah.Classes.Services;
 using SelveRen.Noah.Classes.ValueHolders;
@@ -38,13 +36,9 @@ namespace Tests.WebService
             store.Patients.Add(patient);
             store.Save();
 
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-            probe.Stop();
-            string seed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.xml");
-            this.server = standin::WebServiceStandIn.Program.start(port, standin::WebServiceStandIn.SeedData.load(seed));
-            this.context.siteDomain = "http://127.0.0.1:" + port;
+            string siteURL;
+            this.server = StandIn.start(out siteURL);
+            this.context.siteDomain = siteURL;
             this.context.userID = 1;
             this.context.userName = "Anna Berg";
             this.context.userPassword = "noah";

@@ -1,8 +1,6 @@
 extern alias standin;
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Web.Services.Protocols;
 using NordeVia.PatientServices;
 using Xunit;
@@ -23,13 +21,9 @@ namespace Tests.WebService
 
         public PatientServicesWSTests()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-            probe.Stop();
-            string seed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.xml");
-            this.server = standin::WebServiceStandIn.Program.start(port, standin::WebServiceStandIn.SeedData.load(seed));
-            this.service.Url = "http://127.0.0.1:" + port + "/WebServices/PatientServicesWS.asmx";
+            string siteURL;
+            this.server = StandIn.start(out siteURL);
+            this.service.Url = siteURL + "/WebServices/PatientServicesWS.asmx";
         }
 
         public void Dispose()
