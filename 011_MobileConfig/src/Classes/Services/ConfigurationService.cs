@@ -314,7 +314,7 @@ namespace MobileConfig.Classes.Services
         private NoahMobileCloudDataCenter GetCloudDataCenterFromIP()
         {
             ExecuteWithTimeout(10000, GetGeolocationFreegeoip, GetGeolocationIpinfo);
-            return continent == Continent.NorthAmerica ? NoahMobileCloudDataCenter.Europe_1 : NoahMobileCloudDataCenter.NorthAmerica_2;
+            return continent == Continent.NorthAmerica ? NoahMobileCloudDataCenter.NorthAmerica_2 : NoahMobileCloudDataCenter.Europe_1;
         }
 
         /// <summary>
