@@ -79,7 +79,7 @@ namespace Module.Classes.GUI
             this.txtLog.ReadOnly = true;
             this.txtLog.ScrollBars = ScrollBars.Both;
             this.txtLog.Size = new Size(600, 320);
-            this.txtLog.WordWrap = false;
+            this.txtLog.WordWrap = true;
             this.chkDebug.AutoSize = true;
             this.chkDebug.Location = new Point(12, 360);
             this.chkDebug.Name = "chkDebug";
