@@ -24,6 +24,7 @@ namespace Himsa.Noah.BusinessAPI
             seenActions = currentActions();
             watcher = new FileSystemWatcher(Path.GetDirectoryName(path), Path.GetFileName(path));
             watcher.Changed += (sender, e) => storeChanged();
+            watcher.Renamed += (sender, e) => storeChanged(); // a save renames its new file over the store
             watcher.EnableRaisingEvents = true;
         }
 
@@ -43,7 +44,7 @@ namespace Himsa.Noah.BusinessAPI
             }
             catch (Exception)
             {
-                return; // the file is being written: its next change is read
+                return; // the store could not be read: this change is skipped, the next one is read
             }
             seenActions = actions;
             if (BusinessAPIEvent == null)

@@ -86,7 +86,7 @@ namespace Himsa.Noah.Modules
             }
             catch (Exception exception) when (exception is IOException || exception is InvalidOperationException)
             {
-                // The store is being written: it is read again on the next tick.
+                // The store could not be read: it is read again on the next tick.
             }
         }
 

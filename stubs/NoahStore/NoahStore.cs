@@ -43,10 +43,19 @@ namespace NoahStore
                 return (Store)new XmlSerializer(typeof(Store)).Deserialize(fs);
         }
 
+        /// <summary>
+        /// Writes a new file beside the store, then renames it over the store (File.Replace is
+        /// rename(2) under Mono), so a reader sees the old store or the new one, never a part.
+        /// </summary>
         public void Save()
         {
-            using (FileStream fs = new FileStream(FilePath, FileMode.Create, FileAccess.Write, FileShare.Read))
+            string temp = FilePath + "." + Guid.NewGuid().ToString("N") + ".tmp";
+            using (FileStream fs = new FileStream(temp, FileMode.CreateNew, FileAccess.Write, FileShare.None))
                 new XmlSerializer(typeof(Store)).Serialize(fs, this);
+            if (File.Exists(FilePath))
+                File.Replace(temp, FilePath, null);
+            else
+                File.Move(temp, FilePath);
         }
 
         public StoreUser FindUser(int id) { return Users.Find(u => u.Id == id); }
