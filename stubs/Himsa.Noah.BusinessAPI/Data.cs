@@ -110,9 +110,12 @@ namespace Himsa.Noah.BusinessAPI
 
     public class Module
     {
-        public string Name, ModuleVersionNumber, LogoDLLPath;
-        public int ModuleID, ManufacturerModuleID;
-        public bool Show;
+        public string Name { get; set; }
+        public string ModuleVersionNumber { get; set; }
+        public string LogoDLLPath { get; set; }
+        public int ModuleID { get; set; }
+        public int ManufacturerModuleID { get; set; }
+        public bool Show { get; set; }
 
         internal Module(StoreModule m)
         {
