@@ -33,7 +33,11 @@ namespace NoahDataObjects
     [Serializable]
     public class FastView
     {
-        public enum DataFormat { Jpg, Pdf, Rtf }
+        /// <summary>
+        /// The Noah data format codes (Himsa.Noah.Common.DATAFORMATENUM): a JPEG image is IMAGEV1
+        /// (shown in a window), a PDF is PDFV1. No code names RTF, so Rtf stays apart from them.
+        /// </summary>
+        public enum DataFormat { Jpg = 700, Pdf = 600, Rtf = 2 }
 
         public byte[] Data;
         public DateTime CreateDate;
