@@ -3,7 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Web.Services;
+using System.Xml.Serialization;
 using NoahStore;
 using SelveRen.Noah.NoahWebServices;
 
@@ -69,6 +71,54 @@ namespace WebServiceStandIn
             fastView.Data = viewData;
             store.FastViews.Add(fastView);
             store.Save();
+        }
+
+        /// <summary>
+        /// The patient with its sessions and their actions.
+        /// </summary>
+        public NoahPatientVO getPatientByID(string userName, string password, int patientID)
+        {
+            StorePatient patient = findPatient(open(userName, password), patientID);
+            NoahPatientVO result = new NoahPatientVO();
+            result.id = patient.Id;
+            result.patientGUID = patient.PatientGUID;
+            result.patientNo = patient.PatientNo;
+            result.firstName = patient.FirstName;
+            result.middleName = patient.MiddleName;
+            result.lastName = patient.LastName;
+            result.birthDate = patient.BirthDate;
+            result.sessions = patient.Sessions.ConvertAll(session =>
+            {
+                NoahSessionVO sessionVO = new NoahSessionVO();
+                sessionVO.id = session.Id;
+                sessionVO.patientID = patient.Id;
+                sessionVO.createDtm = session.CreateDate;
+                sessionVO.actions = session.Actions.ConvertAll(action => toActionVO(patient, session, action)).ToArray();
+                return sessionVO;
+            }).ToArray();
+            return result;
+        }
+
+        /// <summary>
+        /// The patient's actions of the action group, data types and modules asked (each when
+        /// given). With onlyLatest only the latest action of each data type is kept: of the latest
+        /// action group, then the latest created.
+        /// </summary>
+        public NoahActionVO[] getActionsByFilter(string userName, string password, int patientID, [XmlElement(IsNullable = true)] DateTime? actionGroup, int[] dataTypes, int[] modules, bool onlyLatest)
+        {
+            StorePatient patient = findPatient(open(userName, password), patientID);
+            List<NoahActionVO> result = new List<NoahActionVO>();
+            foreach (StoreSession session in patient.Sessions)
+            {
+                result.AddRange(session.Actions.FindAll(action => (actionGroup == null || action.ActionGroup == actionGroup)
+                    && (dataTypes == null || dataTypes.Contains(action.DataTypeCode)) && (modules == null || modules.Contains(action.ModuleId)))
+                    .ConvertAll(action => toActionVO(patient, session, action)));
+            }
+            if (onlyLatest)
+            {
+                result = result.GroupBy(action => action.dataTypeCode).Select(type => type.OrderBy(action => action.actionGroupDtm).ThenBy(action => action.createDtm).Last()).ToList();
+            }
+            return result.ToArray();
         }
 
         /// <summary>
@@ -277,6 +327,31 @@ namespace WebServiceStandIn
         {
             pStore.FastViews.RemoveAll(view => view.PatientId == pPatient.Id && view.ActionId == pActionID);
             pPatient.Sessions.ForEach(session => session.Actions.ForEach(action => action.References.Remove(pActionID)));
+        }
+
+        private static NoahActionVO toActionVO(StorePatient pPatient, StoreSession pSession, StoreAction pAction)
+        {
+            NoahActionVO result = new NoahActionVO();
+            result.id = pAction.Id;
+            result.patientID = pPatient.Id;
+            result.sessionID = pSession.Id;
+            result.actionGUID = pAction.ActionGUID;
+            result.actionGroupDtm = pAction.ActionGroup;
+            result.createDtm = pAction.CreateDate;
+            result.modifyDtm = pAction.LastModifiedDate;
+            result.userInitials = pAction.UserInitials;
+            result.moduleID = pAction.ModuleId;
+            result.devTypeCode = pAction.DeviceType;
+            result.dataTypeCode = (short) pAction.DataTypeCode;
+            result.dataFmtCodeStd = (short) pAction.DataFormat;
+            result.dataFmtCodePriv = (short) pAction.DataFormatExt;
+            result.description = pAction.Description;
+            result.publicData = pAction.PublicData;
+            result.privateData = pAction.PrivateData;
+            result.hidden = pAction.Hidden;
+            result.removed = pAction.Removed;
+            result.references = pAction.References.ToArray();
+            return result;
         }
 
         private static byte[] unzip(byte[] pData)
