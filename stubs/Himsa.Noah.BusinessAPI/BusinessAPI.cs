@@ -1,7 +1,8 @@
 // Stand-in for Noah 4's BusinessAPI: the host side a business system talks to. It reads and
 // writes the Noah store (stubs/NoahStore) and hands the business system's own database commands
 // and login string to the database provider named in the setting NOAH_DATABASE_PROVIDER (an
-// assembly-qualified type name); it does no command work of its own. LicenseInfo is always null.
+// assembly-qualified type name); it does no command work of its own. Once the provider has the
+// login string, the current patient's sessions and actions come from it. LicenseInfo is always null.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -18,6 +19,7 @@ namespace Himsa.Noah.BusinessAPI
     {
         internal static readonly List<Module> Running = new List<Module>();
         private INoahDataProvider provider;
+        private bool loggedIn;
 
         public bool FastViewsEnabled { get; set; }
         public bool HIPAALogEnabled { get { return false; } }
@@ -66,8 +68,22 @@ namespace Himsa.Noah.BusinessAPI
             {
                 Store store = Store.Load();
                 StorePatient p = store.FindPatient(store.CurrentPatientId);
+                if (p != null && loggedIn)
+                    p.Sessions = sessionsOf(p.Id);
                 return p == null ? null : new Patient(p, store);
             }
+        }
+
+        /// <summary>The patient's sessions, each with its actions, as the database provider gives them.</summary>
+        private List<StoreSession> sessionsOf(int patientID)
+        {
+            NoahDataObjects.Action[] actions = provider.GetActions(patientID);
+            return provider.GetSessions(patientID).Select(s => new StoreSession { Id = s.ID, CreateDate = s.CreateDate,
+                Actions = actions.Where(a => a.SessionID == s.ID).Select(a => new StoreAction { Id = a.ID, ActionGUID = a.ActionGUID,
+                    DataTypeCode = a.DataTypeCode, DataFormat = a.DataFmtStd, DataFormatExt = a.DataFmtExt, PublicData = a.PublicData,
+                    PrivateData = a.PrivateData, CreateDate = a.CreateDate, LastModifiedDate = a.LastModifiedDate, Description = a.Description,
+                    ModuleId = a.ModuleID, UserInitials = a.UserInitials, ActionGroup = a.ActionGroup, DeviceType = a.DeviceType,
+                    Hidden = a.Hidden, Removed = a.Removed, References = new List<int>(a.References ?? new int[0]) }).ToList() }).ToList();
         }
 
         public User CurrentUser
@@ -111,6 +127,7 @@ namespace Himsa.Noah.BusinessAPI
         public void DataAccessNoLogin(string loginString)
         {
             providerOrFail().DataAccessNoLogin(loginString);
+            loggedIn = true;
         }
 
         private INoahDataProvider providerOrFail()

@@ -4,12 +4,18 @@ using System;
 
 namespace Noah.Interfaces
 {
-    /// <summary>A database provider: takes the login string, Noah's current patient and the business system's commands.</summary>
+    /// <summary>
+    /// A database provider: takes the login string, Noah's current patient and the business system's
+    /// commands, and gives Noah a patient's sessions and actions.
+    /// </summary>
     public interface INoahDataProvider
     {
         void DataAccessNoLogin(string loginString);
         void SetCurrentPatientID(int patientID);
         void HandleNoahData(ref object data);
+        NoahDataObjects.Session[] GetSessions(int patientID);
+        /// <summary>The patient's actions, as the login string's display option asks.</summary>
+        NoahDataObjects.Action[] GetActions(int patientID);
     }
 }
 

@@ -1,5 +1,6 @@
 // Stand-in for Noah 4's NoahDataObjects assembly: the plain data records (Action, Session, FastView)
-// that Back end fills when it reads an .nhax export. Only the members Back end uses.
+// that Back end fills when it reads an .nhax export and its database provider gives Noah. Only the
+// members Back end uses.
 using System;
 
 namespace NoahDataObjects
@@ -7,6 +8,11 @@ namespace NoahDataObjects
     [Serializable]
     public class Action
     {
+        public int ID;
+        public int SessionID;
+        public byte[] PublicData;
+        public byte[] PrivateData;
+        public int[] References;
         public string UserInitials;
         public int ModuleID;
         public DateTime CreateDate;

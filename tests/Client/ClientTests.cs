@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Client.Classes.GUI;
 using Client.Classes.Utils;
 using Himsa.Noah.BusinessAPI;
@@ -14,6 +12,7 @@ using SelveRen.Noah.Classes.Services;
 using SelveRen.Noah.Classes.ValueHolders;
 using SelveRen.Noah.GPDP.Classes.Utils;
 using SelveRen.Noah.GPDP.Classes.Valueholders;
+using Tests.WebService;
 using Xunit;
 using static SelveRen.Noah.Database.GPDP;
 using Store = standin::NoahStore;
@@ -51,13 +50,7 @@ namespace Tests.Client
             store.Patients.Add(patient);
             store.Patients.Add(new Store.StorePatient { Id = 6, PatientGUID = Guid.NewGuid(), FirstName = "Tom", LastName = "Ward", CreatedBy = "AB" });
             store.Save();
-
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = standin::WebServiceStandIn.Program.start(port, standin::WebServiceStandIn.SeedData.load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.xml")));
-            site = "http://127.0.0.1:" + port;
+            server = StandIn.start(out site);
         }
 
         public void Dispose()
@@ -199,6 +192,31 @@ namespace Tests.Client
 
             command(api, Noah4SystemCommandEnum.DELETE_SESSION, 10);
             Assert.Empty(api.CurrentPatient.Sessions);
+        }
+
+        [Fact]
+        public void LatestResultsLeaveOnlyTheNewerAudiogramAndUntickingShowsBoth()
+        {
+            Store.Store store = Store.Store.Load();
+            Store.StoreSession newer = new Store.StoreSession { Id = 20, CreateDate = new DateTime(2026, 12, 1) };
+            newer.Actions.Add(action(21, 1, "Audiogram", new byte[] { 4 }));
+            newer.Actions[0].ActionGroup = newer.CreateDate;
+            store.FindPatient(5).Sessions.Add(newer);
+            store.Save();
+
+            BusinessAPI api = noah();
+            // frmMain.setPatient after chkLatestAudio changes: initContext hands Noah the token with
+            // getDisplayOption ("L" when ticked, null when not), then the patient is set again.
+            Func<string, IEnumerable<int>> actions = option =>
+            {
+                api.DataAccessNoLogin(token(site, "1", "Anna Berg", "noah", "5") + "^" + option);
+                int patientID;
+                api.SetCurrentPatientID(0, out patientID);
+                api.SetCurrentPatientID(5, out patientID);
+                return api.CurrentPatient.Sessions.SelectMany(session => session.Actions).Select(a => a.ID);
+            };
+            Assert.Equal(new[] { 12, 13, 21 }, actions("L"));
+            Assert.Equal(new[] { 11, 12, 13, 21 }, actions(null));
         }
 
         [Fact]

@@ -10,23 +10,31 @@ namespace SelveRen.Noah.Database
     /// <summary>
     /// The database provider Noah is set up with: Noah hands it the business system's login string
     /// (DataAccessNoLogin) and the Noah4SystemCommands the business system sends through
-    /// HandleNoahDataWrapper. Each command goes to the cloud through CEDataServices, with the
-    /// context from the login string's token.
+    /// HandleNoahDataWrapper, and asks it for a patient's sessions and actions. Each goes to the
+    /// cloud through CEDataServices, with the context from the login string's token.
     /// </summary>
     public partial class GPDP : INoahDataProvider
     {
         private CEContextVO context;
 
         /// <summary>
+        /// The display option of the login string: "L" (Latest Results) gives only the latest
+        /// action of each data type.
+        /// </summary>
+        private string displayOption;
+
+        /// <summary>
         /// The login string is the context token, then "^" and the display option.
         /// </summary>
         public void DataAccessNoLogin(string loginString)
         {
-            context = CEDataServices.decryptContextToken(loginString.Split('^')[0]);
+            string[] login = loginString.Split('^');
+            context = CEDataServices.decryptContextToken(login[0]);
             if (context == null)
             {
                 throw new ArgumentException("The login string holds no valid context token");
             }
+            displayOption = login.Length > 1 ? login[1] : null;
         }
 
         /// <summary>
@@ -43,10 +51,7 @@ namespace SelveRen.Noah.Database
         public void HandleNoahData(ref object data)
         {
             Noah4SystemCommand cmd = (Noah4SystemCommand)data;
-            if (context == null)
-            {
-                throw new InvalidOperationException("No login: DataAccessNoLogin was not called");
-            }
+            loggedIn();
             switch (cmd.Command)
             {
                 case Noah4SystemCommandEnum.GET_SYNC_PATIENT_IDS:
@@ -79,6 +84,41 @@ namespace SelveRen.Noah.Database
                 default:
                     throw new NotSupportedException("Noah4SystemCommand " + cmd.Command + " is not handled");
             }
+        }
+
+        /// <summary>
+        /// The patient's sessions, read afresh from the cloud: modules may have added some since
+        /// the patient was cached.
+        /// </summary>
+        public NoahDataObjects.Session[] GetSessions(int patientID)
+        {
+            CEDataServices.clearPatientCache(patientID);
+            return (CEDataServices.getSessions(loggedIn(), patientID) ?? new NoahSessionVO[0])
+                .Select(s => new NoahDataObjects.Session { ID = s.id, PatientID = s.patientID, CreateDate = s.createDtm }).ToArray();
+        }
+
+        /// <summary>
+        /// The patient's actions from the cloud; with the display option "L" only the latest of each.
+        /// </summary>
+        public NoahDataObjects.Action[] GetActions(int patientID)
+        {
+            return (CEDataServices.getActionsByFilter(loggedIn(), patientID, null, null, null, displayOption == "L") ?? new NoahActionVO[0])
+                .Select(a => new NoahDataObjects.Action
+                {
+                    ID = a.id, SessionID = a.sessionID, ActionGUID = a.actionGUID, CreateDate = a.createDtm, LastModifiedDate = a.modifyDtm,
+                    ActionGroup = a.actionGroupDtm, UserInitials = a.userInitials, ModuleID = a.moduleID, DeviceType = a.devTypeCode,
+                    Description = a.description, DataTypeCode = a.dataTypeCode, DataFmtStd = a.dataFmtCodeStd, DataFmtExt = a.dataFmtCodePriv,
+                    Hidden = a.hidden, Removed = a.removed, PublicData = a.publicData, PrivateData = a.privateData, References = a.references
+                }).ToArray();
+        }
+
+        private CEContextVO loggedIn()
+        {
+            if (context == null)
+            {
+                throw new InvalidOperationException("No login: DataAccessNoLogin was not called");
+            }
+            return context;
         }
     }
 }
