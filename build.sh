@@ -5,6 +5,10 @@ set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build BackEnd.slnx -nologo -v q -clp:ErrorsOnly || exit 1
+# The registry stand-in (stubs/advapi32) beside NOAH3DataCollector.exe and the tests, where Mono finds it.
+for dir in 006_NOAH3DataCollector/bin/Debug/net48 tests/bin/Debug/net48; do
+    cc -shared -fPIC -O2 -o "$dir/libadvapi32.so" stubs/advapi32/advapi32.c || exit 1
+done
 packages=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
 mkdir -p TestResults
 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \

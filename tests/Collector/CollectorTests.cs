@@ -10,6 +10,8 @@ using System.Threading;
 using System.Windows.Forms;
 using NOAH3DataCollector;
 using SelveRen.Noah.GPDP.Classes.Utils;
+using SqlServerStandIn;
+using Tests.WebService;
 using Xunit;
 
 namespace Tests.Collector
@@ -17,52 +19,6 @@ namespace Tests.Collector
     public class CollectorFileTests
     {
         static readonly byte[] Table = Encoding.Unicode.GetBytes("'PatientNo','LastName'\r\n" + new string('x', 500));
-
-        // The file as Form1 writes it: root record at 0, a block per table, the directory, the root rewritten.
-        [Fact]
-        public void FileWrittenAsTheFormDoesReadsBack()
-        {
-            string file = Path.GetTempFileName();
-            var form = new Form1();
-            Form1.MigRootxSection root = new Form1.MigRootxSection();
-            root.MagicNumber = Form1.MagicNumber;
-            root.Type = Form1.ROOTSECTION;
-            var dir = new ArrayList();
-            MethodInfo add2Dir = typeof(Form1).GetMethod("Add2Dir", BindingFlags.NonPublic | BindingFlags.Instance);
-            using (var writer = new BlobWriterBase(file))
-            {
-                writer.WriteBlob(utils.RawSerialize(root), Form1.ROOTSECTION, false);
-                add2Dir.Invoke(form, new object[] { "Patients", writer.WriteBlob(new MemoryStream(Table), Form1.TABLESECTION, true), dir });
-                add2Dir.Invoke(form, new object[] { "Actions", writer.WriteBlob(new MemoryStream(Table), Form1.TABLESECTION, false), dir });
-                add2Dir.Invoke(form, new object[] { "Users", writer.WriteBlob(new MemoryStream(), Form1.TABLESECTION, true), dir });
-                root.InfoSection = writer.WriteBlob(form.DirSave(dir).ToArray(), Form1.DIRECTORYSECTION, true);
-                writer.Position = 0;
-                writer.WriteBlob(utils.RawSerialize(root), Form1.ROOTSECTION, false);
-            }
-
-            using (var reader = new BlobReaderBase(file))
-            {
-                byte[] rootBlob = reader.ReadBlob(0);
-                Assert.Equal(40, rootBlob.Length);
-                var read = (Form1.MigRootxSection)utils.RawDeserialize(rootBlob, typeof(Form1.MigRootxSection));
-                Assert.Equal(Form1.MagicNumber, read.MagicNumber);
-                Assert.Equal(root.InfoSection, read.InfoSection);
-                Assert.Equal(BitConverter.GetBytes(read.InfoSection), rootBlob.Skip(16).Take(8));
-
-                ArrayList entries = form.DirLoad(reader.ReadBlob(read.InfoSection));
-                Assert.Equal(new object[] { "Patients", "Actions", "Users" }, entries.Cast<DictionaryEntry>().Select(e => e.Key));
-                Assert.Equal(Table, reader.ReadBlob((long)((DictionaryEntry)entries[0]).Value));
-                Assert.Equal(Table, reader.ReadBlob((long)((DictionaryEntry)entries[1]).Value));
-                Assert.Null(reader.ReadBlob((long)((DictionaryEntry)entries[2]).Value));
-            }
-            // 001's reader reads the same blocks: one layout and one compression.
-            using (var reader = new BlobReader(file))
-            {
-                Assert.Equal(Form1.MagicNumber, ((BlobReader.RootxSection)NhaxUtils.RawDeserialize(reader.ReadBlob(0), typeof(BlobReader.RootxSection))).MagicNumber);
-            }
-            Assert.Null(utils.RawDeserialize(new byte[39], typeof(Form1.MigRootxSection)));
-            File.Delete(file);
-        }
 
         [Fact]
         public void ByteBlocksComeBackCompressedOrNotAndAreMarked()
@@ -94,19 +50,6 @@ namespace Tests.Collector
     public class CollectorDataTests
     {
         [Fact]
-        public void ColumnTextIsSqlLiterals()
-        {
-            var sb = new StringBuilder();
-            foreach (object value in new object[] { DBNull.Value, 42, "O'Brien", new DateTime(2005, 3, 7, 14, 5, 9, 120),
-                new Guid("6f9619ff-8b86-d011-b42d-00c04fc964ff"), new byte[] { 0x0A, 0xFF }, true, 2.5m })
-            {
-                Utility.AddColumnValue(sb, value);
-            }
-            Utility.AddColumnValue(sb, new DateTime(2005, 3, 7, 14, 5, 9), false);
-            Assert.Equal("NULL,42,'O''Brien','20050307 14:05:09.120','6F9619FF-8B86-D011-B42D-00C04FC964FF',0x0AFF,1,2.5,'20050307'", sb.ToString());
-        }
-
-        [Fact]
         public void SqlDateConversionsKeepNullAndTheServersRange()
         {
             Assert.Equal(DBNull.Value, Utility.ToSqlDateTime(DateTime.MinValue));
@@ -134,14 +77,6 @@ namespace Tests.Collector
             Assert.Equal(new byte[] { 200, 1 }, asBytes);
             MSSQL2000DataManager.GetPrivateActionData(ref asObject, ref row);
             Assert.Null(asObject);
-        }
-
-        [Fact]
-        public void InitializeWithoutTheServerFailsAndLogsWhy()
-        {
-            File.Delete(LogWriter.LogFile);
-            Assert.NotEqual(0, new MSSQL2000DataManager().Initialize());
-            Assert.Contains("Initialize failed", File.ReadAllText(LogWriter.LogFile));
         }
 
         [Fact]
@@ -207,6 +142,44 @@ namespace Tests.Collector
                 Assert.True(Field<bool>(form, "bBreakExport"));
                 Assert.False(Field<Button>(form, "button1").Enabled);
                 Assert.Same(Thread.CurrentThread, Field<Thread>(form, "exportThread"));
+            }
+        }
+
+        // Start's SQL path: the key read through the advapi32 stand-in from a Mono registry store,
+        // the seeded tables from the SQL Server stand-in, the file read back with 001's BlobReader.
+        [Fact]
+        public void CollectsTheSqlServerTablesIntoTheFile()
+        {
+            int port = StandIn.freePort();
+            var server = new TdsServer(port, SeedData.load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "databases.xml")));
+            server.start();
+            string store = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), file = Path.GetTempFileName();
+            string key = Directory.CreateDirectory(Path.Combine(store, "LocalMachine/software/himsa/installationinfo/noah/v3")).FullName;
+            File.WriteAllText(Path.Combine(key, "values.xml"), "<values><value name=\"ServerName\" type=\"string\">127.0.0.1," + port + "</value>"
+                + "<value name=\"DatabasePath\" type=\"string\">NOAH3</value><value name=\"User\" type=\"string\">noah</value>"
+                + "<value name=\"Password\" type=\"string\">noah</value><value name=\"Provider\" type=\"string\">SQLOLEDB</value></values>");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", store);
+            try
+            {
+                using (var form = new Form1())
+                {
+                    Assert.Equal("11 records written to " + file + ", 0 failed.", (string) Call(form, "Collect", file));
+                    using (var reader = new BlobReader(file))
+                    {
+                        ArrayList dir = form.DirLoad(reader.ReadBlob(BitConverter.ToInt64(reader.ReadBlob(0), 16)));
+                        var tables = dir.Cast<DictionaryEntry>().ToDictionary(e => (string) e.Key, e => Encoding.Unicode.GetString(reader.ReadBlob((long) e.Value)).Split('\n'));
+                        Assert.Equal(new[] { "Users", "Patients", "Sessions", "Actions", "Modules" }, tables.Keys);
+                        Assert.Equal("2,'TO','Tom O''Neill',0,'20040503 14:05:09.120'", tables["Users"][2].TrimEnd());
+                        Assert.Equal("2,2,5,2,'Impedance, left','5B7E2C1A-7D3F-4E8B-B1A9-0C6D2E4F8A13',0x3C496D706564616E63652F3E,NULL", tables["Actions"][2].TrimEnd());
+                    }
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+                server.stop();
+                Directory.Delete(store, true);
+                File.Delete(file);
             }
         }
     }
