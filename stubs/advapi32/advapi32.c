@@ -22,6 +22,12 @@
 
 static char *keys[MAX_KEYS]; /* the folder of each open key; its handle is index + 1 */
 
+/* A handle RegOpenKeyExW gave out and RegCloseKey has not closed. */
+static int is_open(uint32_t hKey)
+{
+	return hKey != 0 && hKey <= MAX_KEYS && keys[hKey - 1];
+}
+
 static uint32_t lower(uint32_t c)
 {
 	return c >= 'A' && c <= 'Z' ? c + 'a' - 'A' : c;
@@ -101,7 +107,7 @@ static char *local_machine(void)
 int RegOpenKeyExW(uint32_t hKey, const uint16_t *lpSubKey, int32_t ulOptions, int32_t samDesired, uint32_t *phkResult)
 {
 	char *base = hKey == HKEY_LOCAL_MACHINE ? local_machine() : NULL;
-	if (!base && (hKey == 0 || hKey > MAX_KEYS || !keys[hKey - 1]))
+	if (!base && !is_open(hKey))
 		return ERROR_INVALID_HANDLE;
 	char *sub = to_utf8(lpSubKey, 1), *dir = malloc(strlen(base ? base : keys[hKey - 1]) + strlen(sub) + 2);
 	sprintf(dir, "%s/%s", base ? base : keys[hKey - 1], sub);
@@ -122,7 +128,7 @@ int RegOpenKeyExW(uint32_t hKey, const uint16_t *lpSubKey, int32_t ulOptions, in
 
 int RegQueryValueExW(uint32_t hKey, const uint16_t *lpValueName, int32_t lpReserved, uint32_t *lpType, uint8_t *lpData, int32_t *lpcbData)
 {
-	if (hKey == 0 || hKey > MAX_KEYS || !keys[hKey - 1])
+	if (!is_open(hKey))
 		return ERROR_INVALID_HANDLE;
 	char path[4096], *xml = NULL;
 	snprintf(path, sizeof path, "%s/values.xml", keys[hKey - 1]);
@@ -187,7 +193,7 @@ int RegCloseKey(uint32_t hKey)
 {
 	if (hKey == HKEY_LOCAL_MACHINE)
 		return 0;
-	if (hKey == 0 || hKey > MAX_KEYS || !keys[hKey - 1])
+	if (!is_open(hKey))
 		return ERROR_INVALID_HANDLE;
 	free(keys[hKey - 1]);
 	keys[hKey - 1] = NULL;
