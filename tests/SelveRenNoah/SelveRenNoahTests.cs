@@ -84,6 +84,38 @@ namespace Tests.SelveRenNoah
             Assert.Equal(Data, CompressionUtils.Decompress(PasswordZip(Data, "pw"), "pw"));
         }
 
+        // Runs in a domain whose folder holds SelveRen.Noah without SharpZipLib.
+        public class WithoutSharpZipLib : MarshalByRefObject
+        {
+            public byte[] RoundTrip(byte[] data)
+            {
+                Assert.Equal(CompressionUtils.ZipCompressionAssembly.GZip, CompressionUtils.ZipType);
+                return CompressionUtils.Decompress(CompressionUtils.Compress(data));
+            }
+        }
+
+        [Fact]
+        public void CompressionFallsBackToGZipWithoutSharpZipLib()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            foreach (Type type in new[] { typeof(CompressionUtils), typeof(WithoutSharpZipLib), typeof(Assert) })
+            {
+                File.Copy(type.Assembly.Location, Path.Combine(folder, Path.GetFileName(type.Assembly.Location)));
+            }
+            AppDomain domain = AppDomain.CreateDomain("WithoutSharpZipLib", null, new AppDomainSetup { ApplicationBase = folder });
+            try
+            {
+                var other = (WithoutSharpZipLib)domain.CreateInstanceAndUnwrap(typeof(WithoutSharpZipLib).Assembly.FullName, typeof(WithoutSharpZipLib).FullName);
+                Assert.Equal(Data, other.RoundTrip(Data));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(folder, true);
+            }
+        }
+
         [Fact]
         public void BlobReaderReadsPlainCompressedAndPasswordBlocks()
         {

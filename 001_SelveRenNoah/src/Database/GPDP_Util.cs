@@ -57,11 +57,8 @@ namespace SelveRen.Noah.Database
             /// <returns>Returns the converted LoginSystemInf.</returns>
             public static LoginSystemInf FromNoah4LoginSystemInf(Noah4LoginSystemInf n4lsi)
             {
-                // DefaultUserID is not passed on. This LoginSystemInf constructor always takes
-                // GPDP.Util.DefaultUserID, so n4lsi.DefaultUserID is dropped.
-                return new LoginSystemInf(n4lsi.LoginSystemEnabled, n4lsi.LockAccountAfterBadAtempts,
-                    n4lsi.PasswordNeverExpires, n4lsi.PasswordExpiresAfter, n4lsi.ForcePasswordChange,
-                    n4lsi.PasswordReminder);
+                // The copy constructor keeps n4lsi.DefaultUserID.
+                return new LoginSystemInf(n4lsi);
             }
 
             /// <summary>
@@ -71,11 +68,10 @@ namespace SelveRen.Noah.Database
             /// <returns>Returns the converted Noah4LoginSystemInf.</returns>
             public static Noah4LoginSystemInf ToNoah4LoginSystemInf(LoginSystemInf lsi)
             {
-                // LoginSystemInf.DefaultUserID is not copied, so the result keeps the field
-                // initializer's value of 8.
                 var n4lsi = new Noah4LoginSystemInf
                 {
                     LoginSystemEnabled = lsi.LoginSystemEnabled,
+                    DefaultUserID = lsi.DefaultUserID,
                     LockAccountAfterBadAtempts = lsi.LockAccountAfterBadAtempts,
                     PasswordNeverExpires = lsi.PasswordNeverExpires,
                     PasswordExpiresAfter = lsi.PasswordExpiresAfter,

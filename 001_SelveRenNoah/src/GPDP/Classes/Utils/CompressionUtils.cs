@@ -51,7 +51,7 @@ namespace SelveRen.Noah.GPDP.Classes.Utils
             try
             {
                 // None is set before the probe and stays None when the load returns null or
-                // throws.
+                // throws; the GZip fallback below then takes its place.
                 m_ZipType = ZipCompressionAssembly.None;
                 var AsmNew = AssemblyLoader("ICSharpCode.SharpZipLib");
                 if (AsmNew != null)
@@ -63,7 +63,7 @@ namespace SelveRen.Noah.GPDP.Classes.Utils
             {
                 Trace.WriteLine(ex);
             }
-            if (m_ZipType == ZipCompressionAssembly.NotInitialized)
+            if (m_ZipType == ZipCompressionAssembly.None)
             {
                 m_ZipType = ZipCompressionAssembly.GZip;
             }
