@@ -531,8 +531,9 @@ namespace SelveRen.Noah.Classes.Services
 		public static int[] getActionReferences(CEContextVO pContext, int pPatientID, int pActionID)
 		{
 			// The references are read from the cached patient data, not from a dedicated service
-			// call.
-			return getAction(pContext, pActionID, pPatientID).references;
+			// call. An action that is not found has none.
+			NoahActionVO action = getAction(pContext, pActionID, pPatientID);
+			return action == null ? null : action.references;
 		}
 
 		
@@ -1132,6 +1133,8 @@ namespace SelveRen.Noah.Classes.Services
 		{
 			buildNoahWebService(pContext).
 				putPatient(pContext.userName, pContext.userPassword, pPatientID, pDeviceSerialNbrs);
+
+			clearPatientCache(pPatientID);
 		}
 
 		/// <summary>
