@@ -47,9 +47,10 @@ namespace MineTec
             string lSOAPContent = SOAP_ENVELOPE_PREFIX + pSoapBody + SOAP_ENVELOPE_SUFFIX;
             byte[] lRequestBytes = Encoding.UTF8.GetBytes(lSOAPContent);
 
-            Stream lWritestream = lWebRequest.GetRequestStream();
-            lWritestream.Write(lRequestBytes, 0, lRequestBytes.Length);
-            lWritestream.Close();
+            using (Stream lWritestream = lWebRequest.GetRequestStream())
+            {
+                lWritestream.Write(lRequestBytes, 0, lRequestBytes.Length);
+            }
 
             IAsyncResult ar = lWebRequest.BeginGetResponse(null, null);
 

@@ -10,6 +10,9 @@ namespace FileMakerDataServices
 
         private static string LogFilePath;
 
+        // Remote calls run on several threads; one entry is appended at a time.
+        private static readonly object LogLock = new object();
+
         public static string logFilePath
         {
             get
@@ -35,7 +38,10 @@ namespace FileMakerDataServices
 
         public static void logEntry(string pLine)
         {
-            File.AppendAllText(logFilePath, DateTime.Now.ToString() + "\t" + pLine + Environment.NewLine);
+            lock (LogLock)
+            {
+                File.AppendAllText(logFilePath, DateTime.Now.ToString() + "\t" + pLine + Environment.NewLine);
+            }
         }
     }
 }
