@@ -48,43 +48,48 @@ namespace Client.Classes.Services
 
             Mouse.OverrideCursor = Cursors.Wait;
 
-            this.businessApi = businessApi;
-            configuration = businessApi.GetMobileCnf();
+            try
+            {
+                this.businessApi = businessApi;
+                configuration = businessApi.GetMobileCnf();
 
-            IsProvisioned = configuration.IsProvisioned;
-            IsNoahMobileCloudEnabled = configuration.InternetEnabled;
-            IsNoahMobileLanEnabled = configuration.LANEnabled;
-            Alias = configuration.HostName;
-            // Loading Alias from the stored host name counts as an initial value, not a user edit.
-            AliasChangedByUser = false; //Indicates that Alias has not been changed by User yet
-            DefaultAccessLevel = ToAccessLevel(configuration.DefaultAccessLevel);
-            this.manufactures = this.businessApi.Manufactures;
+                IsProvisioned = configuration.IsProvisioned;
+                IsNoahMobileCloudEnabled = configuration.InternetEnabled;
+                IsNoahMobileLanEnabled = configuration.LANEnabled;
+                Alias = configuration.HostName;
+                // Loading Alias from the stored host name counts as an initial value, not a user
+                // edit.
+                AliasChangedByUser = false; //Indicates that Alias has not been changed by User yet
+                DefaultAccessLevel = ToAccessLevel(configuration.DefaultAccessLevel);
+                this.manufactures = this.businessApi.Manufactures;
 
 
-            // With GeoLocation.SoftwareSetting this performs the network lookup, which can block
-            // the constructor for up to 10 seconds while the wait cursor is shown.
-            DataCenter = ToNoahMobileCloudDataCenter(configuration.GeoLocation);
-            ProxyHost = configuration.ProxyHost;
-            ProxyPort = configuration.ProxyPort;
-            UseProxy = configuration.UseProxy;
-            SupportEmail = configuration.EMail;
+                // With GeoLocation.SoftwareSetting this performs the network lookup, which can
+                // block the constructor for up to 10 seconds while the wait cursor is shown.
+                DataCenter = ToNoahMobileCloudDataCenter(configuration.GeoLocation);
+                ProxyHost = configuration.ProxyHost;
+                ProxyPort = configuration.ProxyPort;
+                UseProxy = configuration.UseProxy;
+                SupportEmail = configuration.EMail;
 
-            appPermissions = this.businessApi.GetAppPermissions();
-            // The default subset has to be taken from the same permission array that the full ID
-            // list comes from, so Custom IDs are a subset of FullAccess IDs.
-            AppPermission[] defaultPermissions = GetDefaultAppPermissions(appPermissions);
-            appPermissionIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(appPermissions);
-            defaultAppPermissionsIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(defaultPermissions);
+                appPermissions = this.businessApi.GetAppPermissions();
+                // The default subset has to be taken from the same permission array that the full
+                // ID list comes from, so Custom IDs are a subset of FullAccess IDs.
+                AppPermission[] defaultPermissions = GetDefaultAppPermissions(appPermissions);
+                appPermissionIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(appPermissions);
+                defaultAppPermissionsIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(defaultPermissions);
 
-            // This must run after appPermissions and manufactures are assigned, because each app's
-            // access level and manufacturer name are derived from them.
-            apps = GetApps();
+                // This must run after appPermissions and manufactures are assigned, because each
+                // app's access level and manufacturer name are derived from them.
+                apps = GetApps();
 
-            this.businessApi = businessApi;
-
-            // The cursor is only reset when the constructor finishes; an exception above leaves
-            // the wait cursor showing.
-            Mouse.OverrideCursor = null;
+                this.businessApi = businessApi;
+            }
+            finally
+            {
+                // The cursor is reset when the constructor finishes, also when a step above throws.
+                Mouse.OverrideCursor = null;
+            }
         }
 
         #region INoahMobileConfigurationService
@@ -269,13 +274,16 @@ namespace Client.Classes.Services
             try
             {
                 var geo = new GeoLocation();
+                // The lookup runs outside the lock, so a slow one cannot hold up the waiter after
+                // its timeout; only the result is taken under the lock.
+                var found = geo.GetContinent();
                 lock(LockObj)
                 {
                     // The first lookup to get here sets the continent; a later one keeps that
                     // value and only signals completion.
                     if(!continent.HasValue)
                     {
-                        continent = geo.GetContinent();
+                        continent = found;
                         if(Logger.log.IsDebugEnabled)
                         {
                             Logger.log.DebugFormat("ConfigurationService.GetGeolocationIpinfo: continent {0}", continent);
@@ -300,11 +308,12 @@ namespace Client.Classes.Services
             try
             {
                 var geo = new GeoLocation();
+                var found = geo.GetContinent();
                 lock(LockObj)
                 {
                     if(!continent.HasValue)
                     {
-                        continent = geo.GetContinent();
+                        continent = found;
                         if(Logger.log.IsDebugEnabled)
                         {
                             Logger.log.DebugFormat("ConfigurationService.GetGeolocationFreegeoip: continent {0}", continent);
@@ -476,8 +485,7 @@ namespace Client.Classes.Services
 
         public bool ProvisionRemoteHostIfNeeded(string hostName, out bool didAddRemoteHostName)
         {
-            // The wait cursor is never reset in this method, on either the success path or the
-            // failure path.
+            // The wait cursor is reset in the finally, on the success path and the failure path.
             Mouse.OverrideCursor = Cursors.Wait;
             didAddRemoteHostName = false;
             try
@@ -490,8 +498,8 @@ namespace Client.Classes.Services
 
                 if(!IsProvisioned)
                 {
-                    // The configuration is stored with IsProvisioned still false; only this
-                    // instance's flag is set to true further down.
+                    // The configuration is stored with IsProvisioned still false; it is stored
+                    // again as provisioned further down.
                     var newMobilecfg = new MobileCnf(IsProvisioned, IsNoahMobileCloudEnabled, IsNoahMobileLanEnabled, hostName, GetDefaultAppAccessLevel(), ToGeoLocation(DataCenter), SupportEmail,
                                                      ProxyHost, ProxyPort, UseProxy, false);
                     businessApi.PutMobileCnf(newMobilecfg);
@@ -511,8 +519,11 @@ namespace Client.Classes.Services
                     }
 
 
+                    AddNameToRemoteHost(hostName);
                     didAddRemoteHostName = true;
                     IsProvisioned = true;
+                    newMobilecfg.IsProvisioned = true;
+                    businessApi.PutMobileCnf(newMobilecfg);
                 }
             }
             catch(Exception ex)
@@ -520,6 +531,10 @@ namespace Client.Classes.Services
                 Logger.log.Error(ex);
                 // A failure is logged and reported as false, and didAddRemoteHostName stays false.
                 return false;
+            }
+            finally
+            {
+                Mouse.OverrideCursor = null;
             }
             return true;
         }

@@ -43,25 +43,31 @@ namespace MobileConfig.Classes.Services
 			if (businessApi == null)
 				return;
 
-			// The wait cursor stays set until the end; an exception in the calls below leaves it
-			// set.
+			// The wait cursor stays set until the end; the finally clears it, also when a call
+			// below throws.
 			Mouse.OverrideCursor = Cursors.Wait;
-			this.businessApi = businessApi;
-			this.provision = provision;
-			// RefreshData must run after provision is assigned, since every property is read from
-			// provision.MobileCnf; it can also block for the geolocation lookup.
-			RefreshData();
-			AliasChangedByUser = false;
-			manufactures = this.businessApi.Manufactures;
-			appPermissions = this.businessApi.GetAppPermissions();
-			var defaultAppPermissions = GetDefaultAppPermissions(appPermissions);
-			appPermissionIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(appPermissions);
-			defaultAppPermissionsIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(defaultAppPermissions);
-			// GetApps needs appPermissions already loaded, otherwise it returns an empty
-			// collection.
-			apps = GetApps();
-			this.businessApi = businessApi;
-			Mouse.OverrideCursor = null;
+			try
+			{
+				this.businessApi = businessApi;
+				this.provision = provision;
+				// RefreshData must run after provision is assigned, since every property is read
+				// from provision.MobileCnf; it can also block for the geolocation lookup.
+				RefreshData();
+				AliasChangedByUser = false;
+				manufactures = this.businessApi.Manufactures;
+				appPermissions = this.businessApi.GetAppPermissions();
+				var defaultAppPermissions = GetDefaultAppPermissions(appPermissions);
+				appPermissionIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(appPermissions);
+				defaultAppPermissionsIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(defaultAppPermissions);
+				// GetApps needs appPermissions already loaded, otherwise it returns an empty
+				// collection.
+				apps = GetApps();
+				this.businessApi = businessApi;
+			}
+			finally
+			{
+				Mouse.OverrideCursor = null;
+			}
 		}
 
 		private void RefreshData()
@@ -102,13 +108,13 @@ namespace MobileConfig.Classes.Services
 		public string DataTypeName(int dataTypeCode, string defaultName)
 		{
 			ActionCategory category = businessApi.ActionCategories.SingleOrDefault(x => x.Code == dataTypeCode);
-			return (category == null) ? null : category.Name;
+			return (category == null) ? defaultName : category.Name;
 		}
 
 		public string ManufacturerName(int manufacturerCode, string defaultName)
 		{
 			Common.Manufacturer category = businessApi.Manufactures.SingleOrDefault(x => x.Code == manufacturerCode);
-			return (category == null) ? null : category.Name;
+			return (category == null) ? defaultName : category.Name;
 		}
 
 		public bool IsNoahMobileCloudEnabled
@@ -282,6 +288,10 @@ namespace MobileConfig.Classes.Services
 			try
 			{
 				var ipLocation = new Utils.GeoLocation();
+				// The network lookup runs outside the lock; a failed one sets and signals nothing,
+				// so the other lookup or the timeout decides.
+				if (!ipLocation.GetGeoLocationIpinfo(null))
+					return;
 				// Both lookups share LockObj; whichever finishes first sets continent and the
 				// other keeps it.
 				lock (LockObj)
@@ -305,6 +315,8 @@ namespace MobileConfig.Classes.Services
 			try
 			{
 				var ipLocation = new Utils.GeoLocation();
+				if (!ipLocation.GetGeoLocationFreegeoip(null))
+					return;
 				lock (LockObj)
 				{
 					if (!continent.HasValue)
@@ -318,8 +330,6 @@ namespace MobileConfig.Classes.Services
 			}
 			catch (Exception)
 			{
-				// This rethrow ends a background thread, which in .NET terminates the process.
-				throw;
 			}
 		}
 
@@ -469,7 +479,7 @@ namespace MobileConfig.Classes.Services
 
 		/// <summary>
 		/// Does nothing and returns true when already provisioned. Otherwise it submits a first
-		/// configuration, then a second one with LAN disabled. It returns false on any exception,
+		/// configuration, then a second one marked provisioned. It returns false on any exception,
 		/// and RefreshData always reloads the properties from provision.
 		/// </summary>
 		public bool ProvisionRemoteHostIfNeeded(string hostName, out bool didAddRemoteHostName)
@@ -481,12 +491,12 @@ namespace MobileConfig.Classes.Services
 				MobileCnf originalSettings = provision.MobileCnf;
 				if (!IsProvisioned)
 				{
-					// Internet on and LAN off are fixed here, while the current IsProvisioned
-					// value (false) is stored. Local addresses and service-app settings are kept
-					// from the original settings.
+					// The user's Internet and LAN choices are stored with the current IsProvisioned
+					// value (false). Local addresses and service-app settings are kept from the
+					// original settings.
 					var mobileCnf = new MobileCnf(IsProvisioned,
-												  false,
-												  true,
+												  IsNoahMobileCloudEnabled,
+												  IsNoahMobileLanEnabled,
 												  hostName,
 												  GetDefaultAppAccessLevel(),
 												  ToGeoLocation(DataCenter),
@@ -515,11 +525,12 @@ namespace MobileConfig.Classes.Services
 					}
 					else
 					{
+						AddNameToRemoteHost(hostName);
 						didAddRemoteHostName = true;
 					}
 
 					IsProvisioned = true;
-					provision.MobileCnf.LANEnabled = false;
+					provision.MobileCnf.IsProvisioned = true;
 					provision.Submit();
 				}
 			}
@@ -530,6 +541,7 @@ namespace MobileConfig.Classes.Services
 			finally
 			{
 				RefreshData();
+				Mouse.OverrideCursor = null;
 			}
 			return true;
 		}

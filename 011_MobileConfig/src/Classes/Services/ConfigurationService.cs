@@ -36,22 +36,28 @@ namespace MobileConfig.Classes.Services
             if (businessApi == null)
                 return;
             // RefreshData can trigger a geolocation wait of up to ten seconds, so a wait cursor is
-            // shown. It is only cleared if no step throws.
+            // shown. It is cleared in the finally, also when a step throws.
             Mouse.OverrideCursor = Cursors.Wait;
-            this.businessApi = businessApi;
-            provision = businessApi.ProvisionCreate();
-            // This must run before the permission fields are filled. It only reads provision, not
-            // the permission arrays.
-            RefreshData();
-            AliasChangedByUser = false;
-            manufactures = this.businessApi.Manufactures;
-            appPermissions = this.businessApi.GetAppPermissions();
-            var defaultAppPermissions = GetDefaultAppPermissions(appPermissions);
-            appPermissionIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(appPermissions);
-            defaultAppPermissionsIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(defaultAppPermissions);
-            apps = GetApps();
-            this.businessApi = businessApi;
-            Mouse.OverrideCursor = null;
+            try
+            {
+                this.businessApi = businessApi;
+                provision = businessApi.ProvisionCreate();
+                // This must run before the permission fields are filled. It only reads provision,
+                // not the permission arrays.
+                RefreshData();
+                AliasChangedByUser = false;
+                manufactures = this.businessApi.Manufactures;
+                appPermissions = this.businessApi.GetAppPermissions();
+                var defaultAppPermissions = GetDefaultAppPermissions(appPermissions);
+                appPermissionIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(appPermissions);
+                defaultAppPermissionsIDs = this.businessApi.ConvertAppPermissionsToPermissionIDs(defaultAppPermissions);
+                apps = GetApps();
+                this.businessApi = businessApi;
+            }
+            finally
+            {
+                Mouse.OverrideCursor = null;
+            }
         }
 
         /// <summary>
@@ -91,18 +97,18 @@ namespace MobileConfig.Classes.Services
         }
 
         /// <summary>
-        /// Returns null when no category matches. SingleOrDefault throws if two categories share
-        /// the code.
+        /// Returns defaultName when no category matches. SingleOrDefault throws if two categories
+        /// share the code.
         /// </summary>
         public string DataTypeName(int dataTypeCode, string defaultName)
         {
-            return businessApi.ActionCategories.SingleOrDefault(x => x.Code == dataTypeCode)?.Name;
+            return businessApi.ActionCategories.SingleOrDefault(x => x.Code == dataTypeCode)?.Name ?? defaultName;
         }
 
         public string ManufacturerName(int manufacturerCode, string defaultName)
         {
             return
-                businessApi.Manufactures.SingleOrDefault(x => x.Code == manufacturerCode)?.Name;
+                businessApi.Manufactures.SingleOrDefault(x => x.Code == manufacturerCode)?.Name ?? defaultName;
         }
 
         public void DeleteNameForRemoteHost(string hostName)
@@ -273,6 +279,10 @@ namespace MobileConfig.Classes.Services
             try
             {
                 var geoLocation = new Utils.GeoLocation();
+                // The network lookup runs outside the lock. A failed one sets and signals nothing,
+                // so the other lookup or the timeout decides.
+                if (!geoLocation.GetGeoLocationIpinfo(null))
+                    return;
                 lock (LockObj)
                 {
                     // Under the lock, only the first lookup to finish sets continent. The second
@@ -293,6 +303,8 @@ namespace MobileConfig.Classes.Services
             try
             {
                 var geoLocation = new Utils.GeoLocation();
+                if (!geoLocation.GetGeoLocationFreegeoip(null))
+                    return;
                 lock (LockObj)
                 {
                     if (continent == null)
@@ -303,7 +315,6 @@ namespace MobileConfig.Classes.Services
             }
             catch(Exception)
             {
-                throw;
             }
         }
 
@@ -450,7 +461,7 @@ namespace MobileConfig.Classes.Services
                 {
                     // Built from the current property values. The local addresses and the
                     // service-apps flag are carried over from the stored configuration unchanged.
-                    var mobileCnf = new MobileCnf(IsProvisioned, false, true, hostName,
+                    var mobileCnf = new MobileCnf(IsProvisioned, IsNoahMobileCloudEnabled, IsNoahMobileLanEnabled, hostName,
                                 GetDefaultAppAccessLevel(), ToGeoLocation(DataCenter), SupportEmail, ProxyHost,
                                 ProxyPort, UseProxy, false,
                                 existingMobileCnf.NoahMobileLocalHostAddr, existingMobileCnf.LocalWEBAPIAuthorizationAddr,
@@ -467,10 +478,11 @@ namespace MobileConfig.Classes.Services
                     // method returns before marking the configuration as provisioned.
                     if (!(mobileCnf.InternetEnabled || mobileCnf.LANEnabled))
                         return true;
+                    AddNameToRemoteHost(hostName);
                     didAddRemoteHostName = true;
                     IsProvisioned = true;
-                    // A second submit stores the configuration with LAN access switched off.
-                    provision.MobileCnf.LANEnabled = false;
+                    // A second submit stores the configuration as provisioned.
+                    provision.MobileCnf.IsProvisioned = true;
                     provision.Submit();
                 }
             }
@@ -482,6 +494,7 @@ namespace MobileConfig.Classes.Services
             {
                 // This runs on every path, so the properties always match what was last stored.
                 RefreshData();
+                Mouse.OverrideCursor = null;
             }
             return true;
         }

@@ -385,10 +385,12 @@ namespace MobileConfig.Classes.Utils
             try
             {
                 var requestString = "http://ipinfo.io/" + (ip != null ? ip + "/" : "") + "country";
-                var client = new WebClient();
-                // The reply is trimmed so the code can be compared exactly against the country
-                // table.
-                CountryCode = client.DownloadString(requestString).Trim();
+                using (var client = new WebClient())
+                {
+                    // The reply is trimmed so the code can be compared exactly against the country
+                    // table.
+                    CountryCode = client.DownloadString(requestString).Trim();
+                }
                 return true;
             }
             catch(Exception)
