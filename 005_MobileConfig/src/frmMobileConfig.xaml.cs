@@ -96,7 +96,8 @@ namespace MobileConfig
 
 			Mouse.OverrideCursor = null;
 			// Hidden, not closed, even after an error, so the same window and provision can be
-			// shown again.
+			// shown again, enabled.
+			IsEnabled = true;
 			Hide();
 		}
 

@@ -37,14 +37,15 @@ namespace MobileConfig
         }
 
         /// <summary>
-        /// Only Europe maps to a location. Every other data center becomes GeoLocation.Unknown,
-        /// both when comparing and when submitting.
+        /// Only Europe and Europe_1 map to a location. Every other data center becomes
+        /// GeoLocation.Unknown, both when comparing and when submitting.
         /// </summary>
         private static GeoLocation ToGeoLocation(NoahMobileCloudDataCenter cdc)
         {
             switch (cdc)
             {
                 case NoahMobileCloudDataCenter.Europe: return GeoLocation.Europe;
+                case NoahMobileCloudDataCenter.Europe_1: return GeoLocation.Europe_1;
             }
 
             return GeoLocation.Unknown;
@@ -131,11 +132,12 @@ namespace MobileConfig
             catch (Exception ex)
             {
                 // The wait cursor is cleared before the message box appears. The window is hidden
-                // whether or not saving succeeded.
+                // whether or not saving succeeded, and enabled again for its next showing.
                 Mouse.OverrideCursor = null;
                 CustomMessageBox.Show(ex.Message);
             }
             Mouse.OverrideCursor = null;
+            IsEnabled = true;
             Hide();
         }
 
