@@ -89,8 +89,8 @@ namespace MobileConfig
 		}
 
 		/// <summary>
-		/// Any failure, such as a missing URL, action ID or current patient, is swallowed here, so
-		/// this method never throws.
+		/// Any failure, such as a missing URL, action ID or current patient, is shown in a message
+		/// box here, so this method never throws.
 		/// </summary>
 		public void OpenAlert(DashboardAlert dashboardAlert, OpenAlertOption openAlertOption)
 		{
@@ -125,7 +125,7 @@ namespace MobileConfig
 						break;
 				}
 			}
-			catch { }
+			catch (Exception ex) { MessageBox.Show(ex.Message); }
 		}
 
 		/// <summary>

@@ -107,7 +107,7 @@ namespace MobileConfig
         }
 
         /// <summary>
-        /// Every exception in this method is caught and ignored, so the caller gets no sign that
+        /// Every exception in this method is caught and its message shown, so the user sees that
         /// opening failed.
         /// </summary>
         public void OpenAlert(DashboardAlert dashboardAlert, OpenAlertOption openAlertOption)
@@ -151,8 +151,9 @@ namespace MobileConfig
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
