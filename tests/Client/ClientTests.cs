@@ -166,6 +166,30 @@ namespace Tests.Client
         }
 
         [Fact]
+        public void ActionsWithoutHiddenImportAndACommentInASessionIsSkipped()
+        {
+            byte[] nhax = NhaxExportUtilsTMP.buildPatientNhaxBytes(context(5), new[] { new BusinessAPI().CurrentPatient }, null, false);
+            // The patient section (after the 40-byte root and its 8-byte header) is UTF-16 XML; it is
+            // edited in place, keeping its length: no Hidden attributes, the visit a comment.
+            string xml = System.Text.Encoding.Unicode.GetString(nhax, 48, BitConverter.ToInt32(nhax, 40) - 8).Replace("Hidden=\"false\" ", new string(' ', 15));
+            System.Text.RegularExpressions.Match visit = System.Text.RegularExpressions.Regex.Match(xml, "<Action UniqueId=\"12\".*?</Action>");
+            xml = xml.Remove(visit.Index, visit.Length).Insert(visit.Index, "<!--" + new string(' ', visit.Length - 7) + "-->");
+            System.Text.Encoding.Unicode.GetBytes(xml).CopyTo(nhax, 48);
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, nhax);
+            try
+            {
+                NhaxPatientVO read = Assert.Single(NhaxImportUtilsTMP.getPatientsFromNHAX(file, "", 6));
+                Assert.Equal(2, frmImportNHAX.importPatient(context(6), 6, read));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+            Assert.Equal(new[] { "Audiogram", "Fitting" }, Store.Store.Load().FindPatient(6).Sessions.Single().Actions.Select(a => a.Description));
+        }
+
+        [Fact]
         public void FastViewActionIsMarkedAndItsImageShown()
         {
             CEContextVO context5 = context(5);

@@ -407,8 +407,9 @@ namespace Client.Classes.Utils {
     }
 
     /// <summary>
-    /// Escapes the five XML special characters and truncates to pMaxSize characters; pMaxSize 0
-    /// means no limit. Null or empty values are returned as they are.
+    /// Escapes the five XML special characters; a value longer than pMaxSize characters loses them
+    /// and is truncated to pMaxSize; pMaxSize 0 means no limit. Null or empty values are returned
+    /// as they are.
     /// </summary>
     private static string encodeXmlValue(string pValue, int pMaxSize) {
       //Replace invalid XML characters with acceptable ones
@@ -422,7 +423,7 @@ namespace Client.Classes.Utils {
         encVal                       = encVal.Replace("'", "&#39;");
         encVal                       = encVal.Replace("\"", "&quot;");
         //Substring after the invalid characters are replaced if pValue is longer than max length
-        if (pMaxSize > 0 && encVal.Length > pMaxSize) {
+        if (pMaxSize > 0 && pValue.Length > pMaxSize) {
           //Remove any escaped characters so that cutting the value cannot leave a partial escape sequence
           encVal                     = encVal.Replace("&amp;", string.Empty);
           encVal                     = encVal.Replace("&lt;", string.Empty);

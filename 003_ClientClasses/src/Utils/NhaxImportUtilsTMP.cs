@@ -185,8 +185,12 @@ namespace Client.Classes.Utils
 			// Add NHAX actions to list of detailed actions
 			foreach (XmlNode actionNode in pSessionNode.ChildNodes)
 			{
-				// Every child of the session element is parsed as an action, whatever its name.
-				nhaxSession.sessionActions.Add(getPatientSessionActionFromXML(actionNode));
+				// Every child element of the session element is parsed as an action, whatever its
+				// name; comments and whitespace are skipped.
+				if (actionNode.NodeType == XmlNodeType.Element)
+				{
+					nhaxSession.sessionActions.Add(getPatientSessionActionFromXML(actionNode));
+				}
 			}
 
 			return nhaxSession;
@@ -205,9 +209,8 @@ namespace Client.Classes.Utils
 			ac.DataTypeCode     = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetShort(pActionNode, "DataTypeCode");
 			ac.DataFmtStd       = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetShort(pActionNode, "DataFmtCodeStd");
 			ac.DataFmtExt       = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetShort(pActionNode, "DataFmtCodePriv");
-			// Every action element must carry a Hidden attribute. A missing one makes the indexer
-			// return null, and reading Value then throws.
-			string hidden = pActionNode.Attributes["Hidden"].Value;
+			// A missing Hidden attribute reads as not hidden.
+			string hidden = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetString(pActionNode, "Hidden");
 			ac.Hidden = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetBool(pActionNode, "Hidden");
 			ac.Removed = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetBool(pActionNode, "Removed");
 			ac.ActionGroup      = DateTime.SpecifyKind(SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetDateTime(pActionNode, "ActionGroup"), DateTimeKind.Local);

@@ -158,10 +158,14 @@ namespace Client.Classes.Utils
             NhaxSessionVO sessionVO = new NhaxSessionVO(session);
 
             XmlNodeList actionNodeList = pSessionNode.ChildNodes;
-            // Every child node becomes an action, with no check on its element name.
+            // Every child element becomes an action, with no check on its name; comments and
+            // whitespace between them are skipped.
             foreach (XmlNode actionNode in actionNodeList)
             {
-                sessionVO.sessionActions.Add(getPatientSessionActionFromXML(actionNode));
+                if (actionNode.NodeType == XmlNodeType.Element)
+                {
+                    sessionVO.sessionActions.Add(getPatientSessionActionFromXML(actionNode));
+                }
             }
 
             return sessionVO;
@@ -180,7 +184,7 @@ namespace Client.Classes.Utils
             action.DataTypeCode = NhaxUtils.GetShort(pActionNode, "DataTypeCode");
             action.DataFmtStd = NhaxUtils.GetShort(pActionNode, "DataFmtCodeStd");
             action.DataFmtExt = NhaxUtils.GetShort(pActionNode, "DataFmtCodePriv");
-            string test = pActionNode.Attributes["Hidden"].Value;
+            string test = NhaxUtils.GetString(pActionNode, "Hidden");
             action.Hidden = NhaxUtils.GetBool(pActionNode, "Hidden");
             action.Removed = NhaxUtils.GetBool(pActionNode, "Removed");
             action.ActionGroup = DateTime.SpecifyKind(NhaxUtils.GetDateTime(pActionNode, "ActionGroup"), DateTimeKind.Local);
