@@ -224,8 +224,9 @@ namespace Client.Classes.Utils
 				{
 					// Start the service, and wait until its status is "Running".
 					sc.Start();
-					// No timeout is given, so this blocks until the service reports Running.
-					sc.WaitForStatus(ServiceControllerStatus.Running);
+					// Waits up to 30 seconds; a service that is not Running by then counts as a
+					// failed start.
+					sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
 					// sleep for 5 seconds to give server time to get setup
 					Thread.Sleep(5000); // 5000 == 5 seconds
 				}
@@ -233,7 +234,12 @@ namespace Client.Classes.Utils
 				{
 					// ignore
 				}
+				catch (System.ServiceProcess.TimeoutException)
+				{
+					// ignore
+				}
 			}
+			sc.Close();
 		}
 		#endregion // public static methods
 	}

@@ -22,9 +22,10 @@ namespace Client.Classes.Utils
 				// key.
 				createKeyPath(pKey);
 
-				RegistryKey key = Registry.LocalMachine.OpenSubKey(pKey, true);
-
-				key.SetValue(pName, pValue);
+				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(pKey, true))
+				{
+					key.SetValue(pName, pValue);
+				}
 			}
 			catch (Exception err)
 			{
@@ -48,7 +49,10 @@ namespace Client.Classes.Utils
 			{
 				// A missing key, a missing value, a non-string value or an empty string all return
 				// pDefaultValue.
-				retVal = (string)Registry.LocalMachine.OpenSubKey(pKey).GetValue(pName);
+				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(pKey))
+				{
+					retVal = (string)key.GetValue(pName);
+				}
 
 				if (string.IsNullOrEmpty(retVal))
 				{
@@ -70,16 +74,19 @@ namespace Client.Classes.Utils
 		/// <param name="pKeyPath">The p key path.</param>
 		private static void createKeyPath(string pKeyPath)
 		{
-			// Each segment is created or opened under the previous one. For example, "A\\B"
-			// ensures A and then A\B.
+			// Each segment is created or opened under the previous one, which is then closed. For
+			// example, "A\\B" ensures A and then A\B.
 			string[] keys = pKeyPath.Split('\\');
 
 			RegistryKey key = Registry.LocalMachine;
 
 			foreach(string subKeyName in keys)
 			{
+				RegistryKey parentKey = key;
 				key = key.CreateSubKey(subKeyName);
+				parentKey.Close();
 			}
+			key.Close();
 		}
 	}
 }

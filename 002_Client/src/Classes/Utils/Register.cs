@@ -161,9 +161,9 @@ namespace Client.Classes.Utils
                 try
                 {
                     service.Start();
-                    // WaitForStatus has no timeout here, so this blocks until the service reports
-                    // Running.
-                    service.WaitForStatus(ServiceControllerStatus.Running);
+                    // Waits up to 30 seconds for Running; a service that does not get there counts
+                    // as a failed start.
+                    service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                     // Adds a fixed 5 second pause for each service this method starts.
                     System.Threading.Thread.Sleep(5000);
                 }
@@ -171,7 +171,12 @@ namespace Client.Classes.Utils
                 {
 
                 }
+                catch (System.ServiceProcess.TimeoutException)
+                {
+
+                }
             }
+            service.Close();
         }
     }
 }

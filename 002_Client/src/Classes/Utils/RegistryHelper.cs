@@ -15,8 +15,10 @@ namespace Client.Classes.Utils
             {
                 createKeyPath(pKey);
                 RegistryKey rootKey = Registry.LocalMachine;
-                RegistryKey rKey = rootKey.OpenSubKey(pKey, true);
-                rKey.SetValue(pName, pValue);
+                using (RegistryKey rKey = rootKey.OpenSubKey(pKey, true))
+                {
+                    rKey.SetValue(pName, pValue);
+                }
             }
             catch (Exception e)
             {
@@ -36,8 +38,10 @@ namespace Client.Classes.Utils
             try
             {
                 RegistryKey rootKey = Registry.LocalMachine;
-                RegistryKey rKey = rootKey.OpenSubKey(pKey);
-                value = (String)rKey.GetValue(pName);
+                using (RegistryKey rKey = rootKey.OpenSubKey(pKey))
+                {
+                    value = (String)rKey.GetValue(pName);
+                }
                 if (String.IsNullOrEmpty(value))
                 {
                     value = pDefaultValue;
@@ -53,14 +57,17 @@ namespace Client.Classes.Utils
 
         private static void createKeyPath(String pKeyPath)
         {
-            // Each backslash-separated segment is created under the previous one. CreateSubKey
-            // also opens keys that already exist.
+            // Each backslash-separated segment is created under the previous one, which is then
+            // closed. CreateSubKey also opens keys that already exist.
             String[] keyPath = pKeyPath.Split('\\');
             RegistryKey rootKey = Registry.LocalMachine;
             foreach (String key in keyPath)
             {
+                RegistryKey parentKey = rootKey;
                 rootKey = rootKey.CreateSubKey(key);
+                parentKey.Close();
             }
+            rootKey.Close();
         }
 
     }
