@@ -558,9 +558,12 @@ namespace Client
           var data = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
           if (!string.IsNullOrEmpty(data))
           {
-            RichTextBox rtb = new RichTextBox();
-            rtb.Rtf = data;
-            string journalText = rtb.Text;
+            string journalText;
+            using (RichTextBox rtb = new RichTextBox())
+            {
+              rtb.Rtf = data;
+              journalText = rtb.Text;
+            }
             if (!string.IsNullOrEmpty(journalText))
             {
               journalText = journalText.Replace("\n", "<br/>");
@@ -1219,6 +1222,12 @@ namespace Client
 
     private void initializeModules()
     {
+      foreach (Button button in pnlModules.Controls.OfType<Button>().ToList())
+      {
+        button.Dispose();
+        if (button.Image != null) button.Image.Dispose();
+        if (button.BackgroundImage != null) button.BackgroundImage.Dispose();
+      }
       pnlModules.Controls.Clear();
 
       List<int> moduleOrder = ModuleHelper.getModuleOrder(businessAPI.CurrentUser.UserID);
