@@ -343,6 +343,28 @@ namespace Tests.NoahModule
         }
 
         [Fact]
+        public void ExportSendsARightEarSDTToTheRightEarAndNoahsNoValueAndUnconvertedFormatsAsNoValue()
+        {
+            string xml = "<HIMSAAudiometricStandard><ToneThresholdAudiogram><AudMeasurementConditions><StimulusSignalOutput>AirConductorRight</StimulusSignalOutput></AudMeasurementConditions>"
+                + "<TonePoints><StimulusFrequency>1000</StimulusFrequency><StimulusLevel>25</StimulusLevel></TonePoints>"
+                + "<TonePoints><StimulusFrequency>6000</StimulusFrequency><StimulusLevel>" + AudiogramConverter.NOAH_THRESHOLD_NO_VALUE + "</StimulusLevel></TonePoints></ToneThresholdAudiogram>"
+                + "<SpeechDiscriminationAudiogram><AudMeasurementConditions><StimulusSignalOutput>AirConductorRight</StimulusSignalOutput><SpeechThresholdType>SDT</SpeechThresholdType></AudMeasurementConditions>"
+                + "<SpeechDiscriminationPoints><StimulusLevel>20</StimulusLevel></SpeechDiscriminationPoints></SpeechDiscriminationAudiogram></HIMSAAudiometricStandard>";
+            Himsa.Noah.Modules.Action audiogram = new Himsa.Noah.Modules.Action(1, 500, "Audiogram", VISIT, Encoding.UTF8.GetBytes(xml));
+            VisitVO visit = AudiogramConverter.convertActionToVisit(new ActionVO(audiogram), new ActionVO(), new ActionVO());
+
+            Assert.Equal(25m, visit.rightAudiogramProf.ac3);
+            Assert.Equal(AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE, visit.rightAudiogramProf.ac7);
+            Assert.Equal("20", visit.rightAudiogramProf.sat);
+            Assert.Null(visit.leftAudiogramProf.sat);
+
+            // A newer format that Noah cannot convert to 500 leaves the audiogram out of the visit.
+            audiogram = new Himsa.Noah.Modules.Action(1, 501, "Audiogram", VISIT, Encoding.UTF8.GetBytes(xml));
+            visit = AudiogramConverter.convertActionToVisit(new ActionVO(audiogram), new ActionVO(), new ActionVO());
+            Assert.Equal(AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE, visit.rightAudiogramProf.ac3);
+        }
+
+        [Fact]
         public void DatesShowInTheUsersFormatAndTheVisitDateTagDecidesTheVisitDate()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;

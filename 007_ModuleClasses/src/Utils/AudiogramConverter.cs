@@ -191,11 +191,13 @@ namespace Module.Classes.Utils
                     {
                         foreach (HIMSAAudiometricStandardSpeechDiscriminationAudiogram point in audiogram.SpeechDiscriminationAudiogram)
                         {
-                            // SDT results always go to the left profile's sat field, whatever the
-                            // ear, and they skip the ear switch entirely.
+                            // SDT results go to the sat field of the right profile when measured
+                            // on the right ear, else of the left, and they skip the ear switch.
                             if (point.AudMeasurementConditions.SpeechThresholdType == SpeechThreshold_Type.SDT)
                             {
-                                buildSpeechSDTPoints(visit.leftAudiogramProf, point);
+                                SignalOutput_Type sdtSection = point.AudMeasurementConditions.StimulusSignalOutput;
+                                bool isRight = sdtSection == SignalOutput_Type.AirConductorRight || sdtSection == SignalOutput_Type.BoneConductorRight || sdtSection == SignalOutput_Type.InsertPhoneRight;
+                                buildSpeechSDTPoints(isRight ? visit.rightAudiogramProf : visit.leftAudiogramProf, point);
                             }
                             else
                             {
@@ -627,7 +629,8 @@ namespace Module.Classes.Utils
 
             // Formats 100 through 299 are converted to format 500 when public data is present.
             // Formats above 500 are also converted down to 500, and 500 is read directly. Formats
-            // below 100 or between 300 and 499 produce no XML, and the method returns null.
+            // below 100 or between 300 and 499, or a conversion that gives null, produce no XML,
+            // and the method returns null.
             if (pAudiogramAction.DataType.Format >= TYMPANOMETRY_DATA_FORMAT_VERSION && pAudiogramAction.DataType.Format <= 299)
             {
                 byte[] data = pAudiogramAction.GetPublicData();
@@ -649,7 +652,10 @@ namespace Module.Classes.Utils
                     // get the XML data from the latest format
                     pAudiogramAction = pAudiogramAction.ConvertData(500);
                 }
-                xmlData = Encoding.UTF8.GetString(pAudiogramAction.GetPublicData());
+                if (pAudiogramAction != null)
+                {
+                    xmlData = Encoding.UTF8.GetString(pAudiogramAction.GetPublicData());
+                }
             }
             if (!String.IsNullOrEmpty(xmlData))
             {
@@ -1884,7 +1890,7 @@ namespace Module.Classes.Utils
         {
 
             Decimal dataIntensity = SELVEREN_THRESHOLD_NO_VALUE;
-            if (pIntensity >= -1200 || pIntensity <= 1200)
+            if (pIntensity >= -1200 && pIntensity <= 1200)
             {
                 dataIntensity = pIntensity;
             }
