@@ -617,7 +617,7 @@ namespace Module.Classes.Services
             // checks that they line up apart from the database itself.
             string sql = "Insert Into Patients(\"NameLast\",\"NameFirst\",\"NameMiddle\",\"DateOfBirth\",\"DateCreated\",\"DateModified\")";
 
-            sql += " Values('" + FileMakerDataService.escapeValue(pPatient.lastName) + "','" + FileMakerDataService.escapeValue(pPatient.firstName) + "','" + FileMakerDataService.escapeValue(pPatient.middleName) + "',DATEVAL('" + FileMakerDataService.escapeValue(dateOfBirth.ToString("yyyy/MM/dd")) + "'),DATEVAL('" + FileMakerDataService.escapeValue(today.ToString("yyyy/MM/dd")) + "'),DATEVAL('" + FileMakerDataService.escapeValue(today.ToString("yyyy/MM/dd")) + "'))";
+            sql += " Values('" + FileMakerDataService.escapeValue(pPatient.lastName) + "','" + FileMakerDataService.escapeValue(pPatient.firstName) + "','" + FileMakerDataService.escapeValue(pPatient.middleName) + "',DATEVAL('" + FileMakerDataService.escapeValue(dateOfBirth.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)) + "'),DATEVAL('" + FileMakerDataService.escapeValue(today.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)) + "'),DATEVAL('" + FileMakerDataService.escapeValue(today.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)) + "'))";
 
             FileMakerOdbcParams connectionParams = buildConnectionParams(pUserSetup);
             FileMakerRemoteObject remoteObject = (FileMakerRemoteObject)Activator.GetObject(
@@ -655,7 +655,7 @@ namespace Module.Classes.Services
                 sql.Append(" Values(");
                 // In HearForm 11 both background fields are always written as 'None'.
                 sql.Append("'" + FileMakerDataService.escapeValue(pPatient.patientNbr) + "','None','None'");
-                sql.Append(",DATEVAL('" + buildDateOfTest(pActionGroup).ToString("yyyy/MM/dd") + "')");
+                sql.Append(",DATEVAL('" + buildDateOfTest(pActionGroup).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) + "')");
 
                 // In HearForm 11 each frequency takes three columns: value, masking and
                 // no-response, in that order, matching the column list.
@@ -865,7 +865,7 @@ namespace Module.Classes.Services
 
                 sql.Append(" Values(");
                 sql.Append(formatNumericKey(pPatient.patientNbr));
-                sql.Append(",DATEVAL('" + buildDateOfTest(pActionGroup).ToString("yyyy/MM/dd") + "')");
+                sql.Append(",DATEVAL('" + buildDateOfTest(pActionGroup).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) + "')");
 
                 // In this layout there are only two columns per frequency. The no-response flag is
                 // folded into the data point value rather than written to its own column.

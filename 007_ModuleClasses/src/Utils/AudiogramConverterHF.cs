@@ -30,7 +30,7 @@ namespace Module.Classes.Utils {
                 lValue = HEARFORM_THRESHOLD_NO_RESPONSE;
             }
             else if (pIntensity != -100000m) {
-                lValue = pIntensity.ToString().Replace(".0", string.Empty);
+                lValue = pIntensity.ToString("0.##");
             }
             return FileMakerDataServices.FileMakerDataService.escapeValue(lValue);
         }
