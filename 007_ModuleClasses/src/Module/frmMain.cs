@@ -1162,7 +1162,7 @@ namespace Module
                         this.lstClinics.SelectedItem = clinicvo2;
                     }
                 }
-                if (this.lstClinics.SelectedItem == null)
+                if (this.lstClinics.SelectedItem == null && this.lstClinics.Items.Count > 0)
                 {
                     this.lstClinics.SelectedIndex = 0;
                 }
@@ -1608,7 +1608,7 @@ namespace Module
             {
                 if (pCounter < 2)
                 {
-                    this.selectPatient(pCounter + 1);
+                    num = this.selectPatient(pCounter + 1);
                 }
                 else
                 {
@@ -1675,8 +1675,10 @@ namespace Module
 
         private DialogResult showConfirm(string pTitle, string pMessage)
         {
-            frmConfirm confirm = new frmConfirm(pTitle, pMessage);
-            return confirm.ShowDialog();
+            using (frmConfirm confirm = new frmConfirm(pTitle, pMessage))
+            {
+                return confirm.ShowDialog();
+            }
         }
 
         private void showHFConfigDialog()
@@ -1695,8 +1697,10 @@ namespace Module
 
         private void showMessage(string pTitle, string pMessage)
         {
-            frmMessage message = new frmMessage(pTitle, pMessage);
-            message.ShowDialog(this);
+            using (frmMessage message = new frmMessage(pTitle, pMessage))
+            {
+                message.ShowDialog(this);
+            }
         }
 
         /// <summary>
@@ -1760,6 +1764,11 @@ namespace Module
             {
                 LogHelper.LOG.Error("timer_Tick", exception2);
                 this.showSHConfigDialog();
+            }
+            catch (HFUserSetupException exception4)
+            {
+                LogHelper.LOG.Error("timer_Tick", exception4);
+                this.showHFConfigDialog();
             }
             catch (Exception exception3)
             {
