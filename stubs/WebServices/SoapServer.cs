@@ -69,7 +69,14 @@ namespace WebServiceStandIn
                 {
                     return;
                 }
-                handle(context);
+                try
+                {
+                    handle(context);
+                }
+                catch (Exception)
+                {
+                    // The answer could not be written (listener closed, caller gone): only this exchange ends.
+                }
             }
         }
 
