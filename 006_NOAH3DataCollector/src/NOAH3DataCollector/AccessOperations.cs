@@ -13,10 +13,10 @@ namespace NOAH3DataCollector
         /// This is the framework registry type, written out in full because the Registry namespace
         /// in this project declares its own RegistryKey.
         /// </summary>
-        Microsoft.Win32.RegistryKey privevexKey;
+        Microsoft.Win32.RegistryKey noah3Key;
 		public AccessOperations()
 		{
-			privevexKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(MSSQL2000DataManager.NOAH3_REGISTRY_KEY);
+			noah3Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(MSSQL2000DataManager.NOAH3_REGISTRY_KEY);
 		}
 
 		#region Public Methods
@@ -31,9 +31,9 @@ namespace NOAH3DataCollector
 		
         public string GetDatabasePath()
 		{
-            if (privevexKey == null)
+            if (noah3Key == null)
                 return null;
-            return privevexKey.GetValue("DatabasePath") as string;
+            return noah3Key.GetValue("DatabasePath") as string;
         }
         public bool CopyDB(string dbPath, string destination)
 		{
