@@ -32,8 +32,7 @@ namespace FileMakerDataServices
 
         private static string getApplicationPath()
         {
-            string strPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
-            return strPath;
+            return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
         }
 
         public static void logEntry(string pLine)
