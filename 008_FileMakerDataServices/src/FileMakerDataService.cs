@@ -21,11 +21,11 @@ namespace FileMakerDataServices
                 conn.Open();
                 OdbcCommand                          cmd = new OdbcCommand(pSQL, conn);
                 OdbcDataAdapter                       da = new OdbcDataAdapter(cmd);
-                DataSet                              dt = new DataSet();
+                DataSet                              ds = new DataSet();
 
-                da.Fill(dt);
+                da.Fill(ds);
 
-                result = dt.Tables[0];
+                result = ds.Tables[0];
             }
             finally 
             {
