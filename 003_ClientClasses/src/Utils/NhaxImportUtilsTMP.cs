@@ -32,7 +32,7 @@ namespace Client.Classes.Utils
 
 			try
 			{
-				SelveRen.Noah.GPDP.Classes.Utils.BlobReader.RootxSection rootSection = new SelveRen.Noah.GPDP.Classes.Utils.BlobReader.RootxSection();
+				SelveRen.Noah.GPDP.Classes.Utils.BlobReader.RootSection rootSection = new SelveRen.Noah.GPDP.Classes.Utils.BlobReader.RootSection();
 
 				blobReader = new SelveRen.Noah.GPDP.Classes.Utils.BlobReader(pFileName);
 
@@ -42,7 +42,7 @@ namespace Client.Classes.Utils
 
 				if (blob != null)
 				{
-					rootSection = (SelveRen.Noah.GPDP.Classes.Utils.BlobReader.RootxSection)SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.RawDeserialize(blob, rootSection.GetType());
+					rootSection = (SelveRen.Noah.GPDP.Classes.Utils.BlobReader.RootSection)SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.RawDeserialize(blob, rootSection.GetType());
 
 					// Only a root section carrying this exact value is read further. Any other
 					// value gives an empty list.

@@ -31,13 +31,13 @@ namespace Client.Classes.Utils
 
             try
             {
-                BlobReader.RootxSection xroot = new BlobReader.RootxSection();
+                BlobReader.RootSection xroot = new BlobReader.RootSection();
 
                 reader = new BlobReader(pFileName);
                 byte[] rootBlob = reader.ReadBlob(0, pPassword);
                 if (rootBlob != null)
                 {
-                    xroot = (BlobReader.RootxSection)NhaxUtils.RawDeserialize(rootBlob, xroot.GetType());
+                    xroot = (BlobReader.RootSection)NhaxUtils.RawDeserialize(rootBlob, xroot.GetType());
                     // Only an archive whose root section carries this exact value is read; any
                     // other value yields an empty list.
                     if (xroot.MagicNumber == 48057234596338056L)

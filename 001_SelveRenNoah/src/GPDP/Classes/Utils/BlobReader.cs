@@ -30,7 +30,7 @@ namespace SelveRen.Noah.GPDP.Classes.Utils
         [System.Runtime.InteropServices.StructLayout(
             System.Runtime.InteropServices.LayoutKind.Sequential,
             Size = 4 * 8)]
-        public struct RootxSection
+        public struct RootSection
         {
             [System.Runtime.InteropServices.MarshalAs(
                 System.Runtime.InteropServices.UnmanagedType.I8)]

@@ -9,7 +9,7 @@ namespace SelveRen.Noah.GPDP.Classes.Utils
         /// <summary>
         /// Copies the first Marshal.SizeOf(anytype) bytes to unmanaged memory and marshals them
         /// into a new instance. Null input, or fewer bytes than that size, gives null. For
-        /// RootxSection the size is 32.
+        /// RootSection the size is 32.
         /// </summary>
         public static object RawDeserialize(byte[] rawdatas, Type anytype)
         {
