@@ -12,13 +12,12 @@ namespace SelveRen.Noah.Database
             /// </summary>
             private static Noah4UserRole ReturnUserRole(RoleID ID, string RoleName, UserRights Rights)
             {
-                var lf = new Noah4UserRole
+                return new Noah4UserRole
                 {
                     RoleID = ID,
                     Name = RoleName,
                     Rights = Rights
                 };
-                return lf;
             }
 
             /// <summary>
@@ -68,7 +67,7 @@ namespace SelveRen.Noah.Database
             /// <returns>Returns the converted Noah4LoginSystemInf.</returns>
             public static Noah4LoginSystemInf ToNoah4LoginSystemInf(LoginSystemInf lsi)
             {
-                var n4lsi = new Noah4LoginSystemInf
+                return new Noah4LoginSystemInf
                 {
                     LoginSystemEnabled = lsi.LoginSystemEnabled,
                     DefaultUserID = lsi.DefaultUserID,
@@ -78,7 +77,6 @@ namespace SelveRen.Noah.Database
                     ForcePasswordChange = lsi.ForcePasswordChange,
                     PasswordReminder = lsi.PasswordReminder
                 };
-                return n4lsi;
             }
         }
 
