@@ -334,19 +334,16 @@ namespace SelveRen.Noah.GPDP.Classes.Utils
         /// </summary>
         private static byte[] ToByteArray(Stream stream)
         {
-            int count2 = 0;
-            
             var dataList = new System.Collections.Generic.List<byte>();
             try
             {
-                byte[] buffer2 = new byte[0x20000];
+                byte[] buffer = new byte[0x20000];
                 int count = 0;
-                while ((count = stream.Read(buffer2, 0, 0x20000)) > 0)
+                while ((count = stream.Read(buffer, 0, 0x20000)) > 0)
                 {
-                    count2 += count;
                     for (int i = 0; i < count; i++)
                     {
-                        dataList.Add(buffer2[i]);
+                        dataList.Add(buffer[i]);
                     }
                 }
             }
