@@ -34,9 +34,9 @@ namespace Client.Classes.Utils {
     /// </summary>
     private static byte[] buildRootSectionBytes(byte[] pPatientDirectoryBytes, byte[] pPatientSectionBytes, byte[] pUserSectionBytes, bool pIsCompressed) {
       //Construct root section
-      int     SECTION_TYPE_ROOT      = 512 + 1;
+      int     SECTION_TYPE_ROOT      = (int)BlobReader.NHAxFileSections.ROOTSECTION;
       //8 byte Signature followed by three 8 byte section offsets
-      byte[]  signatureData          = BitConverter.GetBytes(48057234596338056L);
+      byte[]  signatureData          = BitConverter.GetBytes(BlobReader.MagicNumber);
       // With patient sections totalling 1000 bytes, the directory starts at 40 + 1000 = 1040.
       long    patientDirectoryOffset = 40L + pPatientSectionBytes.Length;
       // BitConverter uses the machine's byte order, which on .NET Framework on Windows is
@@ -61,7 +61,7 @@ namespace Client.Classes.Utils {
     /// order, or the offsets point at the wrong records.
     /// </summary>
     private static byte[] buildPatientDirectoryBytes(Patient[] pPatients, int[] pPatientSectionLengths, bool pIsCompressed) {
-      uint    SECTION_TYPE_DIRECTORY = 512 + 2;
+      uint    SECTION_TYPE_DIRECTORY = (uint)BlobReader.NHAxFileSections.PATIENTDIRECTORY;
       // The declared utf-16 encoding matches Encoding.Unicode (UTF-16 little-endian) used below;
       // changing one without the other makes the XML unreadable.
       string  patXML                 = @"<?xml version=""1.0"" encoding=""utf-16""?><Patients>";
@@ -142,7 +142,7 @@ namespace Client.Classes.Utils {
     /// when compressed, so the directory offsets land on section starts.
     /// </summary>
     private static byte[] buildPatientSectionBytes(CEContextVO pContext, Patient[] pPatients, int[] pFastViewActions, bool pIsCompressed, out int[] pSectionLengths) {
-      uint    SECTION_TYPE_PATIENT   = 512 + 5;
+      uint    SECTION_TYPE_PATIENT   = (uint)BlobReader.NHAxFileSections.PATIENTSECTION;
       //Create patient data
       pSectionLengths                = new int[pPatients.Length];
       byte[]  patientSection         = new byte[0];
@@ -328,7 +328,7 @@ namespace Client.Classes.Utils {
     /// Users are gathered from patient creators and action initials, each written once.
     /// </summary>
     private static byte[] buildUserSectionBytes(Patient[] pPatients, bool pIsCompressed) {
-      uint    SECTION_TYPE_USER      = 512 + 3;
+      uint    SECTION_TYPE_USER      = (uint)BlobReader.NHAxFileSections.USERSECTION;
       string  usrXML                 = @"<?xml version=""1.0"" encoding=""utf-16""?><Users>";
       //Create hashtable to temporarily keep the users in since a user could exist for both patients in the nhax file
       Hashtable users = new Hashtable();
@@ -361,7 +361,7 @@ namespace Client.Classes.Utils {
     }
 
     private static byte[] buildMiscSectionBytes(Patient[] pPatients, bool pIsCompressed) {
-      int     SECTION_TYPE_MISC      = 512 + 4;
+      int     SECTION_TYPE_MISC      = (int)BlobReader.NHAxFileSections.MISCSECTION;
       byte[]  miscData               = new byte[0];
       //Get misc section
       byte[]  miscSection            = buildSectionData(Convert.ToUInt32(SECTION_TYPE_MISC), miscData, pIsCompressed);

@@ -46,7 +46,7 @@ namespace Client.Classes.Utils
 
 					// Only a root section carrying this exact value is read further. Any other
 					// value gives an empty list.
-					if (rootSection.MagicNumber == 48057234596338056L)
+					if (rootSection.MagicNumber == SelveRen.Noah.GPDP.Classes.Utils.BlobReader.MagicNumber)
 					{
 						blob = blobReader.ReadBlob(rootSection.PatientDirectoryOffset);
 

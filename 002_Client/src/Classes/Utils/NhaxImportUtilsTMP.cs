@@ -40,7 +40,7 @@ namespace Client.Classes.Utils
                     xroot = (BlobReader.RootxSection)NhaxUtils.RawDeserialize(rootBlob, xroot.GetType());
                     // Only an archive whose root section carries this exact value is read; any
                     // other value yields an empty list.
-                    if (xroot.MagicNumber == 48057234596338056L)
+                    if (xroot.MagicNumber == BlobReader.MagicNumber)
                     {
                         byte[] dblob = reader.ReadBlob(xroot.PatientDirectoryOffset, pPassword);
                         if (dblob != null)
