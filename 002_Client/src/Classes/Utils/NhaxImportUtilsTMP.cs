@@ -42,16 +42,16 @@ namespace Client.Classes.Utils
                     // other value yields an empty list.
                     if (xroot.MagicNumber == BlobReader.MagicNumber)
                     {
-                        byte[] dblob = reader.ReadBlob(xroot.PatientDirectoryOffset, pPassword);
-                        if (dblob != null)
+                        byte[] directoryBlob = reader.ReadBlob(xroot.PatientDirectoryOffset, pPassword);
+                        if (directoryBlob != null)
                         {
-                            XmlDocument pDirectory = new XmlDocument();
-                            using (MemoryStream directoryStream = new MemoryStream(dblob))
+                            XmlDocument directoryDoc = new XmlDocument();
+                            using (MemoryStream directoryStream = new MemoryStream(directoryBlob))
                             {
-                                pDirectory.Load(directoryStream);
+                                directoryDoc.Load(directoryStream);
                                 // The path is relative to the document, so the root element must
                                 // be Patients.
-                                XmlNodeList nodes = pDirectory.SelectNodes(XML_DOC_PATIENTS_PATIENT);
+                                XmlNodeList nodes = directoryDoc.SelectNodes(XML_DOC_PATIENTS_PATIENT);
                                 if (nodes != null)
                                 {
                                     patients = getPatientsFromXML(reader, pPassword, nodes, pPatientID);
@@ -105,13 +105,13 @@ namespace Client.Classes.Utils
                 patient.firstName = NhaxUtils.GetString(pPatientNode, "FirstName") ?? string.Empty;
                 patient.lastName = NhaxUtils.GetString(pPatientNode, "LastName") ?? string.Empty;
 
-                byte[] pBlob = pReader.ReadBlob(patientPosition, pPassword);
+                byte[] recordBlob = pReader.ReadBlob(patientPosition, pPassword);
                 // If the record blob is missing, the patient is still returned, but its sessions
                 // are never assigned.
-                if (pBlob != null)
+                if (recordBlob != null)
                 {
                     XmlDocument xmlPatientDoc = new XmlDocument();
-                    using (MemoryStream patientStream = new MemoryStream(pBlob))
+                    using (MemoryStream patientStream = new MemoryStream(recordBlob))
                     {
                         xmlPatientDoc.Load(patientStream);
                         // The root element of each patient record must be Patient for any sessions
