@@ -210,7 +210,6 @@ namespace Client.Classes.Utils
 			ac.DataFmtStd       = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetShort(pActionNode, "DataFmtCodeStd");
 			ac.DataFmtExt       = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetShort(pActionNode, "DataFmtCodePriv");
 			// A missing Hidden attribute reads as not hidden.
-			string hidden = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetString(pActionNode, "Hidden");
 			ac.Hidden = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetBool(pActionNode, "Hidden");
 			ac.Removed = SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetBool(pActionNode, "Removed");
 			ac.ActionGroup      = DateTime.SpecifyKind(SelveRen.Noah.GPDP.Classes.Utils.NhaxUtils.GetDateTime(pActionNode, "ActionGroup"), DateTimeKind.Local);

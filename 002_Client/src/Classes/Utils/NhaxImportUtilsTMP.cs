@@ -184,7 +184,6 @@ namespace Client.Classes.Utils
             action.DataTypeCode = NhaxUtils.GetShort(pActionNode, "DataTypeCode");
             action.DataFmtStd = NhaxUtils.GetShort(pActionNode, "DataFmtCodeStd");
             action.DataFmtExt = NhaxUtils.GetShort(pActionNode, "DataFmtCodePriv");
-            string test = NhaxUtils.GetString(pActionNode, "Hidden");
             action.Hidden = NhaxUtils.GetBool(pActionNode, "Hidden");
             action.Removed = NhaxUtils.GetBool(pActionNode, "Removed");
             action.ActionGroup = DateTime.SpecifyKind(NhaxUtils.GetDateTime(pActionNode, "ActionGroup"), DateTimeKind.Local);
