@@ -505,14 +505,14 @@ namespace Client
 
     private void generateHearingInstrument(int pPatientID, Himsa.Noah.BusinessAPI.Session pSession, Himsa.Noah.BusinessAPI.Action pAction)
     {
-      if((int)pAction.DataType.Code >= (int)DATATYPEENUM.HEARINGINSTRUMENTSELECTION_LEFT 
-        && (int)pAction.DataType.Code <= (int)DATATYPEENUM.HEARINGINSTRUMENTSELECTION_RIGHT
+      if(pAction.DataType.Code >= (int)DATATYPEENUM.HEARINGINSTRUMENTSELECTION_LEFT 
+        && pAction.DataType.Code <= (int)DATATYPEENUM.HEARINGINSTRUMENTSELECTION_RIGHT
         && pAction.PublicData != null)
       {
         try
         {
           String message = null;
-          if((int)pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
+          if(pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
           {
             message = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
           }
@@ -550,7 +550,7 @@ namespace Client
 
     private void generateJournal(int pPatientID, Himsa.Noah.BusinessAPI.Session pSession, Himsa.Noah.BusinessAPI.Action pAction)
     {
-      if ((int)pAction.DataType.Code == (int)DATATYPEENUM.JOURNAL
+      if (pAction.DataType.Code == (int)DATATYPEENUM.JOURNAL
         && pAction.PublicData != null)
       {
         try
@@ -581,13 +581,13 @@ namespace Client
 
     private void generateVisit(int pPatientID, Himsa.Noah.BusinessAPI.Session pSession, Himsa.Noah.BusinessAPI.Action pAction)
     {
-      if((int)pAction.DataType.Code == (int)DATATYPEENUM.VISIT
+      if(pAction.DataType.Code == (int)DATATYPEENUM.VISIT
         && pAction.PublicData != null)
       {
         try
         {
           String visitData = null;
-          if((int)pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
+          if(pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
           {
             visitData = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
           }
@@ -960,7 +960,7 @@ namespace Client
 
     private void showFastView(NoahFastViewVO pFastView)
     {
-      if ((int)pFastView.format == (int)DATAFORMATENUM.PDFV1)
+      if (pFastView.format == (int)DATAFORMATENUM.PDFV1)
       {
         SaveFileDialog sfd = new SaveFileDialog();
         sfd.Title = "Save PDF";
@@ -973,12 +973,12 @@ namespace Client
           System.IO.File.WriteAllBytes(sfd.FileName, imgBytes);
         }
       }
-      else if ((int)pFastView.format == (int)DATAFORMATENUM.IMAGEV1)
+      else if (pFastView.format == (int)DATAFORMATENUM.IMAGEV1)
       {
         frmFastView fv = new frmFastView(pFastView);
         fv.Show();
       }
-      else if ((int)pFastView.format == (int)DATAFORMATENUM.IMAGEV2)
+      else if (pFastView.format == (int)DATAFORMATENUM.IMAGEV2)
       {
         SaveFileDialog sfd = new SaveFileDialog();
         sfd.Title = "Save JPEG";
@@ -1177,7 +1177,7 @@ namespace Client
     {
       string message = null;
 
-      if ((int)pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
+      if (pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
       {
         message = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
       }
