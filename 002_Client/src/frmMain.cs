@@ -518,7 +518,7 @@ namespace Client
           }
           else
           {
-            pAction.ConvertData(500, out pAction);
+            pAction.ConvertData((int)DATAFORMATENUM.XMLV1, out pAction);
             message = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
           }
 
@@ -593,7 +593,7 @@ namespace Client
           }
           else
           {
-            pAction.ConvertData(500, out pAction);
+            pAction.ConvertData((int)DATAFORMATENUM.XMLV1, out pAction);
             visitData = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
           }
 
@@ -1184,7 +1184,7 @@ namespace Client
       else
       {
         Himsa.Noah.BusinessAPI.Action updatedAction = null;
-        pAction.ConvertData(500, out updatedAction);
+        pAction.ConvertData((int)DATAFORMATENUM.XMLV1, out updatedAction);
         if (updatedAction != null)
         {
           message = System.Text.Encoding.UTF8.GetString(updatedAction.PublicData);
