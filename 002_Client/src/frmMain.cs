@@ -1243,31 +1243,31 @@ namespace Client
 
       Hashtable addedModules = new Hashtable();
       Button b = null;
-      Himsa.Noah.BusinessAPI.Module module1 = null;
+      Himsa.Noah.BusinessAPI.Module orderedModule = null;
       foreach (int moduleID in moduleOrder)
       {
-        module1 = (Himsa.Noah.BusinessAPI.Module)modules[moduleID];
-        if (module1 != null && module1.Show)
+        orderedModule = (Himsa.Noah.BusinessAPI.Module)modules[moduleID];
+        if (orderedModule != null && orderedModule.Show)
         {
-          b = buildModuleButton(module1);
+          b = buildModuleButton(orderedModule);
           if (b != null)
           {
             pnlModules.Controls.Add(b);
           }
-          addedModules[module1.ModuleID] = module1;
+          addedModules[orderedModule.ModuleID] = orderedModule;
         }
       }
 
       // Add any remaining modules that weren't sorted in the Module Order
-      foreach (Himsa.Noah.BusinessAPI.Module module2 in businessAPI.Modules)
+      foreach (Himsa.Noah.BusinessAPI.Module module in businessAPI.Modules)
       {
-        if (!addedModules.ContainsKey(module2.ModuleID))
+        if (!addedModules.ContainsKey(module.ModuleID))
         {
-          b = buildModuleButton(module2);
-          if (b != null && module2.Show)
+          b = buildModuleButton(module);
+          if (b != null && module.Show)
           {
             pnlModules.Controls.Add(b);
-            addedModules[module2.ModuleID] = module2;
+            addedModules[module.ModuleID] = module;
           }
         }
       }
