@@ -348,14 +348,14 @@ namespace Client
           if (alerts.Length > 0)
           {
             int alertCount = 0;
-            int alertIsReadCount = 0;
+            int alertUnreadCount = 0;
             if (alerts != null && alerts.Length > 0)
             {
               foreach (DashboardAlert da in alerts)
               {
                 if (!da.IsRead)
                 {
-                  alertIsReadCount++;
+                  alertUnreadCount++;
                 }
                 alertCount++;
               }
@@ -363,7 +363,7 @@ namespace Client
 
             btnAlerts.Visible = true;
             btnAlerts.Text = "Alerts (" + alertCount.ToString() + ")";
-            btnAlerts.ForeColor = alertIsReadCount > 0 ? System.Drawing.Color.Red : System.Drawing.Color.Black;
+            btnAlerts.ForeColor = alertUnreadCount > 0 ? System.Drawing.Color.Red : System.Drawing.Color.Black;
             btnAlerts.Refresh();
           }
           else
