@@ -48,11 +48,11 @@ namespace Client.Classes.Utils
         private static void Install()
         {
             bool bPref = true;
-            bool bDefault = true;
-            // Both preferred and default are passed as true. The other variants differ only in
+            bool bKeepDefault = true;
+            // Both preferred and keep-default are passed as true. The other variants differ only in
             // these two flags.
             bool bSuccess = BusinessAPI.RegisterNoahApp(_companyName, _appName, AppType, _exePath, _exeStartIn,
-                                                               _cmdLineArgs, bPref, bDefault);
+                                                               _cmdLineArgs, bPref, bKeepDefault);
             // The outcome goes only to debug output, so callers cannot tell whether registration
             // succeeded.
             Debug.WriteLine(String.Format("Application '{0}' {1}" + "\r\n", _appName, (bSuccess) ? "installed" : "not installed"));
@@ -61,18 +61,18 @@ namespace Client.Classes.Utils
         public static void InstallAsPrefered()
         {
             bool bPref = true;
-            bool bDefault = false;
+            bool bKeepDefault = false;
             bool bSuccess = BusinessAPI.RegisterNoahApp(_companyName, _appName, AppType, _exePath, _exeStartIn,
-                                                               _cmdLineArgs, bPref, bDefault);
+                                                               _cmdLineArgs, bPref, bKeepDefault);
             Debug.WriteLine(String.Format("Application '{0}' {1}" + "\r\n", _appName, (bSuccess) ? "installed" : "not installed"));
         }
 
         private static void InstallAsNonPrefered()
         {
             bool bPref = false;
-            bool bDefault = true;
+            bool bKeepDefault = true;
             bool bSuccess = BusinessAPI.RegisterNoahApp(_companyName, _appName, AppType, _exePath, _exeStartIn,
-                                                               _cmdLineArgs, bPref, bDefault);
+                                                               _cmdLineArgs, bPref, bKeepDefault);
             Debug.WriteLine(String.Format("Application '{0}' {1}" + "\r\n", _appName, (bSuccess) ? "installed" : "not installed"));
         }
 
