@@ -59,15 +59,15 @@ namespace Client.Classes.Utils
         {
             // Each backslash-separated segment is created under the previous one, which is then
             // closed. CreateSubKey also opens keys that already exist.
-            String[] keyPath = pKeyPath.Split('\\');
-            RegistryKey rootKey = Registry.LocalMachine;
-            foreach (String key in keyPath)
+            String[] keyNames = pKeyPath.Split('\\');
+            RegistryKey key = Registry.LocalMachine;
+            foreach (String keyName in keyNames)
             {
-                RegistryKey parentKey = rootKey;
-                rootKey = rootKey.CreateSubKey(key);
+                RegistryKey parentKey = key;
+                key = key.CreateSubKey(keyName);
                 parentKey.Close();
             }
-            rootKey.Close();
+            key.Close();
         }
 
     }
