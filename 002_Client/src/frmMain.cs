@@ -348,14 +348,14 @@ namespace Client
           if (alerts.Length > 0)
           {
             int alertCount = 0;
-            int alertIsReadCount = 0;
+            int alertUnreadCount = 0;
             if (alerts != null && alerts.Length > 0)
             {
               foreach (DashboardAlert da in alerts)
               {
                 if (!da.IsRead)
                 {
-                  alertIsReadCount++;
+                  alertUnreadCount++;
                 }
                 alertCount++;
               }
@@ -363,7 +363,7 @@ namespace Client
 
             btnAlerts.Visible = true;
             btnAlerts.Text = "Alerts (" + alertCount.ToString() + ")";
-            btnAlerts.ForeColor = alertIsReadCount > 0 ? System.Drawing.Color.Red : System.Drawing.Color.Black;
+            btnAlerts.ForeColor = alertUnreadCount > 0 ? System.Drawing.Color.Red : System.Drawing.Color.Black;
             btnAlerts.Refresh();
           }
           else
@@ -505,20 +505,20 @@ namespace Client
 
     private void generateHearingInstrument(int pPatientID, Himsa.Noah.BusinessAPI.Session pSession, Himsa.Noah.BusinessAPI.Action pAction)
     {
-      if((int)pAction.DataType.Code >= (int)DATATYPEENUM.HEARINGINSTRUMENTSELECTION_LEFT 
-        && (int)pAction.DataType.Code <= (int)DATATYPEENUM.HEARINGINSTRUMENTSELECTION_RIGHT
+      if(pAction.DataType.Code >= (int)DATATYPEENUM.HEARINGINSTRUMENTSELECTION_LEFT 
+        && pAction.DataType.Code <= (int)DATATYPEENUM.HEARINGINSTRUMENTSELECTION_RIGHT
         && pAction.PublicData != null)
       {
         try
         {
           String message = null;
-          if((int)pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
+          if(pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
           {
             message = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
           }
           else
           {
-            pAction.ConvertData(500, out pAction);
+            pAction.ConvertData((int)DATAFORMATENUM.XMLV1, out pAction);
             message = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
           }
 
@@ -550,7 +550,7 @@ namespace Client
 
     private void generateJournal(int pPatientID, Himsa.Noah.BusinessAPI.Session pSession, Himsa.Noah.BusinessAPI.Action pAction)
     {
-      if ((int)pAction.DataType.Code == (int)DATATYPEENUM.JOURNAL
+      if (pAction.DataType.Code == (int)DATATYPEENUM.JOURNAL
         && pAction.PublicData != null)
       {
         try
@@ -581,19 +581,19 @@ namespace Client
 
     private void generateVisit(int pPatientID, Himsa.Noah.BusinessAPI.Session pSession, Himsa.Noah.BusinessAPI.Action pAction)
     {
-      if((int)pAction.DataType.Code == (int)DATATYPEENUM.VISIT
+      if(pAction.DataType.Code == (int)DATATYPEENUM.VISIT
         && pAction.PublicData != null)
       {
         try
         {
           String visitData = null;
-          if((int)pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
+          if(pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
           {
             visitData = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
           }
           else
           {
-            pAction.ConvertData(500, out pAction);
+            pAction.ConvertData((int)DATAFORMATENUM.XMLV1, out pAction);
             visitData = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
           }
 
@@ -960,7 +960,7 @@ namespace Client
 
     private void showFastView(NoahFastViewVO pFastView)
     {
-      if ((int)pFastView.format == (int)DATAFORMATENUM.PDFV1)
+      if (pFastView.format == (int)DATAFORMATENUM.PDFV1)
       {
         SaveFileDialog sfd = new SaveFileDialog();
         sfd.Title = "Save PDF";
@@ -973,12 +973,12 @@ namespace Client
           System.IO.File.WriteAllBytes(sfd.FileName, imgBytes);
         }
       }
-      else if ((int)pFastView.format == (int)DATAFORMATENUM.IMAGEV1)
+      else if (pFastView.format == (int)DATAFORMATENUM.IMAGEV1)
       {
         frmFastView fv = new frmFastView(pFastView);
         fv.Show();
       }
-      else if ((int)pFastView.format == (int)DATAFORMATENUM.IMAGEV2)
+      else if (pFastView.format == (int)DATAFORMATENUM.IMAGEV2)
       {
         SaveFileDialog sfd = new SaveFileDialog();
         sfd.Title = "Save JPEG";
@@ -1177,14 +1177,14 @@ namespace Client
     {
       string message = null;
 
-      if ((int)pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
+      if (pAction.DataType.Format == (int)DATAFORMATENUM.XMLV1)
       {
         message = System.Text.Encoding.UTF8.GetString(pAction.PublicData);
       }
       else
       {
         Himsa.Noah.BusinessAPI.Action updatedAction = null;
-        pAction.ConvertData(500, out updatedAction);
+        pAction.ConvertData((int)DATAFORMATENUM.XMLV1, out updatedAction);
         if (updatedAction != null)
         {
           message = System.Text.Encoding.UTF8.GetString(updatedAction.PublicData);
@@ -1243,31 +1243,31 @@ namespace Client
 
       Hashtable addedModules = new Hashtable();
       Button b = null;
-      Himsa.Noah.BusinessAPI.Module module1 = null;
+      Himsa.Noah.BusinessAPI.Module orderedModule = null;
       foreach (int moduleID in moduleOrder)
       {
-        module1 = (Himsa.Noah.BusinessAPI.Module)modules[moduleID];
-        if (module1 != null && module1.Show)
+        orderedModule = (Himsa.Noah.BusinessAPI.Module)modules[moduleID];
+        if (orderedModule != null && orderedModule.Show)
         {
-          b = buildModuleButton(module1);
+          b = buildModuleButton(orderedModule);
           if (b != null)
           {
             pnlModules.Controls.Add(b);
           }
-          addedModules[module1.ModuleID] = module1;
+          addedModules[orderedModule.ModuleID] = orderedModule;
         }
       }
 
       // Add any remaining modules that weren't sorted in the Module Order
-      foreach (Himsa.Noah.BusinessAPI.Module module2 in businessAPI.Modules)
+      foreach (Himsa.Noah.BusinessAPI.Module module in businessAPI.Modules)
       {
-        if (!addedModules.ContainsKey(module2.ModuleID))
+        if (!addedModules.ContainsKey(module.ModuleID))
         {
-          b = buildModuleButton(module2);
-          if (b != null && module2.Show)
+          b = buildModuleButton(module);
+          if (b != null && module.Show)
           {
             pnlModules.Controls.Add(b);
-            addedModules[module2.ModuleID] = module2;
+            addedModules[module.ModuleID] = module;
           }
         }
       }
