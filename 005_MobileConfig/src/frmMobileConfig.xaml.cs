@@ -39,7 +39,7 @@ namespace MobileConfig
 
 		/// <summary>
 		/// True when any of these ten settings differs from the provision. Changes only to the
-		/// local host address, the WEVAPI addresses or the service-apps flag leave this false, so
+		/// local host address, the WEBAPI addresses or the service-apps flag leave this false, so
 		/// nothing is submitted.
 		/// </summary>
 		bool PutMobileConfiguration(ConfigurationService cs)
@@ -75,7 +75,7 @@ namespace MobileConfig
 												cs.GetDefaultAppAccessLevel(), ToGeoLocation(cs.DataCenter),
 												cs.SupportEmail, cs.ProxyHost, cs.ProxyPort, cs.UseProxy, false,
 												cs.NoahMobileLocalHostAddr,
-												cs.LocalWEVAPIAuthorizationAddr, cs.LocalWEVAPIResourceAddr,
+												cs.LocalWEBAPIAuthorizationAddr, cs.LocalWEBAPIResourceAddr,
 												cs.ServiceAppsEnabled);
 					// Replaces the whole configuration before Submit sends it.
 					provision.MobileCnf = mc;

@@ -115,8 +115,8 @@ namespace MobileConfig
                   cs.UseProxy,
                   false, // no legacy support
                   cs.NoahMobileLocalHostAddr,
-                  cs.LocalWEVAPIAuthorizationAddr,
-                  cs.LocalWEVAPIResourceAddr,
+                  cs.LocalWEBAPIAuthorizationAddr,
+                  cs.LocalWEBAPIResourceAddr,
                   cs.ServiceAppsEnabled
                   );
 

@@ -85,8 +85,8 @@ namespace MobileConfig.Classes.Services
 			UseProxy = provision.MobileCnf.UseProxy;
 			SupportEmail = provision.MobileCnf.EMail;
 			NoahMobileLocalHostAddr = provision.MobileCnf.NoahMobileLocalHostAddr;
-			LocalWEVAPIAuthorizationAddr = provision.MobileCnf.LocalWEBAPIAuthorizationAddr;
-			LocalWEVAPIResourceAddr = provision.MobileCnf.LocalWEBAPIResourceAddr;
+			LocalWEBAPIAuthorizationAddr = provision.MobileCnf.LocalWEBAPIAuthorizationAddr;
+			LocalWEBAPIResourceAddr = provision.MobileCnf.LocalWEBAPIResourceAddr;
 			ServiceAppsEnabled = provision.MobileCnf.ServiceAppsEnabled;
 		}
 
@@ -143,8 +143,8 @@ namespace MobileConfig.Classes.Services
 		public bool SupportEmailChangedByUser { get; set; }
 
 		public string NoahMobileLocalHostAddr { get; set; }
-		public string LocalWEVAPIAuthorizationAddr { get; set; }
-		public string LocalWEVAPIResourceAddr { get; set; }
+		public string LocalWEBAPIAuthorizationAddr { get; set; }
+		public string LocalWEBAPIResourceAddr { get; set; }
 		public bool ServiceAppsEnabled { get; set; }
 
 		public AccessLevel DefaultAccessLevel { get; set; }
