@@ -24,7 +24,7 @@ namespace MobileConfig
 		{
 			CommonConfig.UseSharedProfile = false;
 			businessAPI = pBusinessAPI;
-			// One provision per window; its MobileCnf is the baseline that PutMobileConfiguration
+			// One provision per window; its MobileCnf is the baseline that HasMobileConfigurationChanged
 			// compares against.
 			provision = pBusinessAPI.ProvisionCreate();
 			ConfigService = new ConfigurationService(pBusinessAPI, provision);
@@ -42,7 +42,7 @@ namespace MobileConfig
 		/// local host address, the WEBAPI addresses or the service-apps flag leave this false, so
 		/// nothing is submitted.
 		/// </summary>
-		bool PutMobileConfiguration(ConfigurationService cs)
+		bool HasMobileConfigurationChanged(ConfigurationService cs)
 		{
 			bool ret = false;
 			if (cs.IsProvisioned != provision.MobileCnf.IsProvisioned) ret = true;
@@ -69,7 +69,7 @@ namespace MobileConfig
 				// Requires the service to be a ConfigurationService; any other implementation
 				// fails here and its message is shown.
 				ConfigurationService cs = (ConfigurationService)configService;
-				if (PutMobileConfiguration(cs))
+				if (HasMobileConfigurationChanged(cs))
 				{
 					MobileCnf mc = new MobileCnf(cs.IsProvisioned, cs.IsNoahMobileCloudEnabled, cs.IsNoahMobileLanEnabled, cs.Alias,
 												cs.GetDefaultAppAccessLevel(), ToGeoLocation(cs.DataCenter),

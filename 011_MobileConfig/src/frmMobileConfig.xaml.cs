@@ -28,7 +28,7 @@ namespace MobileConfig
         {
             CommonConfig.UseSharedProfile = false;
             businessAPI = pBusinessAPI;
-            // Created once per window. Its MobileCnf is the baseline PutMobileConfiguration
+            // Created once per window. Its MobileCnf is the baseline HasMobileConfigurationChanged
             // compares against, and it is replaced on submit.
             provision = pBusinessAPI.ProvisionCreate();
 
@@ -55,7 +55,7 @@ namespace MobileConfig
         /// Writes nothing. Returns true as soon as one of ten dialog settings differs from the
         /// provision's MobileCnf, and false only if all ten match.
         /// </summary>
-        private bool PutMobileConfiguration(ConfigurationService cs)
+        private bool HasMobileConfigurationChanged(ConfigurationService cs)
         {
             bool isDiff = false;
 
@@ -98,7 +98,7 @@ namespace MobileConfig
 
                 // The provision is submitted only when a compared setting changed. App permissions
                 // below are written on every OK.
-                if (PutMobileConfiguration(cs))
+                if (HasMobileConfigurationChanged(cs))
                 {
                     // The local addresses and ServiceAppsEnabled are sent here, but they are not
                     // compared above, so changing only them does not cause a submit.
