@@ -60,7 +60,7 @@ namespace MobileConfig.Classes.Utils
         /// GetContinentFromCountry. Every value here must also appear in ContinentToFullName and in
         /// ContinentFromAbb, or those lookups return "&lt;not found&gt;" or throw.
         /// </summary>
-        private static string[,] ContryContinent = new string[,]
+        private static string[,] CountryContinent = new string[,]
             {
                                     {"AD","EU"}
                                    ,{"AE","AS"}
@@ -348,10 +348,10 @@ namespace MobileConfig.Classes.Utils
                     {
                         if (httpWebResponse != null)
                         {
-                            using (var playlistStreamReader = new StreamReader(httpWebResponse.GetResponseStream()))
+                            using (var responseReader = new StreamReader(httpWebResponse.GetResponseStream()))
                             {
                                 var doc = new XmlDocument();
-                                doc.Load(playlistStreamReader);
+                                doc.Load(responseReader);
                                 // Each field is read independently, so a reply missing some tags
                                 // still fills the rest with empty strings.
                                 IP = GetXMLValue(doc, "IP");
@@ -402,11 +402,11 @@ namespace MobileConfig.Classes.Utils
         /// <summary>
         /// Wraps the throwing core call so callers get true or false instead of an exception.
         /// </summary>
-        public bool GetGeoLocationFreegeoip(string IP)
+        public bool GetGeoLocationFreegeoip(string ip)
         {
             try
             {
-                GetGeoLocationFreegeoipCore(IP);
+                GetGeoLocationFreegeoipCore(ip);
                 return true;
             }
             catch(Exception)
@@ -424,14 +424,14 @@ namespace MobileConfig.Classes.Utils
         /// Never returns null. Both an unknown or null code and any exception give "EU". Because
         /// every result comes from the table, ContinentFromAbb never throws on it.
         /// </summary>
-        private string GetContinentFromCountry(string CountryCode)
+        private string GetContinentFromCountry(string countryCode)
         {
             try
             {
-                for (int i = 0; i < ContryContinent.GetLength(0); i++)
+                for (int i = 0; i < CountryContinent.GetLength(0); i++)
                 {
-                    if (ContryContinent[i, 0] == CountryCode)
-                        return ContryContinent[i, 1];
+                    if (CountryContinent[i, 0] == countryCode)
+                        return CountryContinent[i, 1];
                 }
             }
             catch(Exception)
