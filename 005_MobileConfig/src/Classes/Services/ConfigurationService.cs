@@ -269,7 +269,7 @@ namespace MobileConfig.Classes.Services
 					// Cleared under the lock so a worker that finishes late does not signal or
 					// overwrite the fallback continent.
 					GeoTaskEndEvent = null;
-					if (waitResult == 0x102 /* timeout */)
+					if (waitResult == WaitHandle.WaitTimeout /* timeout */)
 					{
 						// get the operating system culture and check this against our geolocation culture
 						var ipLocation = new Utils.GeoLocation();

@@ -258,7 +258,7 @@ namespace MobileConfig.Classes.Services
                     // Nulling the event under the lock means a lookup that finishes late finds
                     // nothing to signal. It also still sees continent already set.
                     GeoTaskEndEvent = null;
-                    if (index == 258) // 258 means timeout
+                    if (index == WaitHandle.WaitTimeout) // 258 means timeout
                     {
                         var geoLocation = new Utils.GeoLocation();
                         // After a timeout, the culture's country decides instead. A neutral
