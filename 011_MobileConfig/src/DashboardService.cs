@@ -208,17 +208,17 @@ namespace MobileConfig
 
                 // Lists users from the admin-information system command and leaves out names that
                 // start with "*#".
-                Noah4SystemCommand nockCommand = new Noah4SystemCommand();
-                nockCommand.Command = Noah4SystemCommandEnum.Noah4WebGetAdminInformation;
+                Noah4SystemCommand getAllUsersCmd = new Noah4SystemCommand();
+                getAllUsersCmd.Command = Noah4SystemCommandEnum.Noah4WebGetAdminInformation;
 
                 // The as cast gives null when the handler returns null (no BusinessAPI) or another
                 // type, and the foreach below then throws NullReferenceException.
-                var users = DatabaseCommandHandler(nockCommand) as Noah4User[];
+                var users = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
                 foreach (var user in users)
                 {
                     if (!user.Name.StartsWith("*#"))
                     {
-                        ret.Add(item: new DashboardUser { ID = user.ID, Fullname = user.Name });
+                        ret.Add(new DashboardUser { ID = user.ID, Fullname = user.Name });
                     }
                 }
 
@@ -245,10 +245,10 @@ namespace MobileConfig
 
                 if (cachedUsername == null) // need to read from DB
                 {
-                    Noah4SystemCommand nockCommand = new Noah4SystemCommand();
-                    nockCommand.Command = Noah4SystemCommandEnum.Noah4WebGetAdminInformation;
+                    Noah4SystemCommand getAllUsersCmd = new Noah4SystemCommand();
+                    getAllUsersCmd.Command = Noah4SystemCommandEnum.Noah4WebGetAdminInformation;
 
-                    var users = DatabaseCommandHandler(nockCommand) as Noah4User[];
+                    var users = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
 
                     Noah4User user = users.SingleOrDefault(x => x.ID == userId);
 
