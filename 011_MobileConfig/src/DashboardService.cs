@@ -163,8 +163,6 @@ namespace MobileConfig
         /// </summary>
         public bool GetPatientname(DashboardAlert dashboardAlert, out string patientFirstname, out string patientMiddlename, out string patientLastname)
         {
-            bool retVal = true;
-
             try
             {
                 CachedPatientName cachedName = _cachedPatientNames.SingleOrDefault(x => x.GUID == dashboardAlert.PatientGUID);
@@ -197,7 +195,7 @@ namespace MobileConfig
                 throw;
             }
 
-            return retVal;
+            return true;
         }
 
         public IEnumerable<DashboardUser> GetUsers()

@@ -57,8 +57,6 @@ namespace MobileConfig
         /// </summary>
         private bool HasMobileConfigurationChanged(ConfigurationService cs)
         {
-            bool isDiff = false;
-
             if (cs.IsProvisioned != provision.MobileCnf.IsProvisioned) return true;
 
             if (cs.IsNoahMobileCloudEnabled != provision.MobileCnf.InternetEnabled) return true;
@@ -81,7 +79,7 @@ namespace MobileConfig
             if (!cs.GetDefaultAppAccessLevel().Equals(provision.MobileCnf.DefaultAccessLevel))
                 return true;
 
-            return isDiff;
+            return false;
         }
 
         private void NoahMobileConfigurationControl_OnOk(object sender, RoutedEventArgs e)

@@ -191,7 +191,7 @@ namespace MobileConfig.Classes.Services
                 Id = map.ModuleID,
                 Manufacturer = GetManufacturerName(map.ModuleID),
                 Permissions = new NoahMobilePermission[0],
-                Name = (map.Name)
+                Name = map.Name
             };
         }
 
