@@ -53,8 +53,7 @@ namespace MobileConfig
 			{
 				// A null result becomes an empty array, so callers can enumerate without a null
 				// check.
-				IEnumerable<DashboardAlert> dashboardAlerts = BusinessAPI.GetDashboardAlerts(searchOptions) ?? new DashboardAlert[] { };
-				return dashboardAlerts;
+				return BusinessAPI.GetDashboardAlerts(searchOptions) ?? new DashboardAlert[] { };
 			}
 			catch { throw; }
 		}
@@ -133,8 +132,6 @@ namespace MobileConfig
 		/// </summary>
 		public bool GetPatientname(DashboardAlert dashboardAlert, out string patientFirstname, out string patientMiddlename, out string patientLastname)
 		{
-			bool success = true;
-
 			try
 			{
 				// Cached by patient GUID, so repeated alerts for one patient cost a single
@@ -159,7 +156,7 @@ namespace MobileConfig
 			catch (NoahDataInterfaces.NoahDatabaseException) { throw; }
 			catch { throw; }
 
-			return success;
+			return true;
 		}
 		
 		public IEnumerable<DashboardUser> GetUsers()
@@ -221,8 +218,7 @@ namespace MobileConfig
 
 		public int[] GetIdsOfActionsWithFastView(int[] actionIds)
 		{
-			int[] actionIdsWithFastView = new int[] { };
-			return actionIdsWithFastView;
+			return new int[] { };
 		}
 
 		/// <summary>
@@ -253,17 +249,14 @@ namespace MobileConfig
 		{
 			try
 			{
-				var patientData = BusinessAPI.GetPatient(patientGUID);
-				return patientData.ID;
+				return BusinessAPI.GetPatient(patientGUID).ID;
 			}
 			catch { throw; }
 		}
 
 		public object GetIcon(string url, int? actionId, int? moduleId)
 		{
-			object Icon = null;
-
-			return Icon;
+			return null;
 		}
 
 		public Guid? InitialSelectedAlertGUID { get; private set; }

@@ -205,10 +205,8 @@ namespace MobileConfig.Classes.Services
 			MobileApps mobileApps = businessApi.MobileApps;
 			if (mobileApps == null || appPermissions == null)
 				return new ObservableCollection<NoahMobileApp>();
-			var observableCollection = new ObservableCollection<NoahMobileApp>(
+			return new ObservableCollection<NoahMobileApp>(
 				mobileApps.Select(t => ConvertToMobileApp(t, appPermissions)));
-
-			return observableCollection;
 		}
 
 		#endregion
@@ -229,8 +227,7 @@ namespace MobileConfig.Classes.Services
 					return AccessLevel.NoAccess;
 
 				default:
-					string message = string.Format("Illegal appAccessLevel {0}", appAccessLevel);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("Illegal appAccessLevel {0}", appAccessLevel));
 			}
 		}
 
@@ -388,8 +385,7 @@ namespace MobileConfig.Classes.Services
 					return AppAccessLevel.NoAccess;
 
 				default:
-					string message = string.Format("Illegal DefaultAccessLevel {0}", DefaultAccessLevel);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("Illegal DefaultAccessLevel {0}", DefaultAccessLevel));
 			}
 		}
 
@@ -412,8 +408,7 @@ namespace MobileConfig.Classes.Services
 						   {};
 
 				default:
-					string message = string.Format("Illegal DefaultAccessLevel {0}", DefaultAccessLevel);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("Illegal DefaultAccessLevel {0}", DefaultAccessLevel));
 			}
 		}
 
@@ -559,8 +554,8 @@ namespace MobileConfig.Classes.Services
 			{
 				DocumentVersionNumber = theAgreement.DocumentVersionNumber,
 				Document = theAgreement.Document,
-                CountryLCID = (int)theAgreement.CountryLCID,
-                LanguageLCID = (int)theAgreement.LanguageLCID
+                CountryLCID = theAgreement.CountryLCID,
+                LanguageLCID = theAgreement.LanguageLCID
 			};
 		}
 
