@@ -166,14 +166,14 @@ namespace MobileConfig
 				var users = new List<DashboardUser>();
 
 				Noah4Command getAllUsersCmd = new Noah4SystemCommand() { Command = Noah4SystemCommandEnum.GetUsersRights };
-				var usernames = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
-				foreach (var name in usernames)
+				var noahUsers = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
+				foreach (var noahUser in noahUsers)
 				{
 					// Users whose names start with "*#" are left out of the list.
-					if (name.Name.StartsWith(@"*#"))
+					if (noahUser.Name.StartsWith(@"*#"))
 						continue;
 
-					users.Add(new DashboardUser() { ID = name.ID, Fullname = name.Name });
+					users.Add(new DashboardUser() { ID = noahUser.ID, Fullname = noahUser.Name });
 				}
 
 				return users;
@@ -191,11 +191,11 @@ namespace MobileConfig
 				if (cachedUsername == null)
 				{
 					Noah4Command getAllUsersCmd = new Noah4SystemCommand() { Command = Noah4SystemCommandEnum.GetUsersRights };
-					var usernames = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
+					var noahUsers = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
 
 					// Each cache miss fetches the whole user list.
-					var username = usernames.SingleOrDefault(x => x.ID == userId);
-					if (username == null)
+					var noahUser = noahUsers.SingleOrDefault(x => x.ID == userId);
+					if (noahUser == null)
 					{
 						// An unknown ID is cached as "Unassigned" so it is not queried again.
 						cachedUsername = new CachedUsername() { ID = userId, Fullname = "Unassigned", Initials = "???" };
@@ -203,7 +203,7 @@ namespace MobileConfig
 					}
 					else
 					{
-						cachedUsername = new CachedUsername() { ID = username.ID, Fullname = username.Name, Initials = username.Initials };
+						cachedUsername = new CachedUsername() { ID = noahUser.ID, Fullname = noahUser.Name, Initials = noahUser.Initials };
 						_cachedUsernames.Add(cachedUsername);
 					}
 				}
@@ -231,9 +231,9 @@ namespace MobileConfig
 			{
 				if (BusinessAPI != null)
 				{
-					var cmdChk = cmd;
-					BusinessAPI.HandleNoahDataWrapper(ref cmdChk);
-					return cmdChk;
+					var result = cmd;
+					BusinessAPI.HandleNoahDataWrapper(ref result);
+					return result;
 				}
 				return null;
 			}
