@@ -184,10 +184,10 @@ namespace MobileConfig.Classes.Services
 
         private NoahMobileApp ConvertToMobileApp(MobileApp map, AppPermission[] permissions)
         {
-            int[] data = businessApi.GetMobileAppPermissions(map.ModuleID);
+            int[] appPermissionIDsNow = businessApi.GetMobileAppPermissions(map.ModuleID);
             return new NoahMobileApp
             {
-                AccessLevel = GetAppAccessLevel(data, permissions),
+                AccessLevel = GetAppAccessLevel(appPermissionIDsNow, permissions),
                 Id = map.ModuleID,
                 Manufacturer = GetManufacturerName(map.ModuleID),
                 Permissions = new NoahMobilePermission[0],
