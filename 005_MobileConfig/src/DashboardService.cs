@@ -53,8 +53,7 @@ namespace MobileConfig
 			{
 				// A null result becomes an empty array, so callers can enumerate without a null
 				// check.
-				IEnumerable<DashboardAlert> dashboardAlerts = BusinessAPI.GetDashboardAlerts(searchOptions) ?? new DashboardAlert[] { };
-				return dashboardAlerts;
+				return BusinessAPI.GetDashboardAlerts(searchOptions) ?? new DashboardAlert[] { };
 			}
 			catch { throw; }
 		}
@@ -133,8 +132,6 @@ namespace MobileConfig
 		/// </summary>
 		public bool GetPatientname(DashboardAlert dashboardAlert, out string patientFirstname, out string patientMiddlename, out string patientLastname)
 		{
-			bool success = true;
-
 			try
 			{
 				// Cached by patient GUID, so repeated alerts for one patient cost a single
@@ -159,7 +156,7 @@ namespace MobileConfig
 			catch (NoahDataInterfaces.NoahDatabaseException) { throw; }
 			catch { throw; }
 
-			return success;
+			return true;
 		}
 		
 		public IEnumerable<DashboardUser> GetUsers()
@@ -169,14 +166,14 @@ namespace MobileConfig
 				var users = new List<DashboardUser>();
 
 				Noah4Command getAllUsersCmd = new Noah4SystemCommand() { Command = Noah4SystemCommandEnum.GetUsersRights };
-				var usernames = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
-				foreach (var name in usernames)
+				var noahUsers = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
+				foreach (var noahUser in noahUsers)
 				{
 					// Users whose names start with "*#" are left out of the list.
-					if (name.Name.StartsWith(@"*#"))
+					if (noahUser.Name.StartsWith(@"*#"))
 						continue;
 
-					users.Add(new DashboardUser() { ID = name.ID, Fullname = name.Name });
+					users.Add(new DashboardUser() { ID = noahUser.ID, Fullname = noahUser.Name });
 				}
 
 				return users;
@@ -194,11 +191,11 @@ namespace MobileConfig
 				if (cachedUsername == null)
 				{
 					Noah4Command getAllUsersCmd = new Noah4SystemCommand() { Command = Noah4SystemCommandEnum.GetUsersRights };
-					var usernames = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
+					var noahUsers = DatabaseCommandHandler(getAllUsersCmd) as Noah4User[];
 
 					// Each cache miss fetches the whole user list.
-					var username = usernames.SingleOrDefault(x => x.ID == userId);
-					if (username == null)
+					var noahUser = noahUsers.SingleOrDefault(x => x.ID == userId);
+					if (noahUser == null)
 					{
 						// An unknown ID is cached as "Unassigned" so it is not queried again.
 						cachedUsername = new CachedUsername() { ID = userId, Fullname = "Unassigned", Initials = "???" };
@@ -206,7 +203,7 @@ namespace MobileConfig
 					}
 					else
 					{
-						cachedUsername = new CachedUsername() { ID = username.ID, Fullname = username.Name, Initials = username.Initials };
+						cachedUsername = new CachedUsername() { ID = noahUser.ID, Fullname = noahUser.Name, Initials = noahUser.Initials };
 						_cachedUsernames.Add(cachedUsername);
 					}
 				}
@@ -221,8 +218,7 @@ namespace MobileConfig
 
 		public int[] GetIdsOfActionsWithFastView(int[] actionIds)
 		{
-			int[] actionIdsWithFastView = new int[] { };
-			return actionIdsWithFastView;
+			return new int[] { };
 		}
 
 		/// <summary>
@@ -235,9 +231,9 @@ namespace MobileConfig
 			{
 				if (BusinessAPI != null)
 				{
-					var cmdChk = cmd;
-					BusinessAPI.HandleNoahDataWrapper(ref cmdChk);
-					return cmdChk;
+					var result = cmd;
+					BusinessAPI.HandleNoahDataWrapper(ref result);
+					return result;
 				}
 				return null;
 			}
@@ -253,17 +249,14 @@ namespace MobileConfig
 		{
 			try
 			{
-				var patientData = BusinessAPI.GetPatient(patientGUID);
-				return patientData.ID;
+				return BusinessAPI.GetPatient(patientGUID).ID;
 			}
 			catch { throw; }
 		}
 
 		public object GetIcon(string url, int? actionId, int? moduleId)
 		{
-			object Icon = null;
-
-			return Icon;
+			return null;
 		}
 
 		public Guid? InitialSelectedAlertGUID { get; private set; }

@@ -85,8 +85,8 @@ namespace MobileConfig.Classes.Services
 			UseProxy = provision.MobileCnf.UseProxy;
 			SupportEmail = provision.MobileCnf.EMail;
 			NoahMobileLocalHostAddr = provision.MobileCnf.NoahMobileLocalHostAddr;
-			LocalWEVAPIAuthorizationAddr = provision.MobileCnf.LocalWEBAPIAuthorizationAddr;
-			LocalWEVAPIResourceAddr = provision.MobileCnf.LocalWEBAPIResourceAddr;
+			LocalWEBAPIAuthorizationAddr = provision.MobileCnf.LocalWEBAPIAuthorizationAddr;
+			LocalWEBAPIResourceAddr = provision.MobileCnf.LocalWEBAPIResourceAddr;
 			ServiceAppsEnabled = provision.MobileCnf.ServiceAppsEnabled;
 		}
 
@@ -143,8 +143,8 @@ namespace MobileConfig.Classes.Services
 		public bool SupportEmailChangedByUser { get; set; }
 
 		public string NoahMobileLocalHostAddr { get; set; }
-		public string LocalWEVAPIAuthorizationAddr { get; set; }
-		public string LocalWEVAPIResourceAddr { get; set; }
+		public string LocalWEBAPIAuthorizationAddr { get; set; }
+		public string LocalWEBAPIResourceAddr { get; set; }
 		public bool ServiceAppsEnabled { get; set; }
 
 		public AccessLevel DefaultAccessLevel { get; set; }
@@ -205,10 +205,8 @@ namespace MobileConfig.Classes.Services
 			MobileApps mobileApps = businessApi.MobileApps;
 			if (mobileApps == null || appPermissions == null)
 				return new ObservableCollection<NoahMobileApp>();
-			var observableCollection = new ObservableCollection<NoahMobileApp>(
+			return new ObservableCollection<NoahMobileApp>(
 				mobileApps.Select(t => ConvertToMobileApp(t, appPermissions)));
-
-			return observableCollection;
 		}
 
 		#endregion
@@ -229,8 +227,7 @@ namespace MobileConfig.Classes.Services
 					return AccessLevel.NoAccess;
 
 				default:
-					string message = string.Format("Illegal appAccessLevel {0}", appAccessLevel);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("Illegal appAccessLevel {0}", appAccessLevel));
 			}
 		}
 
@@ -269,7 +266,7 @@ namespace MobileConfig.Classes.Services
 					// Cleared under the lock so a worker that finishes late does not signal or
 					// overwrite the fallback continent.
 					GeoTaskEndEvent = null;
-					if (waitResult == 0x102 /* timeout */)
+					if (waitResult == WaitHandle.WaitTimeout /* timeout */)
 					{
 						// get the operating system culture and check this against our geolocation culture
 						var ipLocation = new Utils.GeoLocation();
@@ -388,8 +385,7 @@ namespace MobileConfig.Classes.Services
 					return AppAccessLevel.NoAccess;
 
 				default:
-					string message = string.Format("Illegal DefaultAccessLevel {0}", DefaultAccessLevel);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("Illegal DefaultAccessLevel {0}", DefaultAccessLevel));
 			}
 		}
 
@@ -412,8 +408,7 @@ namespace MobileConfig.Classes.Services
 						   {};
 
 				default:
-					string message = string.Format("Illegal DefaultAccessLevel {0}", DefaultAccessLevel);
-					throw new ArgumentException(message);
+					throw new ArgumentException(string.Format("Illegal DefaultAccessLevel {0}", DefaultAccessLevel));
 			}
 		}
 
@@ -559,8 +554,8 @@ namespace MobileConfig.Classes.Services
 			{
 				DocumentVersionNumber = theAgreement.DocumentVersionNumber,
 				Document = theAgreement.Document,
-                CountryLCID = (int)theAgreement.CountryLCID,
-                LanguageLCID = (int)theAgreement.LanguageLCID
+                CountryLCID = theAgreement.CountryLCID,
+                LanguageLCID = theAgreement.LanguageLCID
 			};
 		}
 

@@ -80,8 +80,8 @@ namespace MobileConfig.Classes.Services
             UseProxy = provision.MobileCnf.UseProxy;
             SupportEmail = provision.MobileCnf.EMail;
             NoahMobileLocalHostAddr = provision.MobileCnf.NoahMobileLocalHostAddr;
-            LocalWEVAPIAuthorizationAddr = provision.MobileCnf.LocalWEBAPIAuthorizationAddr;
-            LocalWEVAPIResourceAddr = provision.MobileCnf.LocalWEBAPIResourceAddr;
+            LocalWEBAPIAuthorizationAddr = provision.MobileCnf.LocalWEBAPIAuthorizationAddr;
+            LocalWEBAPIResourceAddr = provision.MobileCnf.LocalWEBAPIResourceAddr;
             ServiceAppsEnabled = provision.MobileCnf.ServiceAppsEnabled;
         }
 
@@ -138,9 +138,9 @@ namespace MobileConfig.Classes.Services
 
         public string NoahMobileLocalHostAddr { get; set; }
 
-        public string LocalWEVAPIAuthorizationAddr { get; set; }
+        public string LocalWEBAPIAuthorizationAddr { get; set; }
 
-        public string LocalWEVAPIResourceAddr { get; set; }
+        public string LocalWEBAPIResourceAddr { get; set; }
 
         public bool ServiceAppsEnabled { get; set; }
 
@@ -184,14 +184,14 @@ namespace MobileConfig.Classes.Services
 
         private NoahMobileApp ConvertToMobileApp(MobileApp map, AppPermission[] permissions)
         {
-            int[] data = businessApi.GetMobileAppPermissions(map.ModuleID);
+            int[] appPermissionIDsNow = businessApi.GetMobileAppPermissions(map.ModuleID);
             return new NoahMobileApp
             {
-                AccessLevel = GetAppAccessLevel(data, permissions),
+                AccessLevel = GetAppAccessLevel(appPermissionIDsNow, permissions),
                 Id = map.ModuleID,
                 Manufacturer = GetManufacturerName(map.ModuleID),
                 Permissions = new NoahMobilePermission[0],
-                Name = (map.Name)
+                Name = map.Name
             };
         }
 
@@ -258,7 +258,7 @@ namespace MobileConfig.Classes.Services
                     // Nulling the event under the lock means a lookup that finishes late finds
                     // nothing to signal. It also still sees continent already set.
                     GeoTaskEndEvent = null;
-                    if (index == 258) // 258 means timeout
+                    if (index == WaitHandle.WaitTimeout) // 258 means timeout
                     {
                         var geoLocation = new Utils.GeoLocation();
                         // After a timeout, the culture's country decides instead. A neutral
