@@ -20,7 +20,7 @@ namespace NOAH3DataCollector
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential, Size = 40)]
 		[Serializable]
-		internal struct MigRootxSection
+		internal struct MigRootSection
 		{
 			[MarshalAs(UnmanagedType.I8)]
 			internal Int64 MagicNumber;
@@ -222,7 +222,7 @@ namespace NOAH3DataCollector
 			int ok = 0, failed = 0;
 			using (BlobWriterBase wr = new BlobWriterBase(filename))
 			{
-				MigRootxSection root = new MigRootxSection();
+				MigRootSection root = new MigRootSection();
 				root.MagicNumber = MagicNumber;
 				root.Type = ROOTSECTION;
 				wr.WriteBlob(utils.RawSerialize(root), ROOTSECTION, false);
