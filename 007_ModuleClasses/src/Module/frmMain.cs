@@ -498,16 +498,16 @@ namespace Module
             // right-impedance slot. Other codes are never passed in, but a group can still end up
             // without one of the slots. If two actions of the same code share a key, the later one
             // overwrites the earlier.
-            if (pAction.DataType.Code == 1)
+            if (pAction.DataType.Code == AudiogramConverter.AUDIOGRAM_DATA_TYPE)
             {
                 group.audiogram.action = pAction;
                 group.description = this.buildActionGroupDescription(pAction);
             }
-            else if (pAction.DataType.Code == 15)
+            else if (pAction.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_LEFT)
             {
                 group.leftImpedance.action = pAction;
             }
-            else if (pAction.DataType.Code == 0x10)
+            else if (pAction.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_RIGHT)
             {
                 group.rightImpedance.action = pAction;
             }
@@ -533,11 +533,11 @@ namespace Module
                     if (lstImpedance.GetSelected(i))
                     {
                         ActionVO item = (ActionVO) lstImpedance.Items[i];
-                        if (item.action.DataType.Code == 15)
+                        if (item.action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_LEFT)
                         {
                             lvo.leftImpedance = item;
                         }
-                        else if (item.action.DataType.Code == 0x10)
+                        else if (item.action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_RIGHT)
                         {
                             lvo.rightImpedance = item;
                         }
@@ -1369,12 +1369,12 @@ namespace Module
                     foreach (Himsa.Noah.Modules.Action action in session.Actions)
                     {
                         this.updateProgress(pProgress, "Loading patient data [" + action.Description + "]");
-                        if ((action.DataType.Code == 0x10) || (action.DataType.Code == 15))
+                        if ((action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_RIGHT) || (action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_LEFT))
                         {
                             this.addActionToList(pActionGroupList, hashtable, action);
                             list2.Add(new ActionVO(action));
                         }
-                        else if (action.DataType.Code == 1)
+                        else if (action.DataType.Code == AudiogramConverter.AUDIOGRAM_DATA_TYPE)
                         {
                             this.addActionToList(pActionGroupList, hashtable, action);
                         }
