@@ -497,7 +497,7 @@ namespace Module.Classes.Services
             // -100000 is the "no value" marker. It stays in place when the cell is missing, is not
             // a string, holds "NR", or fails to parse. Convert.ToDecimal parses with the current
             // culture, so "12.5" and "12,5" are read according to the machine's settings.
-            decimal value = -100000m;
+            decimal value = AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE;
 
             try
             {
@@ -510,7 +510,7 @@ namespace Module.Classes.Services
             }
             catch (Exception e)
             {
-                value = -100000m;
+                value = AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE;
             }
 
             return value;
@@ -518,7 +518,7 @@ namespace Module.Classes.Services
 
         private static decimal getHFThresholdMasking(DataRow pRow, string pColumn)
         {
-            decimal value = -100000m;
+            decimal value = AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE;
 
             try
             {
@@ -529,12 +529,12 @@ namespace Module.Classes.Services
                     // Masking is stored as a pair of markers: 100000 means masked and -100000
                     // means not masked. Only the exact text "Masking" counts. A different case, or
                     // any other text, reads as not masked.
-                    value = 100000m;
+                    value = AudiogramConverter.SELVEREN_THRESHOLD_TRUE_VALUE;
                 }
             }
             catch (Exception e)
             {
-                value = -100000m;
+                value = AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE;
             }
 
             return value;

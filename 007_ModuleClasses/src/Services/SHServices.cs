@@ -430,7 +430,7 @@ namespace Module.Classes.Services
             // Sentinel for a missing threshold: a null or empty string gives -100000 instead of
             // zero, so a blank point stays apart from a real 0 dB reading. Non-numeric text is not
             // caught here, and Convert.ToDecimal throws on it.
-            var thresholdValue = -100000M;
+            var thresholdValue = AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE;
 
             if (!String.IsNullOrEmpty(pThresholdValue))
             {
@@ -445,7 +445,7 @@ namespace Module.Classes.Services
             // Unmasked points keep -100000 because the TryParse on the right of && is skipped when
             // getBoolean is false. A masked point with a parseable level returns that level, for
             // example "Y" with "45" gives 45.
-            var maskLevel = -100000M;
+            var maskLevel = AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE;
             // If the point is masked but TryParse fails, maskLevel is already 0 from the out
             // parameter, so the branch must overwrite it. Otherwise a masked point with an
             // unreadable level would look like masking at 0.
@@ -453,7 +453,7 @@ namespace Module.Classes.Services
             {
                 // +100000 marks "masked, level unknown", which keeps it apart from the -100000
                 // "not masked" value.
-                maskLevel = 100000M;
+                maskLevel = AudiogramConverter.SELVEREN_THRESHOLD_TRUE_VALUE;
             }
 
             return maskLevel;

@@ -29,7 +29,7 @@ namespace Module.Classes.Utils {
             if (pIsNR) {
                 lValue = HEARFORM_THRESHOLD_NO_RESPONSE;
             }
-            else if (pIntensity != -100000m) {
+            else if (pIntensity != AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE) {
                 lValue = pIntensity.ToString("0.##");
             }
             return FileMakerDataServices.FileMakerDataService.escapeValue(lValue);
@@ -37,7 +37,7 @@ namespace Module.Classes.Utils {
 
         public static string retrieveMaskingHF(decimal pMask) {
             String lValue = string.Empty;
-            if (pMask != -100000m) {
+            if (pMask != AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE) {
                 lValue = HEARFORM_THRESHOLD_MASKING;
             }
             return FileMakerDataServices.FileMakerDataService.escapeValue(lValue);
