@@ -7,6 +7,7 @@ using NordeVia.PatientServices;
 using Module.Classes.ValueHolders;
 using Module.Classes.ValueHolders.Audiogram;
 using Module.Classes.ValueHolders.Impedance;
+using Module.Classes.TransferObjects;
 using SignalOutput_Type = Module.Classes.ValueHolders.Audiogram.SignalOutput_Type;
 
 
@@ -638,19 +639,19 @@ namespace Module.Classes.Utils
                 {
                     // ConvertData may return null. In that case xmlData stays null and no
                     // audiogram is returned.
-                    Himsa.Noah.Modules.Action xmlAction = pAudiogramAction.ConvertData(500);
+                    Himsa.Noah.Modules.Action xmlAction = pAudiogramAction.ConvertData(VisitConverter.HIMSA_XML_DATA_FORMAT);
                     if (xmlAction != null)
                     {
                         xmlData = Encoding.UTF8.GetString(xmlAction.GetPublicData());
                     }
                 }
             }
-            else if (pAudiogramAction.DataType.Format >= 500)
+            else if (pAudiogramAction.DataType.Format >= VisitConverter.HIMSA_XML_DATA_FORMAT)
             {
-                if (pAudiogramAction.DataType.Format > 500)
+                if (pAudiogramAction.DataType.Format > VisitConverter.HIMSA_XML_DATA_FORMAT)
                 {
                     // get the XML data from the latest format
-                    pAudiogramAction = pAudiogramAction.ConvertData(500);
+                    pAudiogramAction = pAudiogramAction.ConvertData(VisitConverter.HIMSA_XML_DATA_FORMAT);
                 }
                 if (pAudiogramAction != null)
                 {
@@ -681,10 +682,10 @@ namespace Module.Classes.Utils
                 {
                     // Any impedance format other than 500 is converted to 500. Empty or missing
                     // public data skips parsing and returns null.
-                    if (pImpedanceAction.DataType.Format != 500)
+                    if (pImpedanceAction.DataType.Format != VisitConverter.HIMSA_XML_DATA_FORMAT)
                     {
                         // get the XML data from the latest format (which for Impedance is the same as for the audiogram)
-                        Himsa.Noah.Modules.Action xmlAction = pImpedanceAction.ConvertData(500);
+                        Himsa.Noah.Modules.Action xmlAction = pImpedanceAction.ConvertData(VisitConverter.HIMSA_XML_DATA_FORMAT);
                         if (xmlAction != null)
                         {
                             xmlData = Encoding.UTF8.GetString(xmlAction.GetPublicData());
