@@ -393,9 +393,8 @@ namespace Module
                 this.LOGGING_BUTTON_LOCK = true;
                 try
                 {
-                    frmLogging logging;
                     this.pnlTransfer.Visible = false;
-                    (logging = new frmLogging()).ShowDialog(this);
+                    new frmLogging().ShowDialog(this);
                 }
                 catch (Exception exception)
                 {
@@ -697,7 +696,7 @@ namespace Module
             {
                 NotifyEventArgs args = e as NotifyEventArgs;
                 // Disconnect before Application.Exit so Noah is released before the module closes.
-                if ((args != null) && ((int) args.Notification == NOAH_SHUTDOWN_NOTIFICATION))
+                if ((args != null) && (args.Notification == NOAH_SHUTDOWN_NOTIFICATION))
                 {
                     this.disconnectFromNoah();
                     Application.Exit();
@@ -895,13 +894,11 @@ namespace Module
             base.TitleBar.TitleBarCaption = "SelveRen Synergy";
             base.TitleBar.TitleBarFill = XTitleBar.XTitleBarFill.LinearRendering;
             base.TitleBar.TitleBarType = XTitleBar.XTitleBarType.Rounded;
-            Font titleBarCaptionFont = base.TitleBar.TitleBarCaptionFont;
-            base.TitleBar.TitleBarCaptionFont = new Font(titleBarCaptionFont.FontFamily, 11f, FontStyle.Bold);
+            base.TitleBar.TitleBarCaptionFont = new Font(base.TitleBar.TitleBarCaptionFont.FontFamily, 11f, FontStyle.Bold);
             base.TitleBar.TitleBarButtons[2].ButtonFillMode = XTitleBarButton.XButtonFillMode.None;
             base.TitleBar.TitleBarButtons[1].ButtonFillMode = XTitleBarButton.XButtonFillMode.None;
             base.TitleBar.TitleBarButtons[0].ButtonFillMode = XTitleBarButton.XButtonFillMode.None;
-            string xmlThemeFile = LogHelper.getApplicationDir() + "StandardWindowsTheme.xml";
-            this.xtl.ApplyTheme(xmlThemeFile);
+            this.xtl.ApplyTheme(LogHelper.getApplicationDir() + "StandardWindowsTheme.xml");
         }
 
         private void initializeTabs()
@@ -1363,7 +1360,7 @@ namespace Module
                 // the divisor above zero when the patient has no actions. Example: initialize has
                 // added 20 three times, so the bar is at 60; with 4 actions the step is (80 - 60)
                 // / 5 = 4, and the loop ends at 76.
-                int pProgress = Convert.ToInt32((80 - this.pbLoading.Value) / (num + 1));
+                int pProgress = (80 - this.pbLoading.Value) / (num + 1);
                 foreach (Session session in this.moduleAPI.CurrentPatient.Sessions)
                 {
                     foreach (Himsa.Noah.Modules.Action action in session.Actions)

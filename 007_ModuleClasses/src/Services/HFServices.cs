@@ -32,7 +32,7 @@ namespace Module.Classes.Services
                                                                         typeof(FileMakerDataServices.FileMakerRemoteObject),
                                                                         remoteLocation);
 
-            DataTable patientTable = remoteObject.execute(connectionParams, sql);
+            remoteObject.execute(connectionParams, sql);
         }
 
         private static FileMakerOdbcParams buildConnectionParams(UserSetupVO pUserSetup)

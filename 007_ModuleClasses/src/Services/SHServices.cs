@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms.Design;
 using NordeVia;
 using NordeVia.PatientServices;
 using Module.Classes.Utils;
@@ -30,8 +29,7 @@ namespace Module.Classes.Services
         /// </summary>
         private static IxmeTiaWsParams buildConnectionParams(UserSetupVO pUserSetup)
         {
-            IxmeTiaWsParams ConnectionParams = new IxmeTiaWsParams { serverURL = pUserSetup.ixmeTiaUserSetup.webServiceURL };
-            return ConnectionParams;
+            return new IxmeTiaWsParams { serverURL = pUserSetup.ixmeTiaUserSetup.webServiceURL };
         }
 
         public static List<NordeVia.PatientServices.PatientVO> getPatients(UserSetupVO pUserSetup, NordeVia.PatientServices.PatientVO pPatientCriteria)
@@ -46,7 +44,7 @@ namespace Module.Classes.Services
             {
                 // Each element of Items is cast to PatientInformationPatientVO, so any other item
                 // type throws InvalidCastException.
-                foreach(PatientInformationPatientVO patientItem in ((object[])patientInfo.Items))
+                foreach(PatientInformationPatientVO patientItem in patientInfo.Items)
                 {
                     NordeVia.PatientServices.PatientVO patientVO = buildPatient(patientItem);
                     patientVO.visits = buildVisits(patientItem);
