@@ -519,11 +519,11 @@ namespace Module
         /// </summary>
         private ActionGroupVO buildActionGroup()
         {
-            ActionGroupVO lvo = new ActionGroupVO();
+            ActionGroupVO actionGroup = new ActionGroupVO();
             if (lstActions.SelectedIndices.Count > 0)
             {
                 ActionGroupVO selectedItem = (ActionGroupVO) lstActions.SelectedItem;
-                lvo.audiogram = selectedItem.audiogram;
+                actionGroup.audiogram = selectedItem.audiogram;
             }
             if (lstImpedance.SelectedIndices.Count > 0)
             {
@@ -534,16 +534,16 @@ namespace Module
                         ActionVO item = (ActionVO) lstImpedance.Items[i];
                         if (item.action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_LEFT)
                         {
-                            lvo.leftImpedance = item;
+                            actionGroup.leftImpedance = item;
                         }
                         else if (item.action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_RIGHT)
                         {
-                            lvo.rightImpedance = item;
+                            actionGroup.rightImpedance = item;
                         }
                     }
                 }
             }
-            return lvo;
+            return actionGroup;
         }
 
         private string buildPatientDescription(Patient pPatient)
@@ -710,16 +710,16 @@ namespace Module
 
         private void exportCE()
         {
-            bool flag = true;
-            NordeVia.PatientServices.ClinicVO selectedItem = (NordeVia.PatientServices.ClinicVO) this.lstClinics.SelectedItem;
+            bool proceed = true;
+            NordeVia.PatientServices.ClinicVO clinic = (NordeVia.PatientServices.ClinicVO) this.lstClinics.SelectedItem;
             // When "add patient" is ticked, the patient is created and the list reloaded before
             // the export. If validation fails, the search dialog opens and no export is made.
             if (this.chkCEAddPatient.Checked)
             {
-                flag = this.isValidPatient();
-                if (flag)
+                proceed = this.isValidPatient();
+                if (proceed)
                 {
-                    CEServices.addPatient(this.userSetup, selectedItem.id, this.patientSearchCE, this.moduleAPI.CurrentPatient, this.moduleAPI, IS_NOAH_SYNC);
+                    CEServices.addPatient(this.userSetup, clinic.id, this.patientSearchCE, this.moduleAPI.CurrentPatient, this.moduleAPI, IS_NOAH_SYNC);
                     this.loadCEPatients();
                 }
                 else
@@ -727,33 +727,33 @@ namespace Module
                     this.showSearchCE();
                 }
             }
-            if (flag && this.isValidExport(true))
+            if (proceed && this.isValidExport(true))
             {
-                NordeVia.PatientServices.VisitVO pVisit = null;
-                NordeVia.PatientServices.PatientVO pVo = null;
-                // A patient node (level 0) exports as a new visit with pVisit null. A visit node
+                NordeVia.PatientServices.VisitVO visit = null;
+                NordeVia.PatientServices.PatientVO patient = null;
+                // A patient node (level 0) exports as a new visit with visit null. A visit node
                 // (level 1) exports into that existing visit.
                 if (this.tvCEPatients.SelectedNode.Level == 0)
                 {
-                    pVo = (NordeVia.PatientServices.PatientVO) this.tvCEPatients.SelectedNode.Tag;
+                    patient = (NordeVia.PatientServices.PatientVO) this.tvCEPatients.SelectedNode.Tag;
                 }
                 else
                 {
-                    pVisit = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
-                    pVo = pVisit.patient;
+                    visit = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
+                    patient = visit.patient;
                 }
-                ActionGroupVO pActionGroup = this.buildActionGroup();
-                CEServices.exportVisit(this.userSetup, pVo, pVisit, pActionGroup, selectedItem.id);
+                ActionGroupVO actionGroup = this.buildActionGroup();
+                CEServices.exportVisit(this.userSetup, patient, visit, actionGroup, clinic.id);
             }
         }
 
         private void exportHF()
         {
-            bool flag = true;
+            bool proceed = true;
             if (this.chkHFAddPatient.Checked)
             {
-                flag = this.isValidPatientHF();
-                if (flag)
+                proceed = this.isValidPatientHF();
+                if (proceed)
                 {
                     HFServices.addPatient(this.userSetup, this.patientSearchCE);
                     this.loadHFPatients(false);
@@ -763,7 +763,7 @@ namespace Module
                     this.showSearchCE();
                 }
             }
-            if (flag && this.isValidExportHF(true))
+            if (proceed && this.isValidExportHF(true))
             {
                 // A visit node is replaced by its parent, because HearForm exports target the
                 // patient. This also moves the visible selection.
@@ -771,9 +771,9 @@ namespace Module
                 {
                     this.tvHFPatients.SelectedNode = this.tvHFPatients.SelectedNode.Parent;
                 }
-                NordeVia.PatientServices.PatientVO tag = (NordeVia.PatientServices.PatientVO) this.tvHFPatients.SelectedNode.Tag;
-                ActionGroupVO pActionGroup = this.buildActionGroup();
-                HFServices.exportVisit(this.userSetup, tag, pActionGroup);
+                NordeVia.PatientServices.PatientVO patient = (NordeVia.PatientServices.PatientVO) this.tvHFPatients.SelectedNode.Tag;
+                ActionGroupVO actionGroup = this.buildActionGroup();
+                HFServices.exportVisit(this.userSetup, patient, actionGroup);
                 this.showMessage("Export To HearForm", "The data export to HearForm has completed successfully.");
             }
         }
@@ -787,15 +787,15 @@ namespace Module
                 {
                     this.tvSHPatients.SelectedNode = this.tvSHPatients.SelectedNode.Parent;
                 }
-                NordeVia.PatientServices.PatientVO tag = (NordeVia.PatientServices.PatientVO) this.tvSHPatients.SelectedNode.Tag;
-                PatientInformationClinicianVO selectedItem = (PatientInformationClinicianVO) this.lstClinicianSH.SelectedItem;
-                PatientInformationClinicVO clinicVO = (PatientInformationClinicVO) this.lstClinicSH.SelectedItem;
+                NordeVia.PatientServices.PatientVO patient = (NordeVia.PatientServices.PatientVO) this.tvSHPatients.SelectedNode.Tag;
+                PatientInformationClinicianVO clinician = (PatientInformationClinicianVO) this.lstClinicianSH.SelectedItem;
+                PatientInformationClinicVO clinic = (PatientInformationClinicVO) this.lstClinicSH.SelectedItem;
                 // Saving the chosen clinician and clinic here lets the next load preselect them.
-                this.userSetup.ixmeTiaUserSetup.clinician = selectedItem.Name;
-                this.userSetup.ixmeTiaUserSetup.clinic = clinicVO.Code;
+                this.userSetup.ixmeTiaUserSetup.clinician = clinician.Name;
+                this.userSetup.ixmeTiaUserSetup.clinic = clinic.Code;
                 UserSetupHelper.setUserSetup(this.moduleAPI.CurrentUser, this.userSetup);
-                ActionGroupVO pActionGroup = this.buildActionGroup();
-                SHServices.exportVisit(this.userSetup, tag, selectedItem, clinicVO, pActionGroup);
+                ActionGroupVO actionGroup = this.buildActionGroup();
+                SHServices.exportVisit(this.userSetup, patient, clinician, clinic, actionGroup);
                 this.showMessage("Export To IxmeTia OMS", "The data export to IxmeTia OMS has completed successfully.");
             }
         }
@@ -832,15 +832,15 @@ namespace Module
         /// </summary>
         private int determineNumberOfActions(Sessions pSessions)
         {
-            int num = 0;
+            int count = 0;
             foreach (Session session in this.moduleAPI.CurrentPatient.Sessions)
             {
                 foreach (Himsa.Noah.Modules.Action action in session.Actions)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         private void initialize()
@@ -944,11 +944,11 @@ namespace Module
         {
             if (this.isValidImport())
             {
-                NordeVia.PatientServices.VisitVO tag = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
+                NordeVia.PatientServices.VisitVO visit = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
                 // SelveRen fetches the audiometer for each visit, while HearForm and SH use a
                 // fixed one. All three import through CEServices.importVisit.
-                NordeVia.PatientServices.AudiometerVO audiometer = CEServices.retrieveAudiometer(this.userSetup, tag);
-                CEServices.importVisit(this.moduleAPI, this.userSetup, tag, audiometer);
+                NordeVia.PatientServices.AudiometerVO audiometer = CEServices.retrieveAudiometer(this.userSetup, visit);
+                CEServices.importVisit(this.moduleAPI, this.userSetup, visit, audiometer);
                 this.updateProgress(30, "Loading patient data");
                 // Reloaded so the newly imported actions appear in the lists.
                 this.loadPatientActions();
@@ -959,9 +959,9 @@ namespace Module
         {
             if (this.isValidImportHF())
             {
-                NordeVia.PatientServices.VisitVO tag = (NordeVia.PatientServices.VisitVO) this.tvHFPatients.SelectedNode.Tag;
+                NordeVia.PatientServices.VisitVO visit = (NordeVia.PatientServices.VisitVO) this.tvHFPatients.SelectedNode.Tag;
                 NordeVia.PatientServices.AudiometerVO audiometer = HFServices.retrieveAudiometer();
-                CEServices.importVisit(this.moduleAPI, this.userSetup, tag, audiometer);
+                CEServices.importVisit(this.moduleAPI, this.userSetup, visit, audiometer);
                 this.updateProgress(30, "Loading patient data");
                 this.loadPatientActions();
             }
@@ -971,9 +971,9 @@ namespace Module
         {
             if (this.isValidImportSH())
             {
-                NordeVia.PatientServices.VisitVO tag = (NordeVia.PatientServices.VisitVO) this.tvSHPatients.SelectedNode.Tag;
+                NordeVia.PatientServices.VisitVO visit = (NordeVia.PatientServices.VisitVO) this.tvSHPatients.SelectedNode.Tag;
                 NordeVia.PatientServices.AudiometerVO audiometer = SHServices.retrieveAudiometer();
-                CEServices.importVisit(this.moduleAPI, this.userSetup, tag, audiometer);
+                CEServices.importVisit(this.moduleAPI, this.userSetup, visit, audiometer);
                 this.updateProgress(30, "Loading patient data");
                 this.loadPatientActions();
             }
@@ -1149,14 +1149,14 @@ namespace Module
             {
                 List<NordeVia.PatientServices.ClinicVO> clinics = CEServices.getClinics(this.userSetup);
                 string clinicID = this.userSetup.clinicID;
-                foreach (NordeVia.PatientServices.ClinicVO clinicvo2 in clinics)
+                foreach (NordeVia.PatientServices.ClinicVO clinic in clinics)
                 {
-                    this.lstClinics.Items.Add(clinicvo2);
+                    this.lstClinics.Items.Add(clinic);
                     // The stored clinicID is a string (see lstClinics_SelectedIndexChanged), so
                     // the id is compared as text.
-                    if (clinicvo2.id.ToString() == clinicID)
+                    if (clinic.id.ToString() == clinicID)
                     {
-                        this.lstClinics.SelectedItem = clinicvo2;
+                        this.lstClinics.SelectedItem = clinic;
                     }
                 }
                 if (this.lstClinics.SelectedItem == null && this.lstClinics.Items.Count > 0)
@@ -1172,21 +1172,21 @@ namespace Module
             {
                 this.tvCEPatients.Nodes.Clear();
                 List<NordeVia.PatientServices.PatientVO> patients = CEServices.getPatients(this.moduleAPI, this.userSetup, this.patientSearchCE, IS_NOAH_SYNC, IS_CEBS);
-                foreach (NordeVia.PatientServices.PatientVO pvo2 in patients)
+                foreach (NordeVia.PatientServices.PatientVO patient in patients)
                 {
-                    TreeNode node = new TreeNode(CEServices.buildPatientDescription(pvo2));
-                    node.Tag = pvo2;
-                    foreach (NordeVia.PatientServices.VisitVO visit in pvo2.visits)
+                    TreeNode node = new TreeNode(CEServices.buildPatientDescription(patient));
+                    node.Tag = patient;
+                    foreach (NordeVia.PatientServices.VisitVO visit in patient.visits)
                     {
-                        string str = DateHelper.convertToUserDateFormat(visit.visitDtm);
+                        string visitText = DateHelper.convertToUserDateFormat(visit.visitDtm);
                         // Visits whose externalNotes hold the text "True" are labelled "(Audio)".
                         if (visit.externalNotes == "True")
                         {
-                            str = str + " (Audio)";
+                            visitText = visitText + " (Audio)";
                         }
-                        TreeNode node2 = new TreeNode(str);
-                        node2.Tag = visit;
-                        node.Nodes.Add(node2);
+                        TreeNode visitNode = new TreeNode(visitText);
+                        visitNode.Tag = visit;
+                        node.Nodes.Add(visitNode);
                     }
                     this.tvCEPatients.Nodes.Add(node);
                 }
@@ -1220,21 +1220,21 @@ namespace Module
 
         private void loadCliniciansSH()
         {
-            MineTec.Clinicians.PatientInformation clincians = SHServices.getClincians(this.userSetup);
+            MineTec.Clinicians.PatientInformation clinicians = SHServices.getClincians(this.userSetup);
             lstClinicianSH.Items.Clear();
             // A placeholder at index 0 means "none chosen". isValidExportSH rejects index 0 for
             // the same reason.
-            MineTec.Clinicians.PatientInformationClinicianVO information = new MineTec.Clinicians.PatientInformationClinicianVO();
-            information.Name = "Select Clinician";
-            lstClinicianSH.Items.Add(information);
-            foreach (MineTec.Clinicians.PatientInformationClinicianVO clinicianvo2 in clincians.Items)
+            MineTec.Clinicians.PatientInformationClinicianVO placeholder = new MineTec.Clinicians.PatientInformationClinicianVO();
+            placeholder.Name = "Select Clinician";
+            lstClinicianSH.Items.Add(placeholder);
+            foreach (MineTec.Clinicians.PatientInformationClinicianVO clinician in clinicians.Items)
             {
-                lstClinicianSH.Items.Add(clinicianvo2);
+                lstClinicianSH.Items.Add(clinician);
                 // A stored clinician is matched by Name, and only when one has been saved.
                 if (!string.IsNullOrEmpty(this.userSetup.ixmeTiaUserSetup.clinician) &&
-                    (clinicianvo2.Name == this.userSetup.ixmeTiaUserSetup.clinician))
+                    (clinician.Name == this.userSetup.ixmeTiaUserSetup.clinician))
                 {
-                    lstClinicianSH.SelectedItem = clinicianvo2;
+                    lstClinicianSH.SelectedItem = clinician;
                 }
             }
             if (lstClinicianSH.SelectedItem == null)
@@ -1249,16 +1249,16 @@ namespace Module
             lstClinicSH.Items.Clear();
             // Placeholder at index 0, rejected by isValidExportSH just as the clinician
             // placeholder is.
-            MineTec.Clinics.PatientInformationClinicVO information = new MineTec.Clinics.PatientInformationClinicVO();
-            information.Name = "Select Clinic";
-            lstClinicSH.Items.Add(information);
-            foreach (MineTec.Clinics.PatientInformationClinicVO clinicvo2 in clinics.Items)
+            MineTec.Clinics.PatientInformationClinicVO placeholder = new MineTec.Clinics.PatientInformationClinicVO();
+            placeholder.Name = "Select Clinic";
+            lstClinicSH.Items.Add(placeholder);
+            foreach (MineTec.Clinics.PatientInformationClinicVO clinic in clinics.Items)
             {
-                lstClinicSH.Items.Add(clinicvo2);
+                lstClinicSH.Items.Add(clinic);
                 // A stored clinic is matched by Code, not Name. Code is the value exportSH saves.
-                if (!string.IsNullOrEmpty(this.userSetup.ixmeTiaUserSetup.clinic) && (clinicvo2.Code == this.userSetup.ixmeTiaUserSetup.clinic))
+                if (!string.IsNullOrEmpty(this.userSetup.ixmeTiaUserSetup.clinic) && (clinic.Code == this.userSetup.ixmeTiaUserSetup.clinic))
                 {
-                    lstClinicSH.SelectedItem = clinicvo2;
+                    lstClinicSH.SelectedItem = clinic;
                 }
             }
             if (lstClinicSH.SelectedItem == null)
@@ -1281,11 +1281,11 @@ namespace Module
                 // and are not saved.
                 this.userSetup.userID = this.moduleAPI.CurrentUser.Name;
                 this.userSetup.password = CE_BS_PASSWORD;
-                NordeVia.PatientServices.UserVO vo = CEServices.retrieveUser(this.UserSetup);
-                if (vo != null)
+                NordeVia.PatientServices.UserVO user = CEServices.retrieveUser(this.UserSetup);
+                if (user != null)
                 {
-                    this.userSetup.userID = vo.email;
-                    this.userSetup.password = vo.password;
+                    this.userSetup.userID = user.email;
+                    this.userSetup.password = user.password;
                     UserSetupHelper.setUserSetup(this.moduleAPI.CurrentUser, this.userSetup);
                 }
             }
@@ -1297,16 +1297,16 @@ namespace Module
             {
                 this.tvHFPatients.Nodes.Clear();
                 List<NordeVia.PatientServices.PatientVO> patients = HFServices.getPatients(this.userSetup, this.patientSearchCE, pLoadVisits);
-                foreach (NordeVia.PatientServices.PatientVO pvo2 in patients)
+                foreach (NordeVia.PatientServices.PatientVO patient in patients)
                 {
-                    TreeNode node = new TreeNode(this.buildPatientDescriptionHF(pvo2, null));
-                    node.Tag = pvo2;
-                    foreach (NordeVia.PatientServices.VisitVO visit in pvo2.visits)
+                    TreeNode node = new TreeNode(this.buildPatientDescriptionHF(patient, null));
+                    node.Tag = patient;
+                    foreach (NordeVia.PatientServices.VisitVO visit in patient.visits)
                     {
-                        string tag = DateHelper.convertToUserDateFormat(visit.visitDtm);
-                        TreeNode node2 = new TreeNode(tag);
-                        node2.Tag = visit;
-                        node.Nodes.Add(node2);
+                        string visitDate = DateHelper.convertToUserDateFormat(visit.visitDtm);
+                        TreeNode visitNode = new TreeNode(visitDate);
+                        visitNode.Tag = visit;
+                        node.Nodes.Add(visitNode);
                     }
                     this.tvHFPatients.Nodes.Add(node);
                 }
@@ -1352,47 +1352,47 @@ namespace Module
                 // number or email is not kept in the criteria for the new patient.
                 this.patientSearchCE.patientNbr = string.Empty;
                 this.patientSearchCE.email = string.Empty;
-                Hashtable hashtable = new Hashtable();
-                List<ActionGroupVO> pActionGroupList = new List<ActionGroupVO>();
-                List<ActionVO> list2 = new List<ActionVO>();
-                int num = this.determineNumberOfActions(this.moduleAPI.CurrentPatient.Sessions);
+                Hashtable actionGroupHash = new Hashtable();
+                List<ActionGroupVO> actionGroupList = new List<ActionGroupVO>();
+                List<ActionVO> impedanceList = new List<ActionVO>();
+                int actionCount = this.determineNumberOfActions(this.moduleAPI.CurrentPatient.Sessions);
                 // Shares what is left of the bar up to 80 evenly across the actions. The +1 keeps
                 // the divisor above zero when the patient has no actions. Example: initialize has
                 // added 20 three times, so the bar is at 60; with 4 actions the step is (80 - 60)
                 // / 5 = 4, and the loop ends at 76.
-                int pProgress = (80 - this.pbLoading.Value) / (num + 1);
+                int progressStep = (80 - this.pbLoading.Value) / (actionCount + 1);
                 foreach (Session session in this.moduleAPI.CurrentPatient.Sessions)
                 {
                     foreach (Himsa.Noah.Modules.Action action in session.Actions)
                     {
-                        this.updateProgress(pProgress, "Loading patient data [" + action.Description + "]");
+                        this.updateProgress(progressStep, "Loading patient data [" + action.Description + "]");
                         if ((action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_RIGHT) || (action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_LEFT))
                         {
-                            this.addActionToList(pActionGroupList, hashtable, action);
-                            list2.Add(new ActionVO(action));
+                            this.addActionToList(actionGroupList, actionGroupHash, action);
+                            impedanceList.Add(new ActionVO(action));
                         }
                         else if (action.DataType.Code == AudiogramConverter.AUDIOGRAM_DATA_TYPE)
                         {
-                            this.addActionToList(pActionGroupList, hashtable, action);
+                            this.addActionToList(actionGroupList, actionGroupHash, action);
                         }
                     }
                 }
                 // Both lists are reversed, so the actions enumerated last from Sessions appear at
                 // the top.
-                list2.Reverse();
-                foreach (ActionVO ivo in list2)
+                impedanceList.Reverse();
+                foreach (ActionVO impedance in impedanceList)
                 {
-                    this.lstImpedance.Items.Add(ivo);
+                    this.lstImpedance.Items.Add(impedance);
                 }
-                pActionGroupList.Reverse();
-                foreach (ActionGroupVO egvo in pActionGroupList)
+                actionGroupList.Reverse();
+                foreach (ActionGroupVO actionGroup in actionGroupList)
                 {
                     // Only groups that hold an audiogram are listed. Every item in lstActions
                     // therefore has a non-null audiogram.action, which the handlers that read
                     // .action.Id rely on.
-                    if (egvo.audiogram.action != null)
+                    if (actionGroup.audiogram.action != null)
                     {
-                        this.lstActions.Items.Add(egvo);
+                        this.lstActions.Items.Add(actionGroup);
                     }
                 }
                 if (this.lstActions.Items.Count > 0)
@@ -1414,16 +1414,16 @@ namespace Module
             {
                 this.tvSHPatients.Nodes.Clear();
                 List<NordeVia.PatientServices.PatientVO> patients = SHServices.getPatients(this.userSetup, this.patientSearchCE);
-                foreach (NordeVia.PatientServices.PatientVO pvo2 in patients)
+                foreach (NordeVia.PatientServices.PatientVO patient in patients)
                 {
-                    TreeNode node = new TreeNode(this.buildPatientDescriptionSH(pvo2, null));
-                    node.Tag = pvo2;
-                    foreach (NordeVia.PatientServices.VisitVO visit in pvo2.visits)
+                    TreeNode node = new TreeNode(this.buildPatientDescriptionSH(patient, null));
+                    node.Tag = patient;
+                    foreach (NordeVia.PatientServices.VisitVO visit in patient.visits)
                     {
-                        string tag = DateHelper.convertToUserDateFormat(visit.visitDtm);
-                        TreeNode node2 = new TreeNode(tag);
-                        node2.Tag = visit;
-                        node.Nodes.Add(node2);
+                        string visitDate = DateHelper.convertToUserDateFormat(visit.visitDtm);
+                        TreeNode visitNode = new TreeNode(visitDate);
+                        visitNode.Tag = visit;
+                        node.Nodes.Add(visitNode);
                     }
                     this.tvSHPatients.Nodes.Add(node);
                 }
@@ -1595,24 +1595,24 @@ namespace Module
         /// </summary>
         private int selectPatient(int pCounter)
         {
-            int num = 0;
+            int result = 0;
             int[] patientInfo = null;
             try
             {
-                this.moduleAPI.SetPatientByInfo(patientInfo, out num);
+                this.moduleAPI.SetPatientByInfo(patientInfo, out result);
             }
             catch (Exception exception)
             {
                 if (pCounter < 2)
                 {
-                    num = this.selectPatient(pCounter + 1);
+                    result = this.selectPatient(pCounter + 1);
                 }
                 else
                 {
                     throw exception;
                 }
             }
-            return num;
+            return result;
         }
 
         private void selectImpedanceAction(ActionVO pAction)
@@ -1621,11 +1621,11 @@ namespace Module
             // selected for it.
             if ((pAction != null) && (pAction.action != null))
             {
-                foreach (ActionVO xvo in this.lstImpedance.Items)
+                foreach (ActionVO impedance in this.lstImpedance.Items)
                 {
-                    if (pAction.Equals(xvo))
+                    if (pAction.Equals(impedance))
                     {
-                        this.lstImpedance.SetSelected(this.lstImpedance.Items.IndexOf(xvo), true);
+                        this.lstImpedance.SetSelected(this.lstImpedance.Items.IndexOf(impedance), true);
                         break;
                     }
                 }
@@ -1769,23 +1769,23 @@ namespace Module
             }
             catch (Exception exception3)
             {
-                bool flag = false;
-                Exception pException = exception3;
+                bool exitModule = false;
+                Exception shownException = exception3;
                 // Noah's refusals are recognised only by text in the exception message. In those
                 // two cases the module exits after the message box, and all other errors leave the
                 // form open.
                 if (!(string.IsNullOrEmpty(exception3.Message) || (exception3.Message.IndexOf("TooManyRunningModulesOfSameCategory") < 0)))
                 {
-                    pException = new Exception("Another measurement module is already open.  Close all other measurement modules prior to opening Synergy.");
-                    flag = true;
+                    shownException = new Exception("Another measurement module is already open.  Close all other measurement modules prior to opening Synergy.");
+                    exitModule = true;
                 }
                 else if (!(string.IsNullOrEmpty(exception3.Message) || (exception3.Message.IndexOf("ModuleAlreadyRunning") < 0)))
                 {
-                    pException = new Exception("Another instance of Synergy is already running.  Only one instance of the module can be open at a time.");
-                    flag = true;
+                    shownException = new Exception("Another instance of Synergy is already running.  Only one instance of the module can be open at a time.");
+                    exitModule = true;
                 }
-                this.showErrorMessage("Error Initializing Module", pException);
-                if (flag)
+                this.showErrorMessage("Error Initializing Module", shownException);
+                if (exitModule)
                 {
                     Application.Exit();
                 }
@@ -1843,9 +1843,9 @@ namespace Module
         {
             if ((this.tvCEPatients.SelectedNode != null) && (this.tvCEPatients.SelectedNode.Level == 1))
             {
-                NordeVia.PatientServices.VisitVO tag = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
-                string pURL = CEServices.buildPatientServices(this.userSetup).buildPatientVisitURL(tag.patient.id, tag.id, this.userSetup.userID, this.userSetup.password);
-                CEServices.redirectToSitePage(this.userSetup, pURL);
+                NordeVia.PatientServices.VisitVO visit = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
+                string visitURL = CEServices.buildPatientServices(this.userSetup).buildPatientVisitURL(visit.patient.id, visit.id, this.userSetup.userID, this.userSetup.password);
+                CEServices.redirectToSitePage(this.userSetup, visitURL);
             }
         }
 
@@ -2335,20 +2335,20 @@ namespace Module
         private void trackImpedanceSelectionChange()
         {
             ListBox.SelectedIndexCollection selectedIndices = this.lstImpedance.SelectedIndices;
-            foreach (int num in selectedIndices)
+            foreach (int index in selectedIndices)
             {
-                if (!this.SELECTED_IMPEDANCE_ACTIONS.Contains(num))
+                if (!this.SELECTED_IMPEDANCE_ACTIONS.Contains(index))
                 {
-                    this.SELECTED_IMPEDANCE_ACTIONS.Add(num);
+                    this.SELECTED_IMPEDANCE_ACTIONS.Add(index);
                 }
             }
             // Iterates over a copy because Remove is called on the list being walked.
             List<int> list = new List<int>(this.SELECTED_IMPEDANCE_ACTIONS);
-            foreach (int num2 in list)
+            foreach (int index in list)
             {
-                if (!selectedIndices.Contains(num2))
+                if (!selectedIndices.Contains(index))
                 {
-                    this.SELECTED_IMPEDANCE_ACTIONS.Remove(num2);
+                    this.SELECTED_IMPEDANCE_ACTIONS.Remove(index);
                 }
             }
         }
