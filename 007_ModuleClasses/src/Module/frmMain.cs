@@ -989,116 +989,109 @@ namespace Module
 
         private bool isValidExport(bool pCheckAction)
         {
-            bool flag = false;
             // Fails only when pCheckAction is true and neither list has a selection. Either an
             // audiogram or an impedance on its own is enough.
             if ((pCheckAction && (this.lstActions.SelectedIndex < 0)) && (this.lstImpedance.SelectedIndex < 0))
             {
                 this.showMessage("SelveRen Export Error", "A Noah audiogram and/or impedance action must be selected.");
-                return flag;
+                return false;
             }
             if (this.tvCEPatients.SelectedNode == null)
             {
                 this.showMessage("SelveRen Export Error", "A patient must be selected from the SelveRen patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidExportHF(bool pCheckAction)
         {
-            bool flag = false;
             if ((pCheckAction && (this.lstActions.SelectedIndex < 0)) && (this.lstImpedance.SelectedIndex < 0))
             {
                 this.showMessage("HearForm Export Error", "A Noah audiogram and/or impedance action must be selected.");
-                return flag;
+                return false;
             }
             if (this.tvHFPatients.SelectedNode == null)
             {
                 this.showMessage("HearForm Export Error", "A patient must be selected from the HearForm patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidExportSH(bool pCheckAction)
         {
-            bool flag = false;
             if ((pCheckAction && (this.lstActions.SelectedIndex < 0)) && (this.lstImpedance.SelectedIndex < 0))
             {
                 this.showMessage("IxmeTia OMS Export Error", "A Noah audiogram and/or impedance action must be selected.");
-                return flag;
+                return false;
             }
             if (this.tvSHPatients.SelectedNode == null)
             {
                 this.showMessage("IxmeTia OMS Export Error", "A patient must be selected from the IxmeTia OMS patient list.");
-                return flag;
+                return false;
             }
             // Index 0 is the "Select Clinician" placeholder.
             if (this.lstClinicianSH.SelectedIndex == 0)
             {
                 this.showMessage("IxmeTia OMS Export Error", "A clinician must be selected from the IxmeTia OMS clinician list.");
-                return flag;
+                return false;
             }
             if (this.lstClinicSH.SelectedIndex == 0)
             {
                 this.showMessage("IxmeTia OMS Export Error", "A clinic must be selected from the IxmeTia OMS clinic list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidImport()
         {
-            bool flag = false;
             // Import needs a visit node (level 1). A patient node or no selection is rejected.
             if ((this.tvCEPatients.SelectedNode == null) || (this.tvCEPatients.SelectedNode.Level != 1))
             {
                 this.showMessage("SelveRen Import Error", "A patient visit must be selected from the SelveRen patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidImportHF()
         {
-            bool flag = false;
             if ((this.tvHFPatients.SelectedNode == null) || (this.tvHFPatients.SelectedNode.Level != 1))
             {
                 this.showMessage("HearForm Import Error", "A patient audiogram must be selected from the HearForm patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidImportSH()
         {
-            bool flag = false;
             if ((this.tvSHPatients.SelectedNode == null) || (this.tvSHPatients.SelectedNode.Level != 1))
             {
                 this.showMessage("IxmeTia OMS Import Error", "A patient audiogram must be selected from the IxmeTia OMS patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidPatient()
         {
-            bool flag = false;
             if (this.patientSearchCE.firstName.Trim().Length == 0)
             {
                 this.showMessage("Invalid First Name", "Patient first name is a required value.");
-                return flag;
+                return false;
             }
             if (this.patientSearchCE.lastName.Trim().Length == 0)
             {
                 this.showMessage("Invalid Last Name", "Patient last name is a required value.");
-                return flag;
+                return false;
             }
             if (this.patientSearchCE.birthdate.Trim().Length == 0)
             {
                 this.showMessage("Invalid Date of Birth", "Patient date of birth is a required value.");
-                return flag;
+                return false;
             }
             // A duplicate does not block the add. OK continues with it, Cancel stops it.
             if (CEServices.isDuplicatePatient(this.userSetup, this.patientSearchCE))
@@ -1107,28 +1100,27 @@ namespace Module
                 {
                     return true;
                 }
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidPatientHF()
         {
-            bool flag = false;
             if (this.patientSearchCE.firstName.Trim().Length == 0)
             {
                 this.showMessage("Invalid First Name", "Patient first name is a required value.");
-                return flag;
+                return false;
             }
             if (this.patientSearchCE.lastName.Trim().Length == 0)
             {
                 this.showMessage("Invalid Last Name", "Patient last name is a required value.");
-                return flag;
+                return false;
             }
             if (this.patientSearchCE.birthdate.Trim().Length == 0)
             {
                 this.showMessage("Invalid Date of Birth", "Patient date of birth is a required value.");
-                return flag;
+                return false;
             }
             if (HFServices.isDuplicatePatient(this.userSetup, this.patientSearchCE.firstName, this.patientSearchCE.lastName))
             {
@@ -1136,7 +1128,7 @@ namespace Module
                 {
                     return true;
                 }
-                return flag;
+                return false;
             }
             return true;
         }
