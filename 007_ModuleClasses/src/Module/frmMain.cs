@@ -21,7 +21,7 @@ namespace Module
     public class frmMain : global::XCoolForm.XCoolForm, ICallbackHandler
     {
         private XmlThemeLoader xtl = new XmlThemeLoader();
-        public const int MANUFACTUER_ID = 0xa6;
+        public const int MANUFACTURER_ID = 0xa6;
         public const int MODULE_ID = 10891322;
         private const string CE_BS_PASSWORD = "<CE_BS_PASSWORD>";
         private const string CE_SUPPORT_INFO = "Contact us at 1-800-555-0100 or support@support.example";
@@ -1212,7 +1212,7 @@ namespace Module
 
         private void loadCliniciansSH()
         {
-            MineTec.Clinicians.PatientInformation clinicians = SHServices.getClincians(this.userSetup);
+            MineTec.Clinicians.PatientInformation clinicians = SHServices.getClinicians(this.userSetup);
             lstClinicianSH.Items.Clear();
             // A placeholder at index 0 means "none chosen". isValidExportSH rejects index 0 for
             // the same reason.

@@ -366,10 +366,10 @@ namespace Module.Classes.Services
         /// <param name="pModuleAPI">The Noah module API</param>
         /// <param name="pUserSetup">The user setup</param>
         /// <param name="pPatientCriteria">The search criteria</param>
-        /// <param name="pIsNoahSynch">if true sync the patients with configured PMS</param>
+        /// <param name="pIsNoahSync">if true sync the patients with configured PMS</param>
         /// <param name="pIsCEBS">if true this is a CEBS build</param>
         /// <returns>The potential import matches</returns>
-        public static List<PatientVO> getPatients(Himsa.Noah.Modules.ModuleAPI pModuleAPI, UserSetupVO pUserSetup, PatientVO pPatientCriteria, Boolean pIsNoahSynch, Boolean pIsCEBS)
+        public static List<PatientVO> getPatients(Himsa.Noah.Modules.ModuleAPI pModuleAPI, UserSetupVO pUserSetup, PatientVO pPatientCriteria, Boolean pIsNoahSync, Boolean pIsCEBS)
         {
             List<PatientVO> retVal = new List<PatientVO>();
             PatientServicesWS service = buildPatientServices(pUserSetup);
@@ -380,7 +380,7 @@ namespace Module.Classes.Services
             {
                 matched = service.retrievePatientByID(pModuleAPI.CurrentPatient.Id, pUserSetup.userID, pUserSetup.password);
             }
-            else if (pIsNoahSynch)
+            else if (pIsNoahSync)
             {
                 matched = service.retrievePatient(UserSetupHelper.buildPatientReferenceID(pModuleAPI, pModuleAPI.CurrentPatient), pUserSetup.userID, pUserSetup.password);
             }
@@ -393,10 +393,10 @@ namespace Module.Classes.Services
             }
             else
             {
-                PatientVO[] matchs = service.executePatientSearch(pPatientCriteria, pUserSetup.userID, pUserSetup.password);
-                if (matchs != null)
+                PatientVO[] matches = service.executePatientSearch(pPatientCriteria, pUserSetup.userID, pUserSetup.password);
+                if (matches != null)
                 {
-                    retVal.AddRange(matchs);
+                    retVal.AddRange(matches);
                 }
             }
             return retVal;

@@ -487,7 +487,7 @@ namespace Module.Classes.Services
         /// <summary>
         /// Passes the service's clinician result straight through with no mapping.
         /// </summary>
-        public static MineTec.Clinicians.PatientInformation getClincians(UserSetupVO pUserSetup)
+        public static MineTec.Clinicians.PatientInformation getClinicians(UserSetupVO pUserSetup)
         {
             return IxmeTiaDataService.executeClinicianSearch(buildConnectionParams(pUserSetup));
         }

@@ -1179,7 +1179,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRPoint(pAudiogram, wordRec);
+                addSpeechWRPoint(pAudiogram, wordRec);
             }
         }
 
@@ -1187,7 +1187,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRPoint(pAudiogram, wordRec);
+                addSpeechWRPoint(pAudiogram, wordRec);
             }
         }
 
@@ -1196,7 +1196,7 @@ namespace Module.Classes.Utils
         /// for the same profile is dropped, because both slots are already non-empty. Masking is
         /// written only when specified, so an unmasked result leaves the mask slot at its default.
         /// </summary>
-        private static void addSpeeechWRPoint(AudiogramProfVO pAudiogram, SpeechScorePoint_Type pWordRec)
+        private static void addSpeechWRPoint(AudiogramProfVO pAudiogram, SpeechScorePoint_Type pWordRec)
         {
             // A result whose stimulus formats to an empty string leaves slot 1 empty. The next
             // result then reuses that slot.
@@ -1223,7 +1223,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRFPoint(pVisit, wordRec, true);
+                addSpeechWRFPoint(pVisit, wordRec, true);
             }
         }
 
@@ -1231,7 +1231,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRFPoint(pVisit, wordRec, false);
+                addSpeechWRFPoint(pVisit, wordRec, false);
             }
         }
 
@@ -1240,7 +1240,7 @@ namespace Module.Classes.Utils
         /// at once. There is one slot each, so a later free-field result of the same kind
         /// overwrites the earlier one.
         /// </summary>
-        private static void addSpeeechWRFPoint(VisitVO pVisit, SpeechScorePoint_Type pWordRec, Boolean pIsUnAided)
+        private static void addSpeechWRFPoint(VisitVO pVisit, SpeechScorePoint_Type pWordRec, Boolean pIsUnAided)
         {
             if (pIsUnAided)
             {
@@ -1258,7 +1258,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRPoint(pVisit, wordRec);
+                addSpeechWRPoint(pVisit, wordRec);
             }
         }
 
@@ -1266,7 +1266,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRPoint(pVisit, wordRec);
+                addSpeechWRPoint(pVisit, wordRec);
             }
         }
 
@@ -1274,7 +1274,7 @@ namespace Module.Classes.Utils
         /// Same two-slot rule as the ear-profile overload, applied to the visit-level
         /// word-recognition fields. A third binaural result is dropped.
         /// </summary>
-        private static void addSpeeechWRPoint(VisitVO pVisit, SpeechScorePoint_Type pWordRec)
+        private static void addSpeechWRPoint(VisitVO pVisit, SpeechScorePoint_Type pWordRec)
         {
             if (String.IsNullOrEmpty(pVisit.wordRecognitionStimulus1))
             {
