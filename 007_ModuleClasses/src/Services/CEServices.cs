@@ -233,10 +233,10 @@ namespace Module.Classes.Services
             visit.clinic.id = pClinicID;
 
             //// save the visit, and get the URL to call ////
-            String dateFormat = visit.visitDtm.ToString("yyyyMMdd");
+            String visitDate = visit.visitDtm.ToString("yyyyMMdd");
             // The service returns a site-relative page path, which redirectToSitePage prefixes
             // with siteURL.
-            String viewURL = buildPatientServices(pUserSetup).addPatientVisitWithDate(noahApplicationID, visit, dateFormat, pUserSetup.userID, pUserSetup.password);
+            String viewURL = buildPatientServices(pUserSetup).addPatientVisitWithDate(noahApplicationID, visit, visitDate, pUserSetup.userID, pUserSetup.password);
 
             //// redirect to the view visit page ////
             redirectToSitePage(pUserSetup, viewURL);

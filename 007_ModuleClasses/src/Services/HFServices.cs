@@ -474,14 +474,14 @@ namespace Module.Classes.Services
 
             try
             {
-                object value2 = pRow[pColumn];
-                if (value2 == null)
+                object cellValue = pRow[pColumn];
+                if (cellValue == null)
                 {
                     value = string.Empty;
                 }
                 else
                 {
-                    value = value2.ToString();
+                    value = cellValue.ToString();
                 }
             }
             catch (Exception e)

@@ -89,8 +89,8 @@ namespace Module.Classes.Services
                     // The date is first reformatted to the user's date format and then parsed with
                     // Convert.ToDateTime under the current culture. The two steps must agree on
                     // the format, or the parse throws or swaps day and month.
-                    var date1 = DateHelper.convertToUserDateFormat(audiogramItem.AudiogramDate);
-                    visitVO.visitDtm = Convert.ToDateTime(date1);
+                    var userDate = DateHelper.convertToUserDateFormat(audiogramItem.AudiogramDate);
+                    visitVO.visitDtm = Convert.ToDateTime(userDate);
                     visitVO.clinic = new NordeVia.PatientServices.ClinicVO();
                     // The clinic and clinician from the service arrive as plain text, so they are
                     // stored as the clinic description and the user's first name rather than as

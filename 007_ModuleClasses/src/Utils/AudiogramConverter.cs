@@ -1836,24 +1836,24 @@ namespace Module.Classes.Utils
                 {
                     // Convert.ToDecimal uses the current culture. A value it cannot parse is
                     // caught below and yields an empty string, never an exception.
-                    Decimal foo = Convert.ToDecimal(pValue);
+                    Decimal number = Convert.ToDecimal(pValue);
 
-                    if (foo != 0)
+                    if (number != 0)
                     {
                         // Zero is never divided, so "0" comes out as "0.0" or "0". Otherwise "125"
                         // with multiplier 100 becomes 1.25.
-                        foo = foo / pMultiplier;
+                        number = number / pMultiplier;
                     }
                     if (pAlwaysShowDecimal)
                     {
                         // "0.0#" keeps one to two decimals: 1 becomes "1.0", 1.25 stays "1.25",
                         // and 1.256 becomes "1.26".
-                        tympValue = foo.ToString("0.0#");
+                        tympValue = number.ToString("0.0#");
                     }
                     else
                     {
                         // "0.##" drops trailing zeros: 2 becomes "2" and 1.5 becomes "1.5".
-                        tympValue = foo.ToString("0.##");
+                        tympValue = number.ToString("0.##");
                     }
                 }
                 catch (Exception) { tympValue = string.Empty; }
