@@ -143,9 +143,9 @@ namespace Module
                     LogHelper.LOG.Error("btnChangePatient_Click", exception);
                     this.showCEConfigDialog();
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    this.showErrorMessage("Error Switching Patients", exception2);
+                    this.showErrorMessage("Error Switching Patients", exception);
                 }
                 finally
                 {
@@ -250,19 +250,19 @@ namespace Module
                     LogHelper.LOG.Error("btnExport_Click", exception);
                     this.showCEConfigDialog();
                 }
-                catch (SHUserSetupException exception2)
+                catch (SHUserSetupException exception)
                 {
-                    LogHelper.LOG.Error("btnExport_Click", exception2);
+                    LogHelper.LOG.Error("btnExport_Click", exception);
                     this.showSHConfigDialog();
                 }
-                catch (HFUserSetupException exception3)
+                catch (HFUserSetupException exception)
                 {
-                    LogHelper.LOG.Error("btnExport_Click", exception3);
+                    LogHelper.LOG.Error("btnExport_Click", exception);
                     this.showHFConfigDialog();
                 }
-                catch (Exception exception4)
+                catch (Exception exception)
                 {
-                    this.showErrorMessage("Error Exporting from Noah", exception4);
+                    this.showErrorMessage("Error Exporting from Noah", exception);
                 }
                 finally
                 {
@@ -367,14 +367,14 @@ namespace Module
                     LogHelper.LOG.Error("btnImport_Click", exception);
                     this.showCEConfigDialog();
                 }
-                catch (HFUserSetupException exception2)
+                catch (HFUserSetupException exception)
                 {
-                    LogHelper.LOG.Error("btnImport_Click", exception2);
+                    LogHelper.LOG.Error("btnImport_Click", exception);
                     this.showHFConfigDialog();
                 }
-                catch (Exception exception3)
+                catch (Exception exception)
                 {
-                    this.showErrorMessage("Error Importing Into Noah", exception3);
+                    this.showErrorMessage("Error Importing Into Noah", exception);
                 }
                 finally
                 {
@@ -1518,9 +1518,9 @@ namespace Module
                 LogHelper.LOG.Error("performSearchCE", exception);
                 this.showCEConfigDialog();
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                this.showErrorMessage("Error Searching Patients", exception2);
+                this.showErrorMessage("Error Searching Patients", exception);
             }
             finally
             {
@@ -1543,9 +1543,9 @@ namespace Module
                 LogHelper.LOG.Error("performSearchHF", exception);
                 this.showHFConfigDialog();
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                this.showErrorMessage("Error Searching HearForm Patients", exception2);
+                this.showErrorMessage("Error Searching HearForm Patients", exception);
             }
             finally
             {
@@ -1570,9 +1570,9 @@ namespace Module
                 LogHelper.LOG.Error("performSearchSH", exception);
                 this.showSHConfigDialog();
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                this.showErrorMessage("Error Searching IxmeTia Patients", exception2);
+                this.showErrorMessage("Error Searching IxmeTia Patients", exception);
             }
             finally
             {
@@ -1749,29 +1749,29 @@ namespace Module
                 LogHelper.LOG.Error("timer_Tick", exception);
                 this.showCEConfigDialog();
             }
-            catch (SHUserSetupException exception2)
+            catch (SHUserSetupException exception)
             {
-                LogHelper.LOG.Error("timer_Tick", exception2);
+                LogHelper.LOG.Error("timer_Tick", exception);
                 this.showSHConfigDialog();
             }
-            catch (HFUserSetupException exception4)
+            catch (HFUserSetupException exception)
             {
-                LogHelper.LOG.Error("timer_Tick", exception4);
+                LogHelper.LOG.Error("timer_Tick", exception);
                 this.showHFConfigDialog();
             }
-            catch (Exception exception3)
+            catch (Exception exception)
             {
                 bool exitModule = false;
-                Exception shownException = exception3;
+                Exception shownException = exception;
                 // Noah's refusals are recognised only by text in the exception message. In those
                 // two cases the module exits after the message box, and all other errors leave the
                 // form open.
-                if (!(string.IsNullOrEmpty(exception3.Message) || (exception3.Message.IndexOf("TooManyRunningModulesOfSameCategory") < 0)))
+                if (!(string.IsNullOrEmpty(exception.Message) || (exception.Message.IndexOf("TooManyRunningModulesOfSameCategory") < 0)))
                 {
                     shownException = new Exception("Another measurement module is already open.  Close all other measurement modules prior to opening Synergy.");
                     exitModule = true;
                 }
-                else if (!(string.IsNullOrEmpty(exception3.Message) || (exception3.Message.IndexOf("ModuleAlreadyRunning") < 0)))
+                else if (!(string.IsNullOrEmpty(exception.Message) || (exception.Message.IndexOf("ModuleAlreadyRunning") < 0)))
                 {
                     shownException = new Exception("Another instance of Synergy is already running.  Only one instance of the module can be open at a time.");
                     exitModule = true;
