@@ -21,7 +21,7 @@ namespace Module
     public class frmMain : global::XCoolForm.XCoolForm, ICallbackHandler
     {
         private XmlThemeLoader xtl = new XmlThemeLoader();
-        public const int MANUFACTUER_ID = 0xa6;
+        public const int MANUFACTURER_ID = 0xa6;
         public const int MODULE_ID = 10891322;
         private const string CE_BS_PASSWORD = "<CE_BS_PASSWORD>";
         private const string CE_SUPPORT_INFO = "Contact us at 1-800-555-0100 or support@support.example";
@@ -143,9 +143,9 @@ namespace Module
                     LogHelper.LOG.Error("btnChangePatient_Click", exception);
                     this.showCEConfigDialog();
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    this.showErrorMessage("Error Switching Patients", exception2);
+                    this.showErrorMessage("Error Switching Patients", exception);
                 }
                 finally
                 {
@@ -250,19 +250,19 @@ namespace Module
                     LogHelper.LOG.Error("btnExport_Click", exception);
                     this.showCEConfigDialog();
                 }
-                catch (SHUserSetupException exception2)
+                catch (SHUserSetupException exception)
                 {
-                    LogHelper.LOG.Error("btnExport_Click", exception2);
+                    LogHelper.LOG.Error("btnExport_Click", exception);
                     this.showSHConfigDialog();
                 }
-                catch (HFUserSetupException exception3)
+                catch (HFUserSetupException exception)
                 {
-                    LogHelper.LOG.Error("btnExport_Click", exception3);
+                    LogHelper.LOG.Error("btnExport_Click", exception);
                     this.showHFConfigDialog();
                 }
-                catch (Exception exception4)
+                catch (Exception exception)
                 {
-                    this.showErrorMessage("Error Exporting from Noah", exception4);
+                    this.showErrorMessage("Error Exporting from Noah", exception);
                 }
                 finally
                 {
@@ -367,14 +367,14 @@ namespace Module
                     LogHelper.LOG.Error("btnImport_Click", exception);
                     this.showCEConfigDialog();
                 }
-                catch (HFUserSetupException exception2)
+                catch (HFUserSetupException exception)
                 {
-                    LogHelper.LOG.Error("btnImport_Click", exception2);
+                    LogHelper.LOG.Error("btnImport_Click", exception);
                     this.showHFConfigDialog();
                 }
-                catch (Exception exception3)
+                catch (Exception exception)
                 {
-                    this.showErrorMessage("Error Importing Into Noah", exception3);
+                    this.showErrorMessage("Error Importing Into Noah", exception);
                 }
                 finally
                 {
@@ -393,9 +393,8 @@ namespace Module
                 this.LOGGING_BUTTON_LOCK = true;
                 try
                 {
-                    frmLogging logging;
                     this.pnlTransfer.Visible = false;
-                    (logging = new frmLogging()).ShowDialog(this);
+                    new frmLogging().ShowDialog(this);
                 }
                 catch (Exception exception)
                 {
@@ -498,16 +497,16 @@ namespace Module
             // right-impedance slot. Other codes are never passed in, but a group can still end up
             // without one of the slots. If two actions of the same code share a key, the later one
             // overwrites the earlier.
-            if (pAction.DataType.Code == 1)
+            if (pAction.DataType.Code == AudiogramConverter.AUDIOGRAM_DATA_TYPE)
             {
                 group.audiogram.action = pAction;
                 group.description = this.buildActionGroupDescription(pAction);
             }
-            else if (pAction.DataType.Code == 15)
+            else if (pAction.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_LEFT)
             {
                 group.leftImpedance.action = pAction;
             }
-            else if (pAction.DataType.Code == 0x10)
+            else if (pAction.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_RIGHT)
             {
                 group.rightImpedance.action = pAction;
             }
@@ -520,11 +519,11 @@ namespace Module
         /// </summary>
         private ActionGroupVO buildActionGroup()
         {
-            ActionGroupVO lvo = new ActionGroupVO();
+            ActionGroupVO actionGroup = new ActionGroupVO();
             if (lstActions.SelectedIndices.Count > 0)
             {
                 ActionGroupVO selectedItem = (ActionGroupVO) lstActions.SelectedItem;
-                lvo.audiogram = selectedItem.audiogram;
+                actionGroup.audiogram = selectedItem.audiogram;
             }
             if (lstImpedance.SelectedIndices.Count > 0)
             {
@@ -533,18 +532,18 @@ namespace Module
                     if (lstImpedance.GetSelected(i))
                     {
                         ActionVO item = (ActionVO) lstImpedance.Items[i];
-                        if (item.action.DataType.Code == 15)
+                        if (item.action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_LEFT)
                         {
-                            lvo.leftImpedance = item;
+                            actionGroup.leftImpedance = item;
                         }
-                        else if (item.action.DataType.Code == 0x10)
+                        else if (item.action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_RIGHT)
                         {
-                            lvo.rightImpedance = item;
+                            actionGroup.rightImpedance = item;
                         }
                     }
                 }
             }
-            return lvo;
+            return actionGroup;
         }
 
         private string buildPatientDescription(Patient pPatient)
@@ -697,7 +696,7 @@ namespace Module
             {
                 NotifyEventArgs args = e as NotifyEventArgs;
                 // Disconnect before Application.Exit so Noah is released before the module closes.
-                if ((args != null) && ((int) args.Notification == NOAH_SHUTDOWN_NOTIFICATION))
+                if ((args != null) && (args.Notification == NOAH_SHUTDOWN_NOTIFICATION))
                 {
                     this.disconnectFromNoah();
                     Application.Exit();
@@ -711,16 +710,16 @@ namespace Module
 
         private void exportCE()
         {
-            bool flag = true;
-            NordeVia.PatientServices.ClinicVO selectedItem = (NordeVia.PatientServices.ClinicVO) this.lstClinics.SelectedItem;
+            bool proceed = true;
+            NordeVia.PatientServices.ClinicVO clinic = (NordeVia.PatientServices.ClinicVO) this.lstClinics.SelectedItem;
             // When "add patient" is ticked, the patient is created and the list reloaded before
             // the export. If validation fails, the search dialog opens and no export is made.
             if (this.chkCEAddPatient.Checked)
             {
-                flag = this.isValidPatient();
-                if (flag)
+                proceed = this.isValidPatient();
+                if (proceed)
                 {
-                    CEServices.addPatient(this.userSetup, selectedItem.id, this.patientSearchCE, this.moduleAPI.CurrentPatient, this.moduleAPI, IS_NOAH_SYNC);
+                    CEServices.addPatient(this.userSetup, clinic.id, this.patientSearchCE, this.moduleAPI.CurrentPatient, this.moduleAPI, IS_NOAH_SYNC);
                     this.loadCEPatients();
                 }
                 else
@@ -728,33 +727,33 @@ namespace Module
                     this.showSearchCE();
                 }
             }
-            if (flag && this.isValidExport(true))
+            if (proceed && this.isValidExport(true))
             {
-                NordeVia.PatientServices.VisitVO pVisit = null;
-                NordeVia.PatientServices.PatientVO pVo = null;
-                // A patient node (level 0) exports as a new visit with pVisit null. A visit node
+                NordeVia.PatientServices.VisitVO visit = null;
+                NordeVia.PatientServices.PatientVO patient = null;
+                // A patient node (level 0) exports as a new visit with visit null. A visit node
                 // (level 1) exports into that existing visit.
                 if (this.tvCEPatients.SelectedNode.Level == 0)
                 {
-                    pVo = (NordeVia.PatientServices.PatientVO) this.tvCEPatients.SelectedNode.Tag;
+                    patient = (NordeVia.PatientServices.PatientVO) this.tvCEPatients.SelectedNode.Tag;
                 }
                 else
                 {
-                    pVisit = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
-                    pVo = pVisit.patient;
+                    visit = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
+                    patient = visit.patient;
                 }
-                ActionGroupVO pActionGroup = this.buildActionGroup();
-                CEServices.exportVisit(this.userSetup, pVo, pVisit, pActionGroup, selectedItem.id);
+                ActionGroupVO actionGroup = this.buildActionGroup();
+                CEServices.exportVisit(this.userSetup, patient, visit, actionGroup, clinic.id);
             }
         }
 
         private void exportHF()
         {
-            bool flag = true;
+            bool proceed = true;
             if (this.chkHFAddPatient.Checked)
             {
-                flag = this.isValidPatientHF();
-                if (flag)
+                proceed = this.isValidPatientHF();
+                if (proceed)
                 {
                     HFServices.addPatient(this.userSetup, this.patientSearchCE);
                     this.loadHFPatients(false);
@@ -764,7 +763,7 @@ namespace Module
                     this.showSearchCE();
                 }
             }
-            if (flag && this.isValidExportHF(true))
+            if (proceed && this.isValidExportHF(true))
             {
                 // A visit node is replaced by its parent, because HearForm exports target the
                 // patient. This also moves the visible selection.
@@ -772,9 +771,9 @@ namespace Module
                 {
                     this.tvHFPatients.SelectedNode = this.tvHFPatients.SelectedNode.Parent;
                 }
-                NordeVia.PatientServices.PatientVO tag = (NordeVia.PatientServices.PatientVO) this.tvHFPatients.SelectedNode.Tag;
-                ActionGroupVO pActionGroup = this.buildActionGroup();
-                HFServices.exportVisit(this.userSetup, tag, pActionGroup);
+                NordeVia.PatientServices.PatientVO patient = (NordeVia.PatientServices.PatientVO) this.tvHFPatients.SelectedNode.Tag;
+                ActionGroupVO actionGroup = this.buildActionGroup();
+                HFServices.exportVisit(this.userSetup, patient, actionGroup);
                 this.showMessage("Export To HearForm", "The data export to HearForm has completed successfully.");
             }
         }
@@ -788,15 +787,15 @@ namespace Module
                 {
                     this.tvSHPatients.SelectedNode = this.tvSHPatients.SelectedNode.Parent;
                 }
-                NordeVia.PatientServices.PatientVO tag = (NordeVia.PatientServices.PatientVO) this.tvSHPatients.SelectedNode.Tag;
-                PatientInformationClinicianVO selectedItem = (PatientInformationClinicianVO) this.lstClinicianSH.SelectedItem;
-                PatientInformationClinicVO clinicVO = (PatientInformationClinicVO) this.lstClinicSH.SelectedItem;
+                NordeVia.PatientServices.PatientVO patient = (NordeVia.PatientServices.PatientVO) this.tvSHPatients.SelectedNode.Tag;
+                PatientInformationClinicianVO clinician = (PatientInformationClinicianVO) this.lstClinicianSH.SelectedItem;
+                PatientInformationClinicVO clinic = (PatientInformationClinicVO) this.lstClinicSH.SelectedItem;
                 // Saving the chosen clinician and clinic here lets the next load preselect them.
-                this.userSetup.ixmeTiaUserSetup.clinician = selectedItem.Name;
-                this.userSetup.ixmeTiaUserSetup.clinic = clinicVO.Code;
+                this.userSetup.ixmeTiaUserSetup.clinician = clinician.Name;
+                this.userSetup.ixmeTiaUserSetup.clinic = clinic.Code;
                 UserSetupHelper.setUserSetup(this.moduleAPI.CurrentUser, this.userSetup);
-                ActionGroupVO pActionGroup = this.buildActionGroup();
-                SHServices.exportVisit(this.userSetup, tag, selectedItem, clinicVO, pActionGroup);
+                ActionGroupVO actionGroup = this.buildActionGroup();
+                SHServices.exportVisit(this.userSetup, patient, clinician, clinic, actionGroup);
                 this.showMessage("Export To IxmeTia OMS", "The data export to IxmeTia OMS has completed successfully.");
             }
         }
@@ -833,15 +832,15 @@ namespace Module
         /// </summary>
         private int determineNumberOfActions(Sessions pSessions)
         {
-            int num = 0;
+            int count = 0;
             foreach (Session session in this.moduleAPI.CurrentPatient.Sessions)
             {
                 foreach (Himsa.Noah.Modules.Action action in session.Actions)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         private void initialize()
@@ -895,13 +894,11 @@ namespace Module
             base.TitleBar.TitleBarCaption = "SelveRen Synergy";
             base.TitleBar.TitleBarFill = XTitleBar.XTitleBarFill.LinearRendering;
             base.TitleBar.TitleBarType = XTitleBar.XTitleBarType.Rounded;
-            Font titleBarCaptionFont = base.TitleBar.TitleBarCaptionFont;
-            base.TitleBar.TitleBarCaptionFont = new Font(titleBarCaptionFont.FontFamily, 11f, FontStyle.Bold);
+            base.TitleBar.TitleBarCaptionFont = new Font(base.TitleBar.TitleBarCaptionFont.FontFamily, 11f, FontStyle.Bold);
             base.TitleBar.TitleBarButtons[2].ButtonFillMode = XTitleBarButton.XButtonFillMode.None;
             base.TitleBar.TitleBarButtons[1].ButtonFillMode = XTitleBarButton.XButtonFillMode.None;
             base.TitleBar.TitleBarButtons[0].ButtonFillMode = XTitleBarButton.XButtonFillMode.None;
-            string xmlThemeFile = LogHelper.getApplicationDir() + "StandardWindowsTheme.xml";
-            this.xtl.ApplyTheme(xmlThemeFile);
+            this.xtl.ApplyTheme(LogHelper.getApplicationDir() + "StandardWindowsTheme.xml");
         }
 
         private void initializeTabs()
@@ -947,11 +944,11 @@ namespace Module
         {
             if (this.isValidImport())
             {
-                NordeVia.PatientServices.VisitVO tag = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
+                NordeVia.PatientServices.VisitVO visit = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
                 // SelveRen fetches the audiometer for each visit, while HearForm and SH use a
                 // fixed one. All three import through CEServices.importVisit.
-                NordeVia.PatientServices.AudiometerVO audiometer = CEServices.retrieveAudiometer(this.userSetup, tag);
-                CEServices.importVisit(this.moduleAPI, this.userSetup, tag, audiometer);
+                NordeVia.PatientServices.AudiometerVO audiometer = CEServices.retrieveAudiometer(this.userSetup, visit);
+                CEServices.importVisit(this.moduleAPI, this.userSetup, visit, audiometer);
                 this.updateProgress(30, "Loading patient data");
                 // Reloaded so the newly imported actions appear in the lists.
                 this.loadPatientActions();
@@ -962,9 +959,9 @@ namespace Module
         {
             if (this.isValidImportHF())
             {
-                NordeVia.PatientServices.VisitVO tag = (NordeVia.PatientServices.VisitVO) this.tvHFPatients.SelectedNode.Tag;
+                NordeVia.PatientServices.VisitVO visit = (NordeVia.PatientServices.VisitVO) this.tvHFPatients.SelectedNode.Tag;
                 NordeVia.PatientServices.AudiometerVO audiometer = HFServices.retrieveAudiometer();
-                CEServices.importVisit(this.moduleAPI, this.userSetup, tag, audiometer);
+                CEServices.importVisit(this.moduleAPI, this.userSetup, visit, audiometer);
                 this.updateProgress(30, "Loading patient data");
                 this.loadPatientActions();
             }
@@ -974,9 +971,9 @@ namespace Module
         {
             if (this.isValidImportSH())
             {
-                NordeVia.PatientServices.VisitVO tag = (NordeVia.PatientServices.VisitVO) this.tvSHPatients.SelectedNode.Tag;
+                NordeVia.PatientServices.VisitVO visit = (NordeVia.PatientServices.VisitVO) this.tvSHPatients.SelectedNode.Tag;
                 NordeVia.PatientServices.AudiometerVO audiometer = SHServices.retrieveAudiometer();
-                CEServices.importVisit(this.moduleAPI, this.userSetup, tag, audiometer);
+                CEServices.importVisit(this.moduleAPI, this.userSetup, visit, audiometer);
                 this.updateProgress(30, "Loading patient data");
                 this.loadPatientActions();
             }
@@ -992,116 +989,109 @@ namespace Module
 
         private bool isValidExport(bool pCheckAction)
         {
-            bool flag = false;
             // Fails only when pCheckAction is true and neither list has a selection. Either an
             // audiogram or an impedance on its own is enough.
             if ((pCheckAction && (this.lstActions.SelectedIndex < 0)) && (this.lstImpedance.SelectedIndex < 0))
             {
                 this.showMessage("SelveRen Export Error", "A Noah audiogram and/or impedance action must be selected.");
-                return flag;
+                return false;
             }
             if (this.tvCEPatients.SelectedNode == null)
             {
                 this.showMessage("SelveRen Export Error", "A patient must be selected from the SelveRen patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidExportHF(bool pCheckAction)
         {
-            bool flag = false;
             if ((pCheckAction && (this.lstActions.SelectedIndex < 0)) && (this.lstImpedance.SelectedIndex < 0))
             {
                 this.showMessage("HearForm Export Error", "A Noah audiogram and/or impedance action must be selected.");
-                return flag;
+                return false;
             }
             if (this.tvHFPatients.SelectedNode == null)
             {
                 this.showMessage("HearForm Export Error", "A patient must be selected from the HearForm patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidExportSH(bool pCheckAction)
         {
-            bool flag = false;
             if ((pCheckAction && (this.lstActions.SelectedIndex < 0)) && (this.lstImpedance.SelectedIndex < 0))
             {
                 this.showMessage("IxmeTia OMS Export Error", "A Noah audiogram and/or impedance action must be selected.");
-                return flag;
+                return false;
             }
             if (this.tvSHPatients.SelectedNode == null)
             {
                 this.showMessage("IxmeTia OMS Export Error", "A patient must be selected from the IxmeTia OMS patient list.");
-                return flag;
+                return false;
             }
             // Index 0 is the "Select Clinician" placeholder.
             if (this.lstClinicianSH.SelectedIndex == 0)
             {
                 this.showMessage("IxmeTia OMS Export Error", "A clinician must be selected from the IxmeTia OMS clinician list.");
-                return flag;
+                return false;
             }
             if (this.lstClinicSH.SelectedIndex == 0)
             {
                 this.showMessage("IxmeTia OMS Export Error", "A clinic must be selected from the IxmeTia OMS clinic list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidImport()
         {
-            bool flag = false;
             // Import needs a visit node (level 1). A patient node or no selection is rejected.
             if ((this.tvCEPatients.SelectedNode == null) || (this.tvCEPatients.SelectedNode.Level != 1))
             {
                 this.showMessage("SelveRen Import Error", "A patient visit must be selected from the SelveRen patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidImportHF()
         {
-            bool flag = false;
             if ((this.tvHFPatients.SelectedNode == null) || (this.tvHFPatients.SelectedNode.Level != 1))
             {
                 this.showMessage("HearForm Import Error", "A patient audiogram must be selected from the HearForm patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidImportSH()
         {
-            bool flag = false;
             if ((this.tvSHPatients.SelectedNode == null) || (this.tvSHPatients.SelectedNode.Level != 1))
             {
                 this.showMessage("IxmeTia OMS Import Error", "A patient audiogram must be selected from the IxmeTia OMS patient list.");
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidPatient()
         {
-            bool flag = false;
             if (this.patientSearchCE.firstName.Trim().Length == 0)
             {
                 this.showMessage("Invalid First Name", "Patient first name is a required value.");
-                return flag;
+                return false;
             }
             if (this.patientSearchCE.lastName.Trim().Length == 0)
             {
                 this.showMessage("Invalid Last Name", "Patient last name is a required value.");
-                return flag;
+                return false;
             }
             if (this.patientSearchCE.birthdate.Trim().Length == 0)
             {
                 this.showMessage("Invalid Date of Birth", "Patient date of birth is a required value.");
-                return flag;
+                return false;
             }
             // A duplicate does not block the add. OK continues with it, Cancel stops it.
             if (CEServices.isDuplicatePatient(this.userSetup, this.patientSearchCE))
@@ -1110,28 +1100,27 @@ namespace Module
                 {
                     return true;
                 }
-                return flag;
+                return false;
             }
             return true;
         }
 
         private bool isValidPatientHF()
         {
-            bool flag = false;
             if (this.patientSearchCE.firstName.Trim().Length == 0)
             {
                 this.showMessage("Invalid First Name", "Patient first name is a required value.");
-                return flag;
+                return false;
             }
             if (this.patientSearchCE.lastName.Trim().Length == 0)
             {
                 this.showMessage("Invalid Last Name", "Patient last name is a required value.");
-                return flag;
+                return false;
             }
             if (this.patientSearchCE.birthdate.Trim().Length == 0)
             {
                 this.showMessage("Invalid Date of Birth", "Patient date of birth is a required value.");
-                return flag;
+                return false;
             }
             if (HFServices.isDuplicatePatient(this.userSetup, this.patientSearchCE.firstName, this.patientSearchCE.lastName))
             {
@@ -1139,7 +1128,7 @@ namespace Module
                 {
                     return true;
                 }
-                return flag;
+                return false;
             }
             return true;
         }
@@ -1152,14 +1141,14 @@ namespace Module
             {
                 List<NordeVia.PatientServices.ClinicVO> clinics = CEServices.getClinics(this.userSetup);
                 string clinicID = this.userSetup.clinicID;
-                foreach (NordeVia.PatientServices.ClinicVO clinicvo2 in clinics)
+                foreach (NordeVia.PatientServices.ClinicVO clinic in clinics)
                 {
-                    this.lstClinics.Items.Add(clinicvo2);
+                    this.lstClinics.Items.Add(clinic);
                     // The stored clinicID is a string (see lstClinics_SelectedIndexChanged), so
                     // the id is compared as text.
-                    if (clinicvo2.id.ToString() == clinicID)
+                    if (clinic.id.ToString() == clinicID)
                     {
-                        this.lstClinics.SelectedItem = clinicvo2;
+                        this.lstClinics.SelectedItem = clinic;
                     }
                 }
                 if (this.lstClinics.SelectedItem == null && this.lstClinics.Items.Count > 0)
@@ -1175,21 +1164,21 @@ namespace Module
             {
                 this.tvCEPatients.Nodes.Clear();
                 List<NordeVia.PatientServices.PatientVO> patients = CEServices.getPatients(this.moduleAPI, this.userSetup, this.patientSearchCE, IS_NOAH_SYNC, IS_CEBS);
-                foreach (NordeVia.PatientServices.PatientVO pvo2 in patients)
+                foreach (NordeVia.PatientServices.PatientVO patient in patients)
                 {
-                    TreeNode node = new TreeNode(CEServices.buildPatientDescription(pvo2));
-                    node.Tag = pvo2;
-                    foreach (NordeVia.PatientServices.VisitVO visit in pvo2.visits)
+                    TreeNode node = new TreeNode(CEServices.buildPatientDescription(patient));
+                    node.Tag = patient;
+                    foreach (NordeVia.PatientServices.VisitVO visit in patient.visits)
                     {
-                        string str = DateHelper.convertToUserDateFormat(visit.visitDtm);
+                        string visitText = DateHelper.convertToUserDateFormat(visit.visitDtm);
                         // Visits whose externalNotes hold the text "True" are labelled "(Audio)".
                         if (visit.externalNotes == "True")
                         {
-                            str = str + " (Audio)";
+                            visitText = visitText + " (Audio)";
                         }
-                        TreeNode node2 = new TreeNode(str);
-                        node2.Tag = visit;
-                        node.Nodes.Add(node2);
+                        TreeNode visitNode = new TreeNode(visitText);
+                        visitNode.Tag = visit;
+                        node.Nodes.Add(visitNode);
                     }
                     this.tvCEPatients.Nodes.Add(node);
                 }
@@ -1223,21 +1212,21 @@ namespace Module
 
         private void loadCliniciansSH()
         {
-            MineTec.Clinicians.PatientInformation clincians = SHServices.getClincians(this.userSetup);
+            MineTec.Clinicians.PatientInformation clinicians = SHServices.getClinicians(this.userSetup);
             lstClinicianSH.Items.Clear();
             // A placeholder at index 0 means "none chosen". isValidExportSH rejects index 0 for
             // the same reason.
-            MineTec.Clinicians.PatientInformationClinicianVO information = new MineTec.Clinicians.PatientInformationClinicianVO();
-            information.Name = "Select Clinician";
-            lstClinicianSH.Items.Add(information);
-            foreach (MineTec.Clinicians.PatientInformationClinicianVO clinicianvo2 in clincians.Items)
+            MineTec.Clinicians.PatientInformationClinicianVO placeholder = new MineTec.Clinicians.PatientInformationClinicianVO();
+            placeholder.Name = "Select Clinician";
+            lstClinicianSH.Items.Add(placeholder);
+            foreach (MineTec.Clinicians.PatientInformationClinicianVO clinician in clinicians.Items)
             {
-                lstClinicianSH.Items.Add(clinicianvo2);
+                lstClinicianSH.Items.Add(clinician);
                 // A stored clinician is matched by Name, and only when one has been saved.
                 if (!string.IsNullOrEmpty(this.userSetup.ixmeTiaUserSetup.clinician) &&
-                    (clinicianvo2.Name == this.userSetup.ixmeTiaUserSetup.clinician))
+                    (clinician.Name == this.userSetup.ixmeTiaUserSetup.clinician))
                 {
-                    lstClinicianSH.SelectedItem = clinicianvo2;
+                    lstClinicianSH.SelectedItem = clinician;
                 }
             }
             if (lstClinicianSH.SelectedItem == null)
@@ -1252,16 +1241,16 @@ namespace Module
             lstClinicSH.Items.Clear();
             // Placeholder at index 0, rejected by isValidExportSH just as the clinician
             // placeholder is.
-            MineTec.Clinics.PatientInformationClinicVO information = new MineTec.Clinics.PatientInformationClinicVO();
-            information.Name = "Select Clinic";
-            lstClinicSH.Items.Add(information);
-            foreach (MineTec.Clinics.PatientInformationClinicVO clinicvo2 in clinics.Items)
+            MineTec.Clinics.PatientInformationClinicVO placeholder = new MineTec.Clinics.PatientInformationClinicVO();
+            placeholder.Name = "Select Clinic";
+            lstClinicSH.Items.Add(placeholder);
+            foreach (MineTec.Clinics.PatientInformationClinicVO clinic in clinics.Items)
             {
-                lstClinicSH.Items.Add(clinicvo2);
+                lstClinicSH.Items.Add(clinic);
                 // A stored clinic is matched by Code, not Name. Code is the value exportSH saves.
-                if (!string.IsNullOrEmpty(this.userSetup.ixmeTiaUserSetup.clinic) && (clinicvo2.Code == this.userSetup.ixmeTiaUserSetup.clinic))
+                if (!string.IsNullOrEmpty(this.userSetup.ixmeTiaUserSetup.clinic) && (clinic.Code == this.userSetup.ixmeTiaUserSetup.clinic))
                 {
-                    lstClinicSH.SelectedItem = clinicvo2;
+                    lstClinicSH.SelectedItem = clinic;
                 }
             }
             if (lstClinicSH.SelectedItem == null)
@@ -1284,11 +1273,11 @@ namespace Module
                 // and are not saved.
                 this.userSetup.userID = this.moduleAPI.CurrentUser.Name;
                 this.userSetup.password = CE_BS_PASSWORD;
-                NordeVia.PatientServices.UserVO vo = CEServices.retrieveUser(this.UserSetup);
-                if (vo != null)
+                NordeVia.PatientServices.UserVO user = CEServices.retrieveUser(this.UserSetup);
+                if (user != null)
                 {
-                    this.userSetup.userID = vo.email;
-                    this.userSetup.password = vo.password;
+                    this.userSetup.userID = user.email;
+                    this.userSetup.password = user.password;
                     UserSetupHelper.setUserSetup(this.moduleAPI.CurrentUser, this.userSetup);
                 }
             }
@@ -1300,16 +1289,16 @@ namespace Module
             {
                 this.tvHFPatients.Nodes.Clear();
                 List<NordeVia.PatientServices.PatientVO> patients = HFServices.getPatients(this.userSetup, this.patientSearchCE, pLoadVisits);
-                foreach (NordeVia.PatientServices.PatientVO pvo2 in patients)
+                foreach (NordeVia.PatientServices.PatientVO patient in patients)
                 {
-                    TreeNode node = new TreeNode(this.buildPatientDescriptionHF(pvo2, null));
-                    node.Tag = pvo2;
-                    foreach (NordeVia.PatientServices.VisitVO visit in pvo2.visits)
+                    TreeNode node = new TreeNode(this.buildPatientDescriptionHF(patient, null));
+                    node.Tag = patient;
+                    foreach (NordeVia.PatientServices.VisitVO visit in patient.visits)
                     {
-                        string tag = DateHelper.convertToUserDateFormat(visit.visitDtm);
-                        TreeNode node2 = new TreeNode(tag);
-                        node2.Tag = visit;
-                        node.Nodes.Add(node2);
+                        string visitDate = DateHelper.convertToUserDateFormat(visit.visitDtm);
+                        TreeNode visitNode = new TreeNode(visitDate);
+                        visitNode.Tag = visit;
+                        node.Nodes.Add(visitNode);
                     }
                     this.tvHFPatients.Nodes.Add(node);
                 }
@@ -1355,47 +1344,47 @@ namespace Module
                 // number or email is not kept in the criteria for the new patient.
                 this.patientSearchCE.patientNbr = string.Empty;
                 this.patientSearchCE.email = string.Empty;
-                Hashtable hashtable = new Hashtable();
-                List<ActionGroupVO> pActionGroupList = new List<ActionGroupVO>();
-                List<ActionVO> list2 = new List<ActionVO>();
-                int num = this.determineNumberOfActions(this.moduleAPI.CurrentPatient.Sessions);
+                Hashtable actionGroupHash = new Hashtable();
+                List<ActionGroupVO> actionGroupList = new List<ActionGroupVO>();
+                List<ActionVO> impedanceList = new List<ActionVO>();
+                int actionCount = this.determineNumberOfActions(this.moduleAPI.CurrentPatient.Sessions);
                 // Shares what is left of the bar up to 80 evenly across the actions. The +1 keeps
                 // the divisor above zero when the patient has no actions. Example: initialize has
                 // added 20 three times, so the bar is at 60; with 4 actions the step is (80 - 60)
                 // / 5 = 4, and the loop ends at 76.
-                int pProgress = Convert.ToInt32((80 - this.pbLoading.Value) / (num + 1));
+                int progressStep = (80 - this.pbLoading.Value) / (actionCount + 1);
                 foreach (Session session in this.moduleAPI.CurrentPatient.Sessions)
                 {
                     foreach (Himsa.Noah.Modules.Action action in session.Actions)
                     {
-                        this.updateProgress(pProgress, "Loading patient data [" + action.Description + "]");
-                        if ((action.DataType.Code == 0x10) || (action.DataType.Code == 15))
+                        this.updateProgress(progressStep, "Loading patient data [" + action.Description + "]");
+                        if ((action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_RIGHT) || (action.DataType.Code == AudiogramConverter.TYMPANOMETRY_DATA_TYPE_LEFT))
                         {
-                            this.addActionToList(pActionGroupList, hashtable, action);
-                            list2.Add(new ActionVO(action));
+                            this.addActionToList(actionGroupList, actionGroupHash, action);
+                            impedanceList.Add(new ActionVO(action));
                         }
-                        else if (action.DataType.Code == 1)
+                        else if (action.DataType.Code == AudiogramConverter.AUDIOGRAM_DATA_TYPE)
                         {
-                            this.addActionToList(pActionGroupList, hashtable, action);
+                            this.addActionToList(actionGroupList, actionGroupHash, action);
                         }
                     }
                 }
                 // Both lists are reversed, so the actions enumerated last from Sessions appear at
                 // the top.
-                list2.Reverse();
-                foreach (ActionVO ivo in list2)
+                impedanceList.Reverse();
+                foreach (ActionVO impedance in impedanceList)
                 {
-                    this.lstImpedance.Items.Add(ivo);
+                    this.lstImpedance.Items.Add(impedance);
                 }
-                pActionGroupList.Reverse();
-                foreach (ActionGroupVO egvo in pActionGroupList)
+                actionGroupList.Reverse();
+                foreach (ActionGroupVO actionGroup in actionGroupList)
                 {
                     // Only groups that hold an audiogram are listed. Every item in lstActions
                     // therefore has a non-null audiogram.action, which the handlers that read
                     // .action.Id rely on.
-                    if (egvo.audiogram.action != null)
+                    if (actionGroup.audiogram.action != null)
                     {
-                        this.lstActions.Items.Add(egvo);
+                        this.lstActions.Items.Add(actionGroup);
                     }
                 }
                 if (this.lstActions.Items.Count > 0)
@@ -1417,16 +1406,16 @@ namespace Module
             {
                 this.tvSHPatients.Nodes.Clear();
                 List<NordeVia.PatientServices.PatientVO> patients = SHServices.getPatients(this.userSetup, this.patientSearchCE);
-                foreach (NordeVia.PatientServices.PatientVO pvo2 in patients)
+                foreach (NordeVia.PatientServices.PatientVO patient in patients)
                 {
-                    TreeNode node = new TreeNode(this.buildPatientDescriptionSH(pvo2, null));
-                    node.Tag = pvo2;
-                    foreach (NordeVia.PatientServices.VisitVO visit in pvo2.visits)
+                    TreeNode node = new TreeNode(this.buildPatientDescriptionSH(patient, null));
+                    node.Tag = patient;
+                    foreach (NordeVia.PatientServices.VisitVO visit in patient.visits)
                     {
-                        string tag = DateHelper.convertToUserDateFormat(visit.visitDtm);
-                        TreeNode node2 = new TreeNode(tag);
-                        node2.Tag = visit;
-                        node.Nodes.Add(node2);
+                        string visitDate = DateHelper.convertToUserDateFormat(visit.visitDtm);
+                        TreeNode visitNode = new TreeNode(visitDate);
+                        visitNode.Tag = visit;
+                        node.Nodes.Add(visitNode);
                     }
                     this.tvSHPatients.Nodes.Add(node);
                 }
@@ -1529,9 +1518,9 @@ namespace Module
                 LogHelper.LOG.Error("performSearchCE", exception);
                 this.showCEConfigDialog();
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                this.showErrorMessage("Error Searching Patients", exception2);
+                this.showErrorMessage("Error Searching Patients", exception);
             }
             finally
             {
@@ -1554,9 +1543,9 @@ namespace Module
                 LogHelper.LOG.Error("performSearchHF", exception);
                 this.showHFConfigDialog();
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                this.showErrorMessage("Error Searching HearForm Patients", exception2);
+                this.showErrorMessage("Error Searching HearForm Patients", exception);
             }
             finally
             {
@@ -1581,9 +1570,9 @@ namespace Module
                 LogHelper.LOG.Error("performSearchSH", exception);
                 this.showSHConfigDialog();
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                this.showErrorMessage("Error Searching IxmeTia Patients", exception2);
+                this.showErrorMessage("Error Searching IxmeTia Patients", exception);
             }
             finally
             {
@@ -1598,24 +1587,24 @@ namespace Module
         /// </summary>
         private int selectPatient(int pCounter)
         {
-            int num = 0;
+            int result = 0;
             int[] patientInfo = null;
             try
             {
-                this.moduleAPI.SetPatientByInfo(patientInfo, out num);
+                this.moduleAPI.SetPatientByInfo(patientInfo, out result);
             }
             catch (Exception exception)
             {
                 if (pCounter < 2)
                 {
-                    num = this.selectPatient(pCounter + 1);
+                    result = this.selectPatient(pCounter + 1);
                 }
                 else
                 {
                     throw exception;
                 }
             }
-            return num;
+            return result;
         }
 
         private void selectImpedanceAction(ActionVO pAction)
@@ -1624,11 +1613,11 @@ namespace Module
             // selected for it.
             if ((pAction != null) && (pAction.action != null))
             {
-                foreach (ActionVO xvo in this.lstImpedance.Items)
+                foreach (ActionVO impedance in this.lstImpedance.Items)
                 {
-                    if (pAction.Equals(xvo))
+                    if (pAction.Equals(impedance))
                     {
-                        this.lstImpedance.SetSelected(this.lstImpedance.Items.IndexOf(xvo), true);
+                        this.lstImpedance.SetSelected(this.lstImpedance.Items.IndexOf(impedance), true);
                         break;
                     }
                 }
@@ -1760,35 +1749,35 @@ namespace Module
                 LogHelper.LOG.Error("timer_Tick", exception);
                 this.showCEConfigDialog();
             }
-            catch (SHUserSetupException exception2)
+            catch (SHUserSetupException exception)
             {
-                LogHelper.LOG.Error("timer_Tick", exception2);
+                LogHelper.LOG.Error("timer_Tick", exception);
                 this.showSHConfigDialog();
             }
-            catch (HFUserSetupException exception4)
+            catch (HFUserSetupException exception)
             {
-                LogHelper.LOG.Error("timer_Tick", exception4);
+                LogHelper.LOG.Error("timer_Tick", exception);
                 this.showHFConfigDialog();
             }
-            catch (Exception exception3)
+            catch (Exception exception)
             {
-                bool flag = false;
-                Exception pException = exception3;
+                bool exitModule = false;
+                Exception shownException = exception;
                 // Noah's refusals are recognised only by text in the exception message. In those
                 // two cases the module exits after the message box, and all other errors leave the
                 // form open.
-                if (!(string.IsNullOrEmpty(exception3.Message) || (exception3.Message.IndexOf("TooManyRunningModulesOfSameCategory") < 0)))
+                if (!(string.IsNullOrEmpty(exception.Message) || (exception.Message.IndexOf("TooManyRunningModulesOfSameCategory") < 0)))
                 {
-                    pException = new Exception("Another measurement module is already open.  Close all other measurement modules prior to opening Synergy.");
-                    flag = true;
+                    shownException = new Exception("Another measurement module is already open.  Close all other measurement modules prior to opening Synergy.");
+                    exitModule = true;
                 }
-                else if (!(string.IsNullOrEmpty(exception3.Message) || (exception3.Message.IndexOf("ModuleAlreadyRunning") < 0)))
+                else if (!(string.IsNullOrEmpty(exception.Message) || (exception.Message.IndexOf("ModuleAlreadyRunning") < 0)))
                 {
-                    pException = new Exception("Another instance of Synergy is already running.  Only one instance of the module can be open at a time.");
-                    flag = true;
+                    shownException = new Exception("Another instance of Synergy is already running.  Only one instance of the module can be open at a time.");
+                    exitModule = true;
                 }
-                this.showErrorMessage("Error Initializing Module", pException);
-                if (flag)
+                this.showErrorMessage("Error Initializing Module", shownException);
+                if (exitModule)
                 {
                     Application.Exit();
                 }
@@ -1846,9 +1835,9 @@ namespace Module
         {
             if ((this.tvCEPatients.SelectedNode != null) && (this.tvCEPatients.SelectedNode.Level == 1))
             {
-                NordeVia.PatientServices.VisitVO tag = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
-                string pURL = CEServices.buildPatientServices(this.userSetup).buildPatientVisitURL(tag.patient.id, tag.id, this.userSetup.userID, this.userSetup.password);
-                CEServices.redirectToSitePage(this.userSetup, pURL);
+                NordeVia.PatientServices.VisitVO visit = (NordeVia.PatientServices.VisitVO) this.tvCEPatients.SelectedNode.Tag;
+                string visitURL = CEServices.buildPatientServices(this.userSetup).buildPatientVisitURL(visit.patient.id, visit.id, this.userSetup.userID, this.userSetup.password);
+                CEServices.redirectToSitePage(this.userSetup, visitURL);
             }
         }
 
@@ -2338,20 +2327,20 @@ namespace Module
         private void trackImpedanceSelectionChange()
         {
             ListBox.SelectedIndexCollection selectedIndices = this.lstImpedance.SelectedIndices;
-            foreach (int num in selectedIndices)
+            foreach (int index in selectedIndices)
             {
-                if (!this.SELECTED_IMPEDANCE_ACTIONS.Contains(num))
+                if (!this.SELECTED_IMPEDANCE_ACTIONS.Contains(index))
                 {
-                    this.SELECTED_IMPEDANCE_ACTIONS.Add(num);
+                    this.SELECTED_IMPEDANCE_ACTIONS.Add(index);
                 }
             }
             // Iterates over a copy because Remove is called on the list being walked.
             List<int> list = new List<int>(this.SELECTED_IMPEDANCE_ACTIONS);
-            foreach (int num2 in list)
+            foreach (int index in list)
             {
-                if (!selectedIndices.Contains(num2))
+                if (!selectedIndices.Contains(index))
                 {
-                    this.SELECTED_IMPEDANCE_ACTIONS.Remove(num2);
+                    this.SELECTED_IMPEDANCE_ACTIONS.Remove(index);
                 }
             }
         }

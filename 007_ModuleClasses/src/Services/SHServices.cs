@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms.Design;
 using NordeVia;
 using NordeVia.PatientServices;
 using Module.Classes.Utils;
@@ -30,8 +29,7 @@ namespace Module.Classes.Services
         /// </summary>
         private static IxmeTiaWsParams buildConnectionParams(UserSetupVO pUserSetup)
         {
-            IxmeTiaWsParams ConnectionParams = new IxmeTiaWsParams { serverURL = pUserSetup.ixmeTiaUserSetup.webServiceURL };
-            return ConnectionParams;
+            return new IxmeTiaWsParams { serverURL = pUserSetup.ixmeTiaUserSetup.webServiceURL };
         }
 
         public static List<NordeVia.PatientServices.PatientVO> getPatients(UserSetupVO pUserSetup, NordeVia.PatientServices.PatientVO pPatientCriteria)
@@ -46,7 +44,7 @@ namespace Module.Classes.Services
             {
                 // Each element of Items is cast to PatientInformationPatientVO, so any other item
                 // type throws InvalidCastException.
-                foreach(PatientInformationPatientVO patientItem in ((object[])patientInfo.Items))
+                foreach(PatientInformationPatientVO patientItem in patientInfo.Items)
                 {
                     NordeVia.PatientServices.PatientVO patientVO = buildPatient(patientItem);
                     patientVO.visits = buildVisits(patientItem);
@@ -91,8 +89,8 @@ namespace Module.Classes.Services
                     // The date is first reformatted to the user's date format and then parsed with
                     // Convert.ToDateTime under the current culture. The two steps must agree on
                     // the format, or the parse throws or swaps day and month.
-                    var date1 = DateHelper.convertToUserDateFormat(audiogramItem.AudiogramDate);
-                    visitVO.visitDtm = Convert.ToDateTime(date1);
+                    var userDate = DateHelper.convertToUserDateFormat(audiogramItem.AudiogramDate);
+                    visitVO.visitDtm = Convert.ToDateTime(userDate);
                     visitVO.clinic = new NordeVia.PatientServices.ClinicVO();
                     // The clinic and clinician from the service arrive as plain text, so they are
                     // stored as the clinic description and the user's first name rather than as
@@ -430,7 +428,7 @@ namespace Module.Classes.Services
             // Sentinel for a missing threshold: a null or empty string gives -100000 instead of
             // zero, so a blank point stays apart from a real 0 dB reading. Non-numeric text is not
             // caught here, and Convert.ToDecimal throws on it.
-            var thresholdValue = -100000M;
+            var thresholdValue = AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE;
 
             if (!String.IsNullOrEmpty(pThresholdValue))
             {
@@ -445,7 +443,7 @@ namespace Module.Classes.Services
             // Unmasked points keep -100000 because the TryParse on the right of && is skipped when
             // getBoolean is false. A masked point with a parseable level returns that level, for
             // example "Y" with "45" gives 45.
-            var maskLevel = -100000M;
+            var maskLevel = AudiogramConverter.SELVEREN_THRESHOLD_NO_VALUE;
             // If the point is masked but TryParse fails, maskLevel is already 0 from the out
             // parameter, so the branch must overwrite it. Otherwise a masked point with an
             // unreadable level would look like masking at 0.
@@ -453,7 +451,7 @@ namespace Module.Classes.Services
             {
                 // +100000 marks "masked, level unknown", which keeps it apart from the -100000
                 // "not masked" value.
-                maskLevel = 100000M;
+                maskLevel = AudiogramConverter.SELVEREN_THRESHOLD_TRUE_VALUE;
             }
 
             return maskLevel;
@@ -489,7 +487,7 @@ namespace Module.Classes.Services
         /// <summary>
         /// Passes the service's clinician result straight through with no mapping.
         /// </summary>
-        public static MineTec.Clinicians.PatientInformation getClincians(UserSetupVO pUserSetup)
+        public static MineTec.Clinicians.PatientInformation getClinicians(UserSetupVO pUserSetup)
         {
             return IxmeTiaDataService.executeClinicianSearch(buildConnectionParams(pUserSetup));
         }

@@ -7,6 +7,7 @@ using NordeVia.PatientServices;
 using Module.Classes.ValueHolders;
 using Module.Classes.ValueHolders.Audiogram;
 using Module.Classes.ValueHolders.Impedance;
+using Module.Classes.TransferObjects;
 using SignalOutput_Type = Module.Classes.ValueHolders.Audiogram.SignalOutput_Type;
 
 
@@ -638,19 +639,19 @@ namespace Module.Classes.Utils
                 {
                     // ConvertData may return null. In that case xmlData stays null and no
                     // audiogram is returned.
-                    Himsa.Noah.Modules.Action xmlAction = pAudiogramAction.ConvertData(500);
+                    Himsa.Noah.Modules.Action xmlAction = pAudiogramAction.ConvertData(VisitConverter.HIMSA_XML_DATA_FORMAT);
                     if (xmlAction != null)
                     {
                         xmlData = Encoding.UTF8.GetString(xmlAction.GetPublicData());
                     }
                 }
             }
-            else if (pAudiogramAction.DataType.Format >= 500)
+            else if (pAudiogramAction.DataType.Format >= VisitConverter.HIMSA_XML_DATA_FORMAT)
             {
-                if (pAudiogramAction.DataType.Format > 500)
+                if (pAudiogramAction.DataType.Format > VisitConverter.HIMSA_XML_DATA_FORMAT)
                 {
                     // get the XML data from the latest format
-                    pAudiogramAction = pAudiogramAction.ConvertData(500);
+                    pAudiogramAction = pAudiogramAction.ConvertData(VisitConverter.HIMSA_XML_DATA_FORMAT);
                 }
                 if (pAudiogramAction != null)
                 {
@@ -681,10 +682,10 @@ namespace Module.Classes.Utils
                 {
                     // Any impedance format other than 500 is converted to 500. Empty or missing
                     // public data skips parsing and returns null.
-                    if (pImpedanceAction.DataType.Format != 500)
+                    if (pImpedanceAction.DataType.Format != VisitConverter.HIMSA_XML_DATA_FORMAT)
                     {
                         // get the XML data from the latest format (which for Impedance is the same as for the audiogram)
-                        Himsa.Noah.Modules.Action xmlAction = pImpedanceAction.ConvertData(500);
+                        Himsa.Noah.Modules.Action xmlAction = pImpedanceAction.ConvertData(VisitConverter.HIMSA_XML_DATA_FORMAT);
                         if (xmlAction != null)
                         {
                             xmlData = Encoding.UTF8.GetString(xmlAction.GetPublicData());
@@ -1178,7 +1179,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRPoint(pAudiogram, wordRec);
+                addSpeechWRPoint(pAudiogram, wordRec);
             }
         }
 
@@ -1186,7 +1187,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRPoint(pAudiogram, wordRec);
+                addSpeechWRPoint(pAudiogram, wordRec);
             }
         }
 
@@ -1195,7 +1196,7 @@ namespace Module.Classes.Utils
         /// for the same profile is dropped, because both slots are already non-empty. Masking is
         /// written only when specified, so an unmasked result leaves the mask slot at its default.
         /// </summary>
-        private static void addSpeeechWRPoint(AudiogramProfVO pAudiogram, SpeechScorePoint_Type pWordRec)
+        private static void addSpeechWRPoint(AudiogramProfVO pAudiogram, SpeechScorePoint_Type pWordRec)
         {
             // A result whose stimulus formats to an empty string leaves slot 1 empty. The next
             // result then reuses that slot.
@@ -1222,7 +1223,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRFPoint(pVisit, wordRec, true);
+                addSpeechWRFPoint(pVisit, wordRec, true);
             }
         }
 
@@ -1230,7 +1231,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRFPoint(pVisit, wordRec, false);
+                addSpeechWRFPoint(pVisit, wordRec, false);
             }
         }
 
@@ -1239,7 +1240,7 @@ namespace Module.Classes.Utils
         /// at once. There is one slot each, so a later free-field result of the same kind
         /// overwrites the earlier one.
         /// </summary>
-        private static void addSpeeechWRFPoint(VisitVO pVisit, SpeechScorePoint_Type pWordRec, Boolean pIsUnAided)
+        private static void addSpeechWRFPoint(VisitVO pVisit, SpeechScorePoint_Type pWordRec, Boolean pIsUnAided)
         {
             if (pIsUnAided)
             {
@@ -1257,7 +1258,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRPoint(pVisit, wordRec);
+                addSpeechWRPoint(pVisit, wordRec);
             }
         }
 
@@ -1265,7 +1266,7 @@ namespace Module.Classes.Utils
         {
             foreach (SpeechScorePoint_Type wordRec in pSpeechAudiogram.SpeechDiscriminationPoints)
             {
-                addSpeeechWRPoint(pVisit, wordRec);
+                addSpeechWRPoint(pVisit, wordRec);
             }
         }
 
@@ -1273,7 +1274,7 @@ namespace Module.Classes.Utils
         /// Same two-slot rule as the ear-profile overload, applied to the visit-level
         /// word-recognition fields. A third binaural result is dropped.
         /// </summary>
-        private static void addSpeeechWRPoint(VisitVO pVisit, SpeechScorePoint_Type pWordRec)
+        private static void addSpeechWRPoint(VisitVO pVisit, SpeechScorePoint_Type pWordRec)
         {
             if (String.IsNullOrEmpty(pVisit.wordRecognitionStimulus1))
             {
@@ -1835,24 +1836,24 @@ namespace Module.Classes.Utils
                 {
                     // Convert.ToDecimal uses the current culture. A value it cannot parse is
                     // caught below and yields an empty string, never an exception.
-                    Decimal foo = Convert.ToDecimal(pValue);
+                    Decimal number = Convert.ToDecimal(pValue);
 
-                    if (foo != 0)
+                    if (number != 0)
                     {
                         // Zero is never divided, so "0" comes out as "0.0" or "0". Otherwise "125"
                         // with multiplier 100 becomes 1.25.
-                        foo = foo / pMultiplier;
+                        number = number / pMultiplier;
                     }
                     if (pAlwaysShowDecimal)
                     {
                         // "0.0#" keeps one to two decimals: 1 becomes "1.0", 1.25 stays "1.25",
                         // and 1.256 becomes "1.26".
-                        tympValue = foo.ToString("0.0#");
+                        tympValue = number.ToString("0.0#");
                     }
                     else
                     {
                         // "0.##" drops trailing zeros: 2 becomes "2" and 1.5 becomes "1.5".
-                        tympValue = foo.ToString("0.##");
+                        tympValue = number.ToString("0.##");
                     }
                 }
                 catch (Exception) { tympValue = string.Empty; }
